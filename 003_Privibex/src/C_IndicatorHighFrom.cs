@@ -1,0 +1,41 @@
+using System;
+
+namespace Privibex
+{
+	/// <summary>
+	/// Summary description for C_IndicatorHighFrom.
+	/// </summary>
+	public sealed class C_IndicatorHighFrom : C_RuntimeIndicator
+	{
+		public C_IndicatorHighFrom()
+			: base( "HighFrom" )
+		{
+			Parameter.Add( new C_RuntimeVariableChar( "Symbol" ) );
+			CalcName();
+		}
+		public override void ExecuteFunction( C_IndicatorSource rIndicatorSource_, int iDayIndex_,
+			C_RuntimeProcedureCall rProcedureCall_ )
+		{
+			rProcedureCall_.FillParameter( rIndicatorSource_, iDayIndex_ );
+
+			rProcedureCall_.GetResult().SetIndicatorValues( GetValues( rIndicatorSource_,
+				Parameter[0].GetStringValue() ) );
+		}
+
+		public C_IndicatorValues GetValues( C_IndicatorSource rIndicatorSource_, string rSymbol_ )
+		{
+			// we take the real source indicators - do not calculate again
+			C_Depot pDepot = rIndicatorSource_.Interpreter_Context.Depot;
+			C_TestSecurity pTestSecurity = pDepot.GetTestSecurity( rSymbol_ );
+			if( pTestSecurity == null )
+			{
+				string szMessage = string.Format (
+					Resources.C_RM.GetString( "IDS_SECURITY_SYMBOL_NOT_FOUND" ), Parameter[0].GetStringValue() );
+
+				throw new Exception( szMessage );
+			}
+
+			return pTestSecurity.IndicatorSource.GetHighArray();
+		}
+	}
+}

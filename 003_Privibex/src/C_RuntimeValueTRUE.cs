@@ -1,0 +1,22 @@
+using Antlr.Runtime;
+using Antlr.Runtime.Tree;
+
+namespace Privibex
+{
+	internal sealed class C_RuntimeValueTRUE : C_RuntimeValue
+	{	  							
+		#region Deserialisierung
+		public C_RuntimeValueTRUE(I_SerializeRead rBuffer_) : base(rBuffer_, E_TradingSystemType.TRUE_Value)
+		{							
+			me_ReturnType = E_VariableTyp.BooleanTyp;
+		}
+		#endregion Deserialisierung
+
+		#region  Auswertung
+		public override bool GetBoolValue(C_IndicatorSource rIndicatorSource_, int iDayIndex_)
+		{
+			return true;
+		}
+		#endregion Auswertung
+	}
+}

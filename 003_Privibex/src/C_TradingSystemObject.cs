@@ -1,0 +1,50 @@
+/*
+ * Two sealed C_Value nodes that differ only in the type tag they pass to the base; each has a
+ * default constructor, a syntax-tree constructor and a deserialization constructor that defers to
+ * C_Value.
+ */
+using System;
+using System.Runtime.Serialization;
+
+using Antlr.Runtime;
+using Antlr.Runtime.Tree;
+using Antlr.Runtime.Collections;
+
+namespace Privibex
+{
+#region NANVALUE
+	[Serializable()] internal sealed class C_ValueNAN : C_Value, System.Runtime.Serialization.ISerializable
+	{
+		public C_ValueNAN() : base(E_TradingSystemType.NAN_Value)
+		{
+		}
+		
+		internal C_ValueNAN(ITree ast_,C_IndicatorParser rParser_):base(E_TradingSystemType.NAN_Value)
+		{
+			// The base gets only the type tag here, so the position is copied from the tree
+			// directly.
+			m_LineCol.Set(ast_);
+		}
+
+		//Деserializationный конструктор.
+		public C_ValueNAN(SerializationInfo info_,StreamingContext context_) : base(info_,context_){}
+	}
+#endregion
+
+#region LEAVEQUOTCURRENT
+	[Serializable()] internal sealed class C_ValueLeaveQuote : C_Value, System.Runtime.Serialization.ISerializable
+	{
+		public C_ValueLeaveQuote() : base(E_TradingSystemType.LeaveQuote_Value)
+		{
+		}
+		
+		/// <summary>
+		/// The tree and parser go to the base constructor along with the type tag.
+		/// </summary>
+		internal C_ValueLeaveQuote(ITree ast_,C_IndicatorParser rParser_):base(E_TradingSystemType.LeaveQuote_Value,ast_,rParser_){}
+
+		//Деserializationный конструктор.
+		public C_ValueLeaveQuote(SerializationInfo info_,StreamingContext context_) : base(info_,context_){}
+	}
+#endregion
+}

@@ -1,0 +1,48 @@
+/*
+ * Value expression node whose parsing constructor compares the AST node's position with its
+ * parent's child count and records a too-many-parameters error on the parser, while GetFactory
+ * ties the node to the value factory.
+ */
+using System;
+
+using Antlr.Runtime.Tree;
+
+using Privibex.Resources;
+
+namespace Privibex
+{
+	[Serializable]
+	class C_Value : C_Interpreter_Expression
+	{
+		public C_Value(E_TradingSystemType eKey_)
+			: base(null, eKey_)
+		{
+		}
+
+		internal C_Value(E_TradingSystemType eKey_, ITree ast_, C_IndicatorParser rParser_)
+			: this(eKey_)
+		{
+			string strText = ast_.Text;
+
+			if (ast_.Parent.ChildCount < ast_.ChildIndex)
+			{
+				ITree rNexChild = ast_.Parent.GetChild(ast_.ChildIndex + 1);
+
+				// The message is formatted with this node's Name, and the error is placed at the
+				// following sibling node.
+				string normErrText = string.Format(C_RM.GetString("IDS_TOO_MUCH_PARAMETER"), Name);
+				rParser_.AddError(new S_LineCol(rNexChild), normErrText);
+			}
+		}
+
+		public C_Value(System.Runtime.Serialization.SerializationInfo info_, System.Runtime.Serialization.StreamingContext context_)
+			: base(info_, context_)
+		{
+		}
+
+		internal override C_TradingSystemItemFactory GetFactory()
+		{
+			return C_ValueFactory.GetFactory();
+		}
+	}
+}

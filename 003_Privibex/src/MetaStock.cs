@@ -1,0 +1,643 @@
+#region Using directives
+using System;
+using System.Data;
+using System.Drawing;
+using System.Collections;
+using System.ComponentModel;
+using System.Windows.Forms;
+using Antlr.Runtime;
+using Antlr.Runtime.Tree;
+
+using Privibex.Controls;
+using Privibex.Resources;
+using RalvoZa.Serialize;
+#endregion
+
+
+namespace Privibex
+{
+	internal sealed class C_SignalAbsorber : C_TradingSystemItemAbsorber
+	{
+		private string			m_SyntaxString;
+		private C_Signal			mp_Signal;
+
+		public C_SignalAbsorber(string rSytaxString_, C_TradingSystemItem pParentTradingSystemItem_) : base(pParentTradingSystemItem_)
+		{
+			m_SyntaxString = rSytaxString_; mp_Signal = null;
+		}
+		public override void Dispose(int iLevel_)
+		{
+			if (this.mp_Signal != null)
+			{
+				this.mp_Signal.Dispose(iLevel_); this.mp_Signal = null;
+			}
+		}
+
+		public override C_TradingSystemItem GetTradingSystemItem()
+		{
+			return this.GetSignal();
+		}
+		public override void SetTradingSystemItem(C_TradingSystemItem rTradingSystemItem_)
+		{
+			this.mp_Signal = rTradingSystemItem_ as C_Signal; this.mp_Signal.SetTradingSystemItemAbsorber(this);
+		}
+
+		// --- C_SignalAbsorber ------------------------------------------------------------------
+		public C_Signal GetSignal()
+		{
+			if (mp_Signal == null)
+			{
+				// Parse the syntax:
+				C_IndicatorParser		parser  = C_IndicatorParser.CreateParser(m_SyntaxString);
+
+				try
+				{
+					IndicatorParser.expression_return rSynTree = parser.expression();
+					ITree							p_MainChild	= (ITree)rSynTree.Tree;
+					ITree child = p_MainChild.GetChild(0); // (will be an indicator symbol)
+
+					// Build the signal:
+					this.mp_Signal = new C_Signal(child, parser);
+					this.mp_Signal.SetInterpreterText(this.m_SyntaxString);
+					this.mp_Signal.SetTradingSystemItemAbsorber(this);
+				}
+				catch (System.Exception)
+				{
+					if (this.mp_Signal != null)
+					{
+						this.mp_Signal.Dispose(1); this.mp_Signal = null;
+					}
+				}
+			}
+
+			return this.mp_Signal;
+		}
+		public void SetSignal(C_Signal pNewSignal_, I_TradingSystemItemEditor pEditor_)
+		{
+			if (this.mp_Signal != null)
+			{
+				this.mp_Signal.Dispose(1);
+			}
+			this.mp_Signal = pNewSignal_;
+
+			this.mp_Signal.SetTradingSystemItemAbsorber(this);
+
+			if (this.mp_ParentTradingSystemItem != null)
+			{	// Inform the editor:
+				this.mp_ParentTradingSystemItem.SendTradingSystemItemChanged(pEditor_);
+			}
+		}
+		public void SetSignal(I_SerializeRead rBuffer_)
+		{
+			C_Signal pNew = C_SignalFactory.GetNewSignal(rBuffer_);
+	
+			if (mp_Signal != null)
+			{
+				mp_Signal.Dispose(2);
+			}
+			mp_Signal = pNew;
+
+			if (mp_Signal != null)
+			{
+				mp_Signal.SetTradingSystemItemAbsorber(this);
+			}
+		}
+	}
+	/////////////////////////////////////////////////////////////////////////////
+	// C_SelectSecurityForm-Klasse
+	/////////////////////////////////////////////////////////////////////////////
+	internal sealed class C_SelectSecurityForm : System.Windows.Forms.Form
+	{
+		private System.Windows.Forms.Button m_AbortButton;
+		private System.Windows.Forms.Button m_OK_Button;
+		private System.Windows.Forms.ListView m_SecuritiesListView;
+		private System.Windows.Forms.ColumnHeader m_SymbolColumnHeader;
+		private System.Windows.Forms.ColumnHeader m_NameColumnHeader;
+		private System.Windows.Forms.ColumnHeader m_MarketColumnHeader;
+		private System.ComponentModel.Container components = null;
+		private C_Securities m_SecuritySorter = new C_Securities();
+		private C_Securities mr_Securities;
+		private int mi_SelectedSecurityIndex = -1;
+		private System.Windows.Forms.Panel m_ListViewPanel;
+
+		public static string SelectSecurity(System.Collections.Generic.List<C_TestSecurity> rSecurities_)
+		{
+			C_Securities	rSecurities = new C_Securities();
+			for (int i = 0; i < rSecurities_.Count; i++)
+			{
+				rSecurities.InsertSecurity(rSecurities_[i].Symbol);
+			}
+
+			C_SelectSecurityForm pSelectSecurityForm = new C_SelectSecurityForm(rSecurities);
+	
+			pSelectSecurityForm.ShowDialog();
+			pSelectSecurityForm.Dispose();
+
+			if (0 <= pSelectSecurityForm.mi_SelectedSecurityIndex)
+			{
+				return rSecurities[pSelectSecurityForm.mi_SelectedSecurityIndex].Symbol;
+			}
+
+			return null;
+		}
+
+		private C_SelectSecurityForm(C_Securities rSecurities_)
+		{
+			this.mr_Securities = rSecurities_;
+
+			//
+			// Required for Windows Form Designer support
+			//
+			InitializeComponent();
+
+			C_HelpProvider.SetHelpKeyword(this, "hidd_select_security.htm");
+
+			// Set the Size of the form:
+			int iWidth = C_Registry.GetProfileInt("SelectSecurityFormWidth",-1);
+			int iHeight = C_Registry.GetProfileInt("SelectSecurityFormHeight",-1);
+			if ((0 < iWidth) && (0 < iHeight)) // Set Dialog size
+			{
+				this.Size = new System.Drawing.Size(iWidth, iHeight);
+			}
+			// Set the column widths:
+			for (int i = 0; i < this.m_SecuritiesListView.Columns.Count; i++)
+			{
+				iWidth = C_Registry.GetProfileInt("SelectSecurityColWidth" + i.ToString(), -1);
+				if (0 < iWidth)
+				{
+					this.m_SecuritiesListView.Columns[i].Width = iWidth;
+				}
+			}
+		}
+
+		private void InsertSecurity(C_SecurityAndTradingActions rSecurity_)
+		{
+			ListViewItem pItem = new ListViewItem(rSecurity_.GetSecurity().Symbol);
+			pItem.SubItems.Add(rSecurity_.GetSecurity().Name);
+			pItem.SubItems.Add(rSecurity_.GetMarketName());
+			pItem.Tag = rSecurity_;
+			this.m_SecuritiesListView.Items.Add(pItem);
+		}
+		private void SetSecurityColumsAndSortSecurities()
+		{
+			string sSortSign	= C_SortCharacters.GetSortSign(this.m_SecuritySorter.GetCompareAscending()) + "  ";
+
+			// Update the headers and sort the securities-array
+			switch (this.m_SecuritySorter.GetCompare())
+			{
+				case E_CompareSecurity.Compare_Symbol:
+					this.m_SymbolColumnHeader.Text = sSortSign + C_RM.GetString("IDS_SYMBOL");
+					this.m_NameColumnHeader.Text = C_RM.GetString("IDS_NAME");
+					this.m_MarketColumnHeader.Text = C_RM.GetString("IDS_MARKET");
+					break;
+				case E_CompareSecurity.Compare_Name:
+					this.m_SymbolColumnHeader.Text = C_RM.GetString("IDS_SYMBOL");
+					this.m_NameColumnHeader.Text = sSortSign + C_RM.GetString("IDS_NAME");
+					this.m_MarketColumnHeader.Text = C_RM.GetString("IDS_MARKET");
+					break;
+				case E_CompareSecurity.Compare_Market:
+					this.m_SymbolColumnHeader.Text = C_RM.GetString("IDS_SYMBOL");
+					this.m_NameColumnHeader.Text = C_RM.GetString("IDS_NAME");
+					this.m_MarketColumnHeader.Text = sSortSign + C_RM.GetString("IDS_MARKET");
+					break;
+			}
+			this.m_SecuritiesListView.Sort();
+		}
+
+		protected override void Dispose(bool disposing)
+		{
+			if (disposing)
+			{
+				// Store the Size of the form:
+				C_Registry.SetProfileInt("SelectSecurityFormWidth", this.Size.Width);
+				C_Registry.SetProfileInt("SelectSecurityFormHeight", this.Size.Height);
+
+				// Store the column widths:
+				for (int i = 0; i < this.m_SecuritiesListView.Columns.Count; i++)
+				{
+					C_Registry.SetProfileInt("SelectSecurityColWidth"+i.ToString(), this.m_SecuritiesListView.Columns[i].Width);
+				}
+			
+				if (components != null)
+			      components.Dispose();
+			}
+			base.Dispose(disposing);
+		}
+
+		#region Vom Windows Form Designer generierter Code
+		/// <summary>
+		/// Initialisierung, die sich auf die Windows Forms-Grundkomponenten bezieht.
+		/// Innerhalb der Prozedur InitializeComponent keine Änderungen vornehmen.
+		/// Die Wartung kann u.U.  mit Hilfe des Windows Form-Designer geändert werden. Der hier erforderliche
+		/// Code ist vom Editor abhängig und kann u.U. nicht 
+		/// geändert werden.
+		/// </summary>
+		private void InitializeComponent()
+		{
+			System.Resources.ResourceManager resources = new System.Resources.ResourceManager(typeof(C_SelectSecurityForm));
+			this.m_AbortButton = new System.Windows.Forms.Button();
+			this.m_OK_Button = new System.Windows.Forms.Button();
+			this.m_SecuritiesListView = new System.Windows.Forms.ListView();
+			this.m_SymbolColumnHeader = new System.Windows.Forms.ColumnHeader();
+			this.m_NameColumnHeader = new System.Windows.Forms.ColumnHeader();
+			this.m_MarketColumnHeader = new System.Windows.Forms.ColumnHeader();
+			this.m_ListViewPanel = new System.Windows.Forms.Panel();
+			this.m_ListViewPanel.SuspendLayout();
+			this.SuspendLayout();
+			// 
+			// m_AbortButton
+			// 
+			this.m_AbortButton.Anchor = (System.Windows.Forms.AnchorStyles.Bottom | System.Windows.Forms.AnchorStyles.Right);
+			this.m_AbortButton.DialogResult = System.Windows.Forms.DialogResult.Abort;
+			this.m_AbortButton.Location = new System.Drawing.Point(264, 232);
+			this.m_AbortButton.Name = "m_AbortButton";
+			this.m_AbortButton.TabIndex = 2;
+			this.m_AbortButton.Text = "Abbrechen";
+			// 
+			// m_OK_Button
+			// 
+			this.m_OK_Button.Anchor = (System.Windows.Forms.AnchorStyles.Bottom | System.Windows.Forms.AnchorStyles.Right);
+			this.m_OK_Button.DialogResult = System.Windows.Forms.DialogResult.OK;
+			this.m_OK_Button.Location = new System.Drawing.Point(176, 232);
+			this.m_OK_Button.Name = "m_OK_Button";
+			this.m_OK_Button.TabIndex = 3;
+			this.m_OK_Button.Text = "OK";
+			this.m_OK_Button.Click += new System.EventHandler(this.OK_Button_Click);
+			// 
+			// m_SecuritiesListView
+			// 
+			this.m_SecuritiesListView.AllowDrop = true;
+			this.m_SecuritiesListView.Columns.AddRange(new System.Windows.Forms.ColumnHeader[] {
+																									this.m_SymbolColumnHeader,
+																									this.m_NameColumnHeader,
+																									this.m_MarketColumnHeader});
+			this.m_SecuritiesListView.Dock = System.Windows.Forms.DockStyle.Fill;
+			this.m_SecuritiesListView.Font = new System.Drawing.Font("Arial", 8.25F);
+			this.m_SecuritiesListView.FullRowSelect = true;
+			this.m_SecuritiesListView.HideSelection = false;
+			this.m_SecuritiesListView.Location = new System.Drawing.Point(0, 0);
+			this.m_SecuritiesListView.MultiSelect = false;
+			this.m_SecuritiesListView.Name = "m_SecuritiesListView";
+			this.m_SecuritiesListView.Size = new System.Drawing.Size(354, 224);
+			this.m_SecuritiesListView.TabIndex = 4;
+			this.m_SecuritiesListView.View = System.Windows.Forms.View.Details;
+			this.m_SecuritiesListView.DoubleClick += new System.EventHandler(this.SecuritiesListView_DoubleClick);
+			this.m_SecuritiesListView.ColumnClick += new System.Windows.Forms.ColumnClickEventHandler(this.SecuritiesListView_ColumnClick);
+			// 
+			// m_SymbolColumnHeader
+			// 
+			this.m_SymbolColumnHeader.Text = "Symbol";
+
+			this.m_SymbolColumnHeader.Width = 80;
+			// 
+			// m_NameColumnHeader
+			// 
+			this.m_NameColumnHeader.Text = "Name";
+			this.m_NameColumnHeader.Width = 194;
+			// 
+			// m_MarketColumnHeader
+			// 
+			this.m_MarketColumnHeader.Text = "Markt";
+
+			this.m_MarketColumnHeader.Width = 129;
+			//
+			// m_ListViewPanel
+			// 
+			this.m_ListViewPanel.Anchor = (System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Bottom | System.Windows.Forms.AnchorStyles.Left | System.Windows.Forms.AnchorStyles.Right);
+			this.m_ListViewPanel.Controls.Add(this.m_SecuritiesListView);
+			this.m_ListViewPanel.Location = new System.Drawing.Point(0, 0);
+			this.m_ListViewPanel.Name = "m_ListViewPanel";
+			this.m_ListViewPanel.Size = new System.Drawing.Size(354, 224);
+			this.m_ListViewPanel.TabIndex = 5;
+			// 
+			// C_SelectSecurityForm
+			// 
+			this.AutoScaleBaseSize = new System.Drawing.Size(5, 13);
+			this.ClientSize = new System.Drawing.Size(352, 263);
+			this.Controls.Add(this.m_ListViewPanel);
+			this.Controls.Add(this.m_OK_Button);
+			this.Controls.Add(this.m_AbortButton);
+			this.Icon = ((System.Drawing.Icon)(resources.GetObject("$this.Icon")));
+			this.MaximizeBox = false;
+			this.MinimizeBox = false;
+			this.Name = "C_SelectSecurityForm";
+			this.ShowInTaskbar = false;
+			this.StartPosition = System.Windows.Forms.FormStartPosition.CenterParent;
+			this.Text = "Wertpapier auswählen";
+			this.Load += new System.EventHandler(this.C_SelectSecurityForm_Load);
+			this.m_ListViewPanel.ResumeLayout(false);
+			this.ResumeLayout(false);
+
+		}
+		#endregion
+
+		private void SecuritiesListView_DoubleClick(object sender, System.EventArgs e)
+		{	// Same as OK-Button
+			OK_Button_Click(sender, e);
+			this.Close();
+		}
+		private void OK_Button_Click(object sender, System.EventArgs e)
+		{
+			if (1 == this.m_SecuritiesListView.SelectedItems.Count)
+			{	//  There is exaclty one selected
+				C_SecurityAndTradingActions rItem = this.m_SecuritiesListView.SelectedItems[0].Tag as
+					C_SecurityAndTradingActions;
+				this.mi_SelectedSecurityIndex = this.mr_Securities.IndexOf(rItem);
+			}
+		}
+		private void SecuritiesListView_ColumnClick(object sender, System.Windows.Forms.ColumnClickEventArgs e)
+		{
+			if(e.Column == this.m_SymbolColumnHeader.Index)
+			{
+				if(E_CompareSecurity.Compare_Symbol == this.m_SecuritySorter.GetCompare())
+				{
+					this.m_SecuritySorter.SetCompareAscending(!(this.m_SecuritySorter.GetCompareAscending()));
+				}
+				else
+				{
+					this.m_SecuritySorter.SetCompare(E_CompareSecurity.Compare_Symbol);
+				}
+			}
+			else if(e.Column == this.m_NameColumnHeader.Index)
+			{
+				if(this.m_SecuritySorter.GetCompare() == E_CompareSecurity.Compare_Name)
+				{
+					this.m_SecuritySorter.SetCompareAscending(!(this.m_SecuritySorter.GetCompareAscending()));
+				}
+				else
+				{
+					this.m_SecuritySorter.SetCompare(E_CompareSecurity.Compare_Name);
+				}
+			}
+			else if(e.Column == this.m_MarketColumnHeader.Index)
+			{
+				if(this.m_SecuritySorter.GetCompare() == E_CompareSecurity.Compare_Market)
+				{
+					this.m_SecuritySorter.SetCompareAscending(!(this.m_SecuritySorter.GetCompareAscending()));
+				}
+				else
+				{
+					this.m_SecuritySorter.SetCompare(E_CompareSecurity.Compare_Market);
+				}
+			}
+			this.SetSecurityColumsAndSortSecurities();
+		}
+		private void C_SelectSecurityForm_Load(object sender, System.EventArgs e)
+		{
+			this.m_SecuritiesListView.BeginUpdate();
+
+			foreach (C_SecurityAndTradingActions rItem in this.mr_Securities)
+			{
+				this.InsertSecurity(rItem);
+			}
+			this.m_SecuritiesListView.ListViewItemSorter = this.m_SecuritySorter;
+			this.SetSecurityColumsAndSortSecurities();
+
+			this.m_SecuritiesListView.EndUpdate();
+		}
+	}
+
+	/////////////////////////////////////////////////////////////////////////////
+	// C_SecurityTaiPan3-Klasse
+	/////////////////////////////////////////////////////////////////////////////
+	internal sealed class C_SecurityTaiPan3 : C_Security
+	{
+		#region C_SecurityTaiPan3
+		public C_SecurityTaiPan3(C_Market rMarket_, string Symbol_, string Name_) : base (rMarket_, Symbol_.TrimStart(), Name_){}
+
+		public static int FindEqualOrGreater(double[] dTaiPanQuotes_, int iDate_)
+		{	// dTaiPanQuotes_ has alternative a double with the date and a double with the quote
+			if (dTaiPanQuotes_ == null)
+			{
+				return 0;
+			}
+			int lo = 0;
+			int hi = dTaiPanQuotes_.Length / 2 - 1;
+			while (lo <= hi) 
+			{
+				int mid = (lo + hi)/2;
+				int cmp = iDate_ - (int) dTaiPanQuotes_[mid * 2];
+
+				if (cmp == 0)
+				{
+					return mid;
+				}
+				else if(cmp < 0)
+				{
+					hi = mid - 1;
+				}
+				else
+				{
+					lo = mid + 1;
+				}
+			}
+
+			return lo;
+		}
+
+		internal override C_Quotes	GetQuotes()
+		{
+			// The quote-values for open, high, low, close, volume alternative store the date and the quote and
+			//	might have different dates, we determine the interval where the date of each Quote IsValid.
+
+			int iMinDate = System.Int32.MaxValue;
+			int iMaxDate = System.Int32.MinValue;
+			C_QuotesSourceTaiPan3	pSource = (C_QuotesSourceTaiPan3) C_QuotesSource.GetQuotesSource();
+
+			// Find the min and max-dates of all quotes:
+			double[]	dTaiPanOpen = pSource.GetKurse(m_Symbol, TPAccessLib.Kurstyp.kuOpen);
+			int			iTaiPanOpenCount = (null == dTaiPanOpen) ? 0 : dTaiPanOpen.Length / 2;
+			if (iTaiPanOpenCount > 0)
+			{
+				if(dTaiPanOpen[0] < iMinDate)
+				{
+					iMinDate = (int)dTaiPanOpen[0];
+				}
+				if(dTaiPanOpen[(iTaiPanOpenCount - 1) * 2] > iMaxDate)
+				{
+					iMaxDate = (int)dTaiPanOpen[(iTaiPanOpenCount - 1) * 2];
+				}
+			}
+
+			double[]	dTaiPanHigh = pSource.GetKurse(m_Symbol, TPAccessLib.Kurstyp.kuHigh);
+			int			iTaiPanHighCount = (null == dTaiPanHigh) ? 0 : dTaiPanHigh.Length / 2;
+			if (iTaiPanHighCount > 0)
+			{
+				if(dTaiPanHigh[0] < iMinDate)
+				{
+					iMinDate = (int)dTaiPanHigh[0];
+				}
+				if(dTaiPanHigh[(iTaiPanHighCount - 1) * 2] > iMaxDate)
+				{
+					iMaxDate = (int)dTaiPanHigh[(iTaiPanHighCount - 1) * 2];
+				}
+			}
+
+			double[]	dTaiPanLow = pSource.GetKurse(m_Symbol, TPAccessLib.Kurstyp.kuLow);
+			int			iTaiPanLowCount = (null == dTaiPanLow) ? 0 : dTaiPanLow.Length / 2;
+			if (iTaiPanLowCount > 0)
+			{
+				if(dTaiPanLow[0] < iMinDate)
+				{
+					iMinDate = (int)dTaiPanLow[0];
+				}
+				if(dTaiPanLow[(iTaiPanLowCount - 1) * 2] > iMaxDate)
+				{
+					iMaxDate = (int)dTaiPanLow[(iTaiPanLowCount - 1) * 2];
+				}
+			}
+
+			double[]	dTaiPanVolume = pSource.GetKurse(m_Symbol, TPAccessLib.Kurstyp.kuVolume);
+			int			iTaiPanVolumeCount = (null == dTaiPanVolume) ? 0 : dTaiPanVolume.Length / 2;
+			if (iTaiPanVolumeCount > 0)
+			{
+				if(dTaiPanVolume[0] < iMinDate)
+				{
+					iMinDate = (int)dTaiPanVolume[0];
+				}
+				if(dTaiPanVolume[(iTaiPanVolumeCount - 1) * 2] > iMaxDate)
+				{
+					iMaxDate = (int)dTaiPanVolume[(iTaiPanVolumeCount - 1) * 2];
+				}
+			}
+
+			double[]	dTaiPanClose = pSource.GetKurse(m_Symbol, TPAccessLib.Kurstyp.kuClose);
+			int			iTaiPanCloseCount = (null == dTaiPanClose) ? 0 : dTaiPanClose.Length / 2;
+			if (iTaiPanCloseCount > 0)
+			{
+				if(dTaiPanClose[0] < iMinDate)
+				{
+					iMinDate = (int)dTaiPanClose[0];
+				}
+				if(dTaiPanClose[(iTaiPanCloseCount - 1) * 2] > iMaxDate)
+				{
+					iMaxDate = (int)dTaiPanClose[(iTaiPanCloseCount - 1) * 2];
+				}
+			}
+
+			// Only allocate the part of the historical data the user wants to display:
+			int iMinDate2 = (int)C_Date.Int2DateTime(this.GetQuotesFrom()).ToOADate();
+			if(iMinDate > iMinDate2)
+			{
+				iMinDate2 = iMinDate;
+			}
+			int iQuoteCount = iMaxDate - iMinDate2 + 1;
+			if(iQuoteCount <= 0)
+			{
+				iQuoteCount = 0;
+			}
+			S_Quote[] pQuotes = new S_Quote[iQuoteCount];
+			for(int i = 0; i < iQuoteCount; i++)
+			{
+				pQuotes[i].mb_Valid = false;
+				pQuotes[i].md_Open = pQuotes[i].md_High = pQuotes[i].md_Low = pQuotes[i].md_Volume = 
+					pQuotes[i].md_Close = System.Double.NaN;
+			}
+
+			// Assign the S_Quote-array:
+			for (int i = FindEqualOrGreater(dTaiPanOpen, iMinDate2); i < iTaiPanOpenCount; i++)
+			{
+				int iDate = (int)dTaiPanOpen[i * 2];
+				int iIndex = iDate - iMinDate2;
+				pQuotes[iIndex].mb_Valid = true;
+				pQuotes[iIndex].md_Open = dTaiPanOpen[i * 2 + 1];
+			}
+			for (int i = FindEqualOrGreater(dTaiPanHigh, iMinDate2); i < iTaiPanHighCount; i++)
+			{
+				int iDate = (int)dTaiPanHigh[i * 2];
+				int iIndex = iDate - iMinDate2;
+				pQuotes[iIndex].mb_Valid = true;
+				pQuotes[iIndex].md_High = dTaiPanHigh[i * 2 + 1];
+			}
+			for (int i = FindEqualOrGreater(dTaiPanLow, iMinDate2); i < iTaiPanLowCount; i++)
+			{
+				int iDate = (int)dTaiPanLow[i * 2];
+				int iIndex = iDate - iMinDate2;
+				pQuotes[iIndex].mb_Valid = true;
+				pQuotes[iIndex].md_Low = dTaiPanLow[i * 2 + 1];
+			}
+			for (int i = FindEqualOrGreater(dTaiPanClose, iMinDate2); i < iTaiPanCloseCount; i++)
+			{
+				int iDate = (int)dTaiPanClose[i * 2];
+				int iIndex = iDate - iMinDate2;
+				pQuotes[iIndex].mb_Valid = true;
+				pQuotes[iIndex].md_Close = dTaiPanClose[i * 2 + 1];
+			}
+			for (int i = FindEqualOrGreater(dTaiPanVolume, iMinDate2); i < iTaiPanVolumeCount; i++)
+			{
+				int iDate = (int)dTaiPanVolume[i * 2];
+				int iIndex = iDate - iMinDate2;
+				pQuotes[iIndex].mb_Valid = true;
+				pQuotes[iIndex].md_Volume = dTaiPanVolume[i * 2 + 1];
+			}
+
+			// Count the valid entries:
+			int iValidCount = 0;
+			if(pQuotes.Length >= 1)
+			{
+				iValidCount = pQuotes[0].mb_Valid ? 1 : 0;
+				for(int i = 1; i < pQuotes.Length; i++)
+				{
+					if (pQuotes[i].mb_Valid)
+					{
+						iValidCount++;
+					}
+				}
+			}
+
+			// Copy the entries:
+			C_Quotes		pSecurityQuotes		= new C_Quotes(iValidCount);
+			C_DateArray		pDateArray			= pSecurityQuotes.DateArray;
+			C_IndicatorValues pOpenArray		= pSecurityQuotes.OpenArray;
+			C_IndicatorValues pLowArray			= pSecurityQuotes.LowArray;
+			C_IndicatorValues pHighArray		= pSecurityQuotes.HighArray;
+			C_IndicatorValues pCloseArray		= pSecurityQuotes.CloseArray;
+			C_IndicatorValues pVolumeArray		= pSecurityQuotes.VolumeArray;
+
+			int	j = 0;
+			for(int i = 0; i < pQuotes.Length; i++)
+			{
+				if (pQuotes[i].mb_Valid)
+				{
+					pDateArray[j] = C_Date.OADate2int(iMinDate2 + i);
+					pOpenArray[j] = pQuotes[i].md_Open;
+					pHighArray[j] = pQuotes[i].md_High;
+					pLowArray[j] = pQuotes[i].md_Low;
+					pVolumeArray[j] = pQuotes[i].md_Volume;
+					pCloseArray[j] = pQuotes[i].md_Close;
+					j++;
+				}
+			}
+
+			// Return:
+			return pSecurityQuotes;
+		}
+		#endregion
+	}
+	internal sealed class C_SecuritiesEnumerator : System.Collections.IEnumerator
+	{
+		private System.Collections.IDictionaryEnumerator mr_Enumerator;
+		/// <summary>
+		/// Holt das Element in der aufgelisteten Sammlung, auf das der Aufzähler aktuell verweist.
+		/// </summary>
+		public object Current
+		{
+			get	{return this.mr_Enumerator.Value;}
+		}
+		/// <summary>
+		/// Initialisiert eine neue Instanz der <see cref="C_SecuritiesEnumerator"/>-Klasse.
+		/// </summary>
+		public C_SecuritiesEnumerator(System.Collections.IDictionaryEnumerator rEnumerator_)
+		{
+			this.mr_Enumerator = rEnumerator_;
+		}
+		public bool MoveNext()
+		{
+			return this.mr_Enumerator.MoveNext();
+		}
+		public void Reset()
+		{
+			this.mr_Enumerator.Reset();
+		}
+	}
+}

@@ -1,0 +1,21 @@
+using System.Windows.Forms;
+using System.ComponentModel.Design.Serialization;
+using System.Resources;
+using System.Drawing.Text;
+using System.Drawing.Imaging;
+using System.Drawing.Drawing2D;
+
+namespace RalvoZa.Controls
+{
+	public enum E_Styles
+	{
+		Classic,
+		Solid
+	};
+
+    public enum E_BorderStyles
+    {
+        Classic,
+        None
+    };
+}

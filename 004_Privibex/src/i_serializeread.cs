@@ -1,0 +1,21 @@
+/*
+ * Declares the read calls a deserializer offers, one per primitive type plus string.
+ */
+namespace Privibex
+{
+	public interface I_SerializeRead
+	{
+		int				ReadInt();
+		uint			ReadUInt();
+		long			ReadLong();
+		ulong			ReadULong();
+		short			ReadShort();
+		ushort			ReadUShort();
+		char			ReadChar();
+		byte			ReadByte();
+		bool			ReadBoolean();
+		double			ReadDouble();
+		float			ReadFloat();
+		string			ReadString();
+	}
+}
