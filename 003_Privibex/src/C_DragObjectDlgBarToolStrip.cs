@@ -4,7 +4,6 @@
  */
 using System.Windows.Forms;
 
-using Privibex.Forms;
 
 namespace Privibex {
     class C_DragObjectDlgBarToolStrip : ToolStripControlHost {

@@ -9,6 +9,7 @@ using Antlr.Runtime.Tree;
 using System.IO;
 
 using Privibex.Resources;
+using Privibex.Controls;
 
 namespace Privibex
 {

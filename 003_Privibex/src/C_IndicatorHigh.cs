@@ -1,4 +1,3 @@
-using lanrivik;
 
 namespace Privibex
 {

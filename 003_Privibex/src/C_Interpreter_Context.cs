@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using C_RuntimeItemMap = Privibex.C_TradingSystemDataMap<Privibex.C_RuntimeItem>;
 using Privibex.Resources;
 
 namespace Privibex

@@ -420,7 +420,7 @@ namespace Privibex
         private void InitializeComponent()
             {
                 this.m_SplitterPanel = new System.Windows.Forms.Panel();
-                this.m_SourceTextBox = new RalvoZa.SourceCodeEdit.C_LineColRichTextBox();
+                this.m_SourceTextBox = new C_LineColRichTextBox();
                 this.splitter1 = new System.Windows.Forms.Splitter();
                 this.m_ErrorAndWarningsPanel = new System.Windows.Forms.Panel();
                 this.m_ErrorAndWarningsGroupBox = new System.Windows.Forms.GroupBox();

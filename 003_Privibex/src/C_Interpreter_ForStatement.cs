@@ -3,6 +3,7 @@ using System.Runtime.Serialization;
 
 using Antlr.Runtime;
 using Antlr.Runtime.Tree;
+using Privibex.Resources;
 
 namespace Privibex
 {

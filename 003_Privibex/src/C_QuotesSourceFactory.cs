@@ -13,11 +13,11 @@ namespace Privibex
       C_QuotesSource rQuotesSource = null;
       switch(C_Properties.GetProperties().GetQuotesImportFrom())
       {
-        case E_QuotesImportFrom.MetaStockV7V8:
+        case E_QuotesImportFrom.MetaStock:
           rQuotesSource = new C_QuotesSourceMetaStock();
           break;
 
-        case E_QuotesImportFrom.TaiPan3:
+        case E_QuotesImportFrom.TaiPan:
           rQuotesSource = new C_QuotesSourceTaiPan3();
           break;
 

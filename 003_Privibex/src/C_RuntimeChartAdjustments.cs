@@ -4,7 +4,6 @@ namespace Privibex
   using System.Collections.Generic;
   using System.Drawing;
   using System.Drawing.Drawing2D;
-  using SourceCodeEdit.Intellitype;
   using Privibex.Resources;
 
   internal abstract class C_RuntimeChartAdjustments : C_RuntimeItem

@@ -3,9 +3,7 @@ namespace Privibex
   using System;
   using System.Drawing;
   using System.Drawing.Drawing2D;
-  using SourceCodeEdit.Intellitype;
   using Privibex.Resources;
-  using PelnoTor;
 
   internal sealed class C_RuntimeChartAdjustmentsSignal : C_RuntimeChartAdjustments
   {

@@ -2,9 +2,7 @@ namespace Privibex
 {
   using System;
   using Microsoft.Win32;
-  using SourceCodeEdit.Intellitype;
   using Privibex.Resources;
-  using PelnoTor;
 
   internal sealed class C_RuntimeFilterExpression : C_RuntimeFilter
   {

@@ -1,7 +1,6 @@
 namespace Privibex
 {
   using System;
-  using SourceCodeEdit.Intellitype;
   using Privibex.Resources;
 
   internal sealed class C_RuntimeFilterIsNaN : C_RuntimeFilter

@@ -8,7 +8,6 @@ namespace Privibex
 
   using Privibex.Resources;
 
-  using PelnoTor;
 
   public sealed class C_RuntimeProcedureCall : C_RuntimeStatement
   {

@@ -1,4 +1,3 @@
-using EusdoniControlLibrary;
 
 #pragma warning disable 1591
 

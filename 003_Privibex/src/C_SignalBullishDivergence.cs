@@ -1,6 +1,5 @@
 using System;
 using System.Text;
-using EusdoniControlLibrary;
 
 #pragma warning disable 1591
 

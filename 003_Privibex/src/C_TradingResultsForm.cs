@@ -7,7 +7,6 @@ using System.IO;
 using System.Drawing.Printing;
 using System.Windows.Forms;
 using Privibex.Controls;
-using Privibex.Properties;
 using Privibex.Resources;
 
 namespace Privibex
@@ -570,7 +569,7 @@ namespace Privibex
       this.m_ShowChartToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
       this.m_CopyNameToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
       this.m_CopySymbolToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
-      this.m_StatusDragDropEdit = new Privibex.Controls.C_DragDropEdit();
+      this.m_StatusDragDropEdit = new C_DragDropEdit();
       this.m_ResultsListViewContextMenuStrip.SuspendLayout();
       this.SuspendLayout();
       //

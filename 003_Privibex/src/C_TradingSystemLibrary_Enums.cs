@@ -125,13 +125,6 @@ namespace Privibex
         NotEqual
     }
 
-    [Serializable]
-    internal enum E_CompareSecurity
-    {
-        Compare_Symbol,
-        Compare_Name,
-        Compare_Market
-    }
     /// <summary> Environment identifier of functions or indicator </summary>
     public enum E_FunctionEnvironment
     {

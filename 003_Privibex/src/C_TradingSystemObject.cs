@@ -8,7 +8,6 @@ using System.Runtime.Serialization;
 
 using Antlr.Runtime;
 using Antlr.Runtime.Tree;
-using Antlr.Runtime.Collections;
 
 namespace Privibex
 {

@@ -10,7 +10,6 @@ using Antlr.Runtime.Tree;
 
 using Privibex.Controls;
 using Privibex.Resources;
-using RalvoZa.Serialize;
 #endregion
 
 

@@ -1,14 +1,6 @@
 using Microsoft.VisualBasic;
-using RalvoZa.Application;
-using RalvoZa.Application.Interface;
-using RalvoZa.Data;
-using RalvoZa.Lime;
-using RalvoZa.Win;
-using RalvoZa.Win.UNBs;
 using System.Data.Common;
 using System.Windows.Forms;
-using Eusdoni.Parser;
-using Eusdoni.Forms;
 using Antlr.Runtime;
 
 namespace Privibex {

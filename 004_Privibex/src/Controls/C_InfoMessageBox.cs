@@ -209,7 +209,7 @@ public class C_InfoMessageBox : System.Windows.Forms.Form
         this.m_OK_Button = new System.Windows.Forms.Button();
         this.m_CancelButton = new System.Windows.Forms.Button();
         this.m_DoNotDisplayThisMessageAgainCheckBox = new System.Windows.Forms.CheckBox();
-        this.m_MessageDragDropEdit = new Privibex.Controls.C_DragDropEdit();
+        this.m_MessageDragDropEdit = new C_DragDropEdit();
         this.SuspendLayout();
         // 
         // m_IconPictureBox
