@@ -205,7 +205,7 @@ namespace Privibex
         {
             if (mp_DepotIndicator == null)
             {
-                int[] pDateArray = rIndicatorSource_.GetDateArray();
+                C_DateArray pDateArray = rIndicatorSource_.GetDateArray();
                 mp_DepotIndicator = new C_IndicatorValues(pDateArray.Length);
             }
             return mp_DepotIndicator;

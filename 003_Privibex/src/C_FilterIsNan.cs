@@ -35,7 +35,7 @@ namespace Privibex {
 			var pExp_0 = ast_.GetChild(0)!;
 			// The first argument is parsed before the count is checked, so errors inside it are
 			// reported before any extra-argument error.
-			m_Value.SetValue(C_ValueFactory.CreateNumericFromAST(pExp_0, rParser_));
+			m_Value.SetValue(C_ValueFactory.CreateNumericFromAST(pExp_0, rParser_, true));
 			if (ast_.ChildCount > 1) {
 				ITree pExpTooMuch = ast_.GetChild(1)!;
 				sMsg = string.Format(C_RM.GetString("IDS_TOO_MUCH_PARAMETER"), ast_.Text);

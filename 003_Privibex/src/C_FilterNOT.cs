@@ -21,7 +21,7 @@ namespace Privibex {
 			// The operand is the next sibling of the NOT node in its parent, not a child of the
 			// node itself.
 			var pExp = ast_.Parent.GetChild(ast_.ChildIndex + 1);
-			m_Filter.SetValue(C_ValueFactory.CreateBoolFromAST(pExp, rParser_));
+			m_Filter.SetValue(C_ValueFactory.CreateBoolFromAST(pExp, rParser_, true));
 		}
 
 		/*

@@ -99,7 +99,14 @@ namespace Privibex
         SignalTyp,
 
         /// <summary> A string variable</summary>
-        StringTyp
+        StringTyp,
+
+        /// <summary> Kinds without a value type of their own</summary>
+        NoTyp,
+        VariableTyp,
+        VarTyp,
+        InterpreterTyp,
+        ConstTyp
     }
     /// <summary> Used to specify the kind of signal</summary>
     [Serializable]

@@ -20,6 +20,13 @@ namespace Privibex
     [Serializable]
     abstract class C_TradingSystemItemList : ISerializable, IEnumerable
     {
+        /// <summary> Levels passed to Append </summary>
+        internal static class E_FindMode
+        {
+            /// <summary> An item added by the user </summary>
+            internal const int Add = 1;
+        }
+
         #region  Fields
 
         private List<C_TradingSystemItem> m_DragItemList;
@@ -264,6 +271,13 @@ namespace Privibex
     [Serializable]
     public abstract class C_TradingSystemItem : ISerializable, IComparable
     {
+        /// <summary> Levels passed to Dispose </summary>
+        internal static class E_DisposeAction
+        {
+            /// <summary> An item that no parent holds (a clone): its deletion changes no view </summary>
+            internal const int IgnoreFromParent = 2;
+        }
+
         #region  Fields
 
         static ArrayList m_EmptyEditors = new ArrayList();

@@ -14,6 +14,11 @@ namespace Privibex.Controls
     {
         OboveChild          = 0,
         UnderChild          = 1,
-        OnItem              = 2
+        OnItem              = 2,
+
+        // The same three positions under the names the tree controls and items use
+        Before = OboveChild, Top = OboveChild, DD_BEFORE = OboveChild, E_ABOVE = OboveChild, Left = OboveChild,
+        After = UnderChild, Below = UnderChild, DD_AFTER = UnderChild, E_UNDER = UnderChild, Right = UnderChild,
+        Into = OnItem, Child = OnItem, DD_INSIDE = OnItem
     }
 }
