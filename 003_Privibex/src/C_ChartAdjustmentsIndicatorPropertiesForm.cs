@@ -223,7 +223,7 @@ namespace Privibex
 				{
 					m_Clone.GetIndicator().UnRegisterForUpdate(this);
 					
-					m_Clone.Dispose(true);
+					m_Clone.Dispose(C_TradingSystemItem.E_DisposeAction.IgnoreFromParent);
 				}
 			}
 			

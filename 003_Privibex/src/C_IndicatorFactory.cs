@@ -78,10 +78,10 @@ namespace Privibex
 
             if (!C_Properties.GetProperties().GlobalItemsDirectorySet)
             {
-                if (C_Properties.CreateAppDataEusdoniFolder() == null)
+                if (C_Properties.CreateAppDataPrivibexFolder() == null)
                 {
                     mb_SaveGlobalCustomItems = false;
-                    C_Properties.GetProperties().SetGlobalItemsDirectory(C_Properties.AppDataEusdoniFolderName());
+                    C_Properties.GetProperties().SetGlobalItemsDirectory(C_Properties.AppDataPrivibexFolderName());
                     mb_SaveGlobalCustomItems = true;
                     return;
                 }

@@ -74,7 +74,7 @@ namespace Privibex
 			m_SourceTextBox.Text = (mr_TradingSystemItem.GetInterpreterText());
 
 			m_SourceTextBox.SetLineColChangedReceiver(this);
-			m_SourceTextBox.RichTextBox.Document.DocumentChanged += new Document.D_DocumentEventHandler(m_SourceTextBox_TextChanged);
+			m_SourceTextBox.RichTextBox.Document.DocumentChanged += new RalvoZa.SourceCodeEdit.Document.D_DocumentEventHandler(m_SourceTextBox_TextChanged);
 
 			m_ErrorsAndWarningsListBox.SetLineColReciver(m_SourceTextBox);
 

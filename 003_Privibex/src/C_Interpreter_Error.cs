@@ -171,7 +171,7 @@ namespace Privibex
 			string rTokenNameString;
 
 			switch (tokenType_) {
-				case Antlr.Runtime.Token.EOF :            rTokenNameString = "eof";                             break; //	#  0
+				case Antlr.Runtime.TokenTypes.EndOfFile :            rTokenNameString = "eof";                             break; //	#  0
 				case AmiBrokerSyntaxParser.VAR :          rTokenNameString = "var";                             break; //	#  4
 				case AmiBrokerSyntaxParser.INTEGER :      rTokenNameString = "integer";                         break; //	#  5
 				case AmiBrokerSyntaxParser.BOOLEAN :      rTokenNameString = "boolean";                         break; //	#  6
@@ -234,7 +234,7 @@ namespace Privibex
 				UnwantedTokenException rUnwantedTokenException = (UnwantedTokenException) rEx_;
 
 				string rExpectedTokenName = C_RM.GetString("IDS_UNKNOWN");
-				if (rUnwantedTokenException.Expecting == Token.EOF)
+				if (rUnwantedTokenException.Expecting == TokenTypes.EndOfFile)
 					rExpectedTokenName = "EOF";
 				else
 					rExpectedTokenName = C_Interpreter_Error.TokenName(rUnwantedTokenException.Expecting);
@@ -248,7 +248,7 @@ namespace Privibex
 				MissingTokenException rMissingTokenException = (MissingTokenException) rEx_;
 
 				string rExpectedTokenName = C_RM.GetString("IDS_UNKNOWN");
-				if (rMissingTokenException.Expecting == Token.EOF)
+				if (rMissingTokenException.Expecting == TokenTypes.EndOfFile)
 					rExpectedTokenName = "EOF";
 				else
 					rExpectedTokenName = C_Interpreter_Error.TokenName(rMissingTokenException.Expecting);
@@ -262,7 +262,7 @@ namespace Privibex
 				MismatchedTokenException rMismatchedTokenException = (MismatchedTokenException) rEx_;
 
 				string rExpectedTokenName = C_RM.GetString("IDS_UNKNOWN");
-				if (rMismatchedTokenException.Expecting == Token.EOF)
+				if (rMismatchedTokenException.Expecting == TokenTypes.EndOfFile)
 					rExpectedTokenName = "EOF";
 				else
 					rExpectedTokenName = TokenName(rMismatchedTokenException.Expecting);
@@ -275,10 +275,10 @@ namespace Privibex
 			} else if (rEx_ is Antlr.Runtime.MismatchedTreeNodeException) {
 				MismatchedTreeNodeException rMismatchedTreeNodeException = (MismatchedTreeNodeException) rEx_;
 				string rExpectedTokenName = C_RM.GetString("IDS_UNKNOWN");
-				if (rMismatchedTreeNodeException.expecting == Token.EOF)
+				if (rMismatchedTreeNodeException.Expecting == TokenTypes.EndOfFile)
 					rExpectedTokenName = "EOF";
 				else
-					rExpectedTokenName = TokenName(rMismatchedTreeNodeException.expecting);
+					rExpectedTokenName = TokenName(rMismatchedTreeNodeException.Expecting);
 
 				rMessageString = "mismatched tree node: " + ( rMismatchedTreeNodeException.Node != null ? rMismatchedTreeNodeException.Node : "" ) + " expecting " + rExpectedTokenName;
 			} else if (rEx_ is Antlr.Runtime.NoViableAltException) {
@@ -293,16 +293,16 @@ namespace Privibex
 				MismatchedSetException rMismatchedSetException = (MismatchedSetException) rEx_;
 
 				rMessageString = C_RM.GetString("IDS_MISMATCHED_INPUT") + " " + GetTokenErrorDisplay(rEx_.Token);
-				if (rMismatchedSetException.expecting != null)
-					rMessageString = rMessageString + " " + C_RM.GetString("IDS_EXPECTING_SET") + " " + rMismatchedSetException.expecting;
+				if (rMismatchedSetException.Expecting != null)
+					rMessageString = rMessageString + " " + C_RM.GetString("IDS_EXPECTING_SET") + " " + rMismatchedSetException.Expecting;
 			} else if (rEx_ is Antlr.Runtime.MismatchedNotSetException) {
 				MismatchedNotSetException rMismatchedNotSetException = (MismatchedNotSetException) rEx_;
 
-				rMessageString = C_RM.GetString("IDS_MISMATCHED_INPUT") + " " + GetTokenErrorDisplay(rEx_.Token) + " " + C_RM.GetString("IDS_EXPECTING_SET") + " " + rMismatchedNotSetException.expecting;
+				rMessageString = C_RM.GetString("IDS_MISMATCHED_INPUT") + " " + GetTokenErrorDisplay(rEx_.Token) + " " + C_RM.GetString("IDS_EXPECTING_SET") + " " + rMismatchedNotSetException.Expecting;
 			} else if (rEx_ is Antlr.Runtime.FailedPredicateException) {
 				FailedPredicateException rFailedPredicateException = (FailedPredicateException) rEx_;
 
-				rMessageString = "rule " + rFailedPredicateException.ruleName + " failed predicate: {" + rFailedPredicateException.predicateText + "}?";
+				rMessageString = "rule " + rFailedPredicateException.RuleName + " failed predicate: {" + rFailedPredicateException.PredicateText + "}?";
 			}
 
 			m_ErrorText = rMessageString;
@@ -311,7 +311,7 @@ namespace Privibex
 		public string GetTokenErrorDisplay(IToken t) {
 			string s = t.Text;
 			if ( s == null ) {
-				if ( t.Type == Token.EOF ) {
+				if ( t.Type == TokenTypes.EndOfFile ) {
 					s = "<EOF>";
 				}
 				else {

@@ -877,26 +877,26 @@ internal class C_MainForm : Form
             m_ViewTestViewToolStripMenuItem.Available = false;
 
         #region with button
-        this.m_FileSaveMenuItemWithButton = new C_ToolStripMenuItemWithButton(this.m_FileSaveToolStripMenuItem, this.m_FileSaveToolStripButton, null);
-        this.m_FileSaveAsMenuItemWithButton = new C_ToolStripMenuItemWithButton(this.m_FileSaveAsToolStripMenuItem, null);
-        this.m_FileCloseMenuItemWithButton = new C_ToolStripMenuItemWithButton(this.m_FileCloseToolStripMenuItem, null);
-        this.m_FileCloneMenuItemWithButton = new C_ToolStripMenuItemWithButton(this.m_FileCloneToolStripMenuItem, null);
-        this.m_StartTestMenuItemWithButton = new C_ToolStripMenuItemWithButton(this.m_TradingSystemStartTestToolStripMenuItem, this.m_TradingSystemStartTestToolStripButton, null);
-        this.m_AbortTestMenuItemWithButton = new C_ToolStripMenuItemWithButton(this.m_TradingSystemAbortTestToolStripMenuItem, this.m_TradingSystemAbortTestToolStripButton, null);
-        this.m_ResultsMenuItemWithButton = new C_ToolStripMenuItemWithButton(this.m_TradingSystemResultsToolStripMenuItem, this.m_TradingSystemResultsToolStripButton, null);
-        this.m_ChartMenuItemWithButton = new C_ToolStripMenuItemWithButton(this.m_TradingSystemChartToolStripMenuItem, this.m_TradingSystemChartToolStripButton, null);
-        this.m_EditDeleteMenuItemWithButton = new C_ToolStripMenuItemWithButton(this.m_EditDeleteToolStripMenuItem, this.m_EditDeleteToolStripButton, null);
-        this.m_EditInsertMenuItemWithButton = new C_ToolStripMenuItemWithButton(this.m_EditNewItemToolStripMenuItem, null);
-        this.m_EditDeleteAllMenuItemWithButton = new C_ToolStripMenuItemWithButton(this.m_EditDeleteAllToolStripMenuItem, null);
-        this.m_EditCutMenuItemWithButton = new C_ToolStripMenuItemWithButton(this.m_EditCutToolStripMenuItem, this.m_EditCutToolStripButton, null);
-        this.m_EditCopyMenuItemWithButton = new C_ToolStripMenuItemWithButton(this.m_EditCopyToolStripMenuItem, this.m_EditCopyToolStripButton, null);
-        this.m_EditPasteMenuItemWithButton = new C_ToolStripMenuItemWithButton(this.m_EditPasteToolStripMenuItem, this.m_EditPasteToolStripButton, null);
-        this.m_EditSelectAllMenuItemWithButton = new C_ToolStripMenuItemWithButton(this.m_EditSelectAllToolStripMenuItem, null);
-        this.m_EditPropertiesMenuItemWithButton = new C_ToolStripMenuItemWithButton(this.m_EditPropertiesToolStripMenuItem, null);
-        this.m_TradingSystemMenuItemWithButton = new C_ToolStripMenuItemWithButton(this.m_TradingSystemTradingSystemToolStripMenuItem, this.m_TradingSystemTradingSystemToolStripButton, null);
-        this.m_PageSetupMenuItemWithButton = new C_ToolStripMenuItemWithButton(this.m_FilePageSetupToolStripMenuItem, null);
-        this.m_PrintPreviewMenuItemWithButton = new C_ToolStripMenuItemWithButton(this.m_FilePrintPreviewToolStripMenuItem, null);
-        this.m_PrintMenuItemWithButton = new C_ToolStripMenuItemWithButton(this.m_FilePrintToolStripMenuItem, this.m_FilePrintToolStripButton, null);
+        this.m_FileSaveMenuItemWithButton = new C_ToolStripMenuItemWithButton(this.m_FileSaveToolStripMenuItem, this.m_FileSaveToolStripButton, (MenuDelegate)null);
+        this.m_FileSaveAsMenuItemWithButton = new C_ToolStripMenuItemWithButton(this.m_FileSaveAsToolStripMenuItem, (MenuDelegate)null);
+        this.m_FileCloseMenuItemWithButton = new C_ToolStripMenuItemWithButton(this.m_FileCloseToolStripMenuItem, (MenuDelegate)null);
+        this.m_FileCloneMenuItemWithButton = new C_ToolStripMenuItemWithButton(this.m_FileCloneToolStripMenuItem, (MenuDelegate)null);
+        this.m_StartTestMenuItemWithButton = new C_ToolStripMenuItemWithButton(this.m_TradingSystemStartTestToolStripMenuItem, this.m_TradingSystemStartTestToolStripButton, (MenuDelegate)null);
+        this.m_AbortTestMenuItemWithButton = new C_ToolStripMenuItemWithButton(this.m_TradingSystemAbortTestToolStripMenuItem, this.m_TradingSystemAbortTestToolStripButton, (MenuDelegate)null);
+        this.m_ResultsMenuItemWithButton = new C_ToolStripMenuItemWithButton(this.m_TradingSystemResultsToolStripMenuItem, this.m_TradingSystemResultsToolStripButton, (MenuDelegate)null);
+        this.m_ChartMenuItemWithButton = new C_ToolStripMenuItemWithButton(this.m_TradingSystemChartToolStripMenuItem, this.m_TradingSystemChartToolStripButton, (MenuDelegate)null);
+        this.m_EditDeleteMenuItemWithButton = new C_ToolStripMenuItemWithButton(this.m_EditDeleteToolStripMenuItem, this.m_EditDeleteToolStripButton, (MenuDelegate)null);
+        this.m_EditInsertMenuItemWithButton = new C_ToolStripMenuItemWithButton(this.m_EditNewItemToolStripMenuItem, (MenuDelegate)null);
+        this.m_EditDeleteAllMenuItemWithButton = new C_ToolStripMenuItemWithButton(this.m_EditDeleteAllToolStripMenuItem, (MenuDelegate)null);
+        this.m_EditCutMenuItemWithButton = new C_ToolStripMenuItemWithButton(this.m_EditCutToolStripMenuItem, this.m_EditCutToolStripButton, (MenuDelegate)null);
+        this.m_EditCopyMenuItemWithButton = new C_ToolStripMenuItemWithButton(this.m_EditCopyToolStripMenuItem, this.m_EditCopyToolStripButton, (MenuDelegate)null);
+        this.m_EditPasteMenuItemWithButton = new C_ToolStripMenuItemWithButton(this.m_EditPasteToolStripMenuItem, this.m_EditPasteToolStripButton, (MenuDelegate)null);
+        this.m_EditSelectAllMenuItemWithButton = new C_ToolStripMenuItemWithButton(this.m_EditSelectAllToolStripMenuItem, (MenuDelegate)null);
+        this.m_EditPropertiesMenuItemWithButton = new C_ToolStripMenuItemWithButton(this.m_EditPropertiesToolStripMenuItem, (MenuDelegate)null);
+        this.m_TradingSystemMenuItemWithButton = new C_ToolStripMenuItemWithButton(this.m_TradingSystemTradingSystemToolStripMenuItem, this.m_TradingSystemTradingSystemToolStripButton, (MenuDelegate)null);
+        this.m_PageSetupMenuItemWithButton = new C_ToolStripMenuItemWithButton(this.m_FilePageSetupToolStripMenuItem, (MenuDelegate)null);
+        this.m_PrintPreviewMenuItemWithButton = new C_ToolStripMenuItemWithButton(this.m_FilePrintPreviewToolStripMenuItem, (MenuDelegate)null);
+        this.m_PrintMenuItemWithButton = new C_ToolStripMenuItemWithButton(this.m_FilePrintToolStripMenuItem, this.m_FilePrintToolStripButton, (MenuDelegate)null);
         #endregion
 
         this.m_FileToolStripMenuItem.DropDownOpening += new System.EventHandler(this.m_FileMenu_Popup);

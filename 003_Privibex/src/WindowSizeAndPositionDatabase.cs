@@ -36,7 +36,7 @@ namespace Privibex
 		private void LoadDatabase()
 		{
 			string sFileName;
-			sFileName = Environment.GetFolderPath( Environment.SpecialFolder.ApplicationData ) +  @"\Eusdoni\Privibex.wdb";
+			sFileName = Environment.GetFolderPath( Environment.SpecialFolder.ApplicationData ) +  @"\Privibex\Eusdoni.wdb";
 			if( !File.Exists( sFileName ) )
 			{
 				sFileName = Application.StartupPath +  @"\Eusdoni.wdb";

@@ -10,12 +10,14 @@ namespace RalvoZa.Controls
 	public enum E_Styles
 	{
 		Classic,
-		Solid
+		Solid,
+		SUN_VALLEY
 	};
 
     public enum E_BorderStyles
     {
         Classic,
-        None
+        None,
+        FLAT
     };
 }
