@@ -347,7 +347,7 @@ namespace Privibex
 			// 
 			// m_EditCutToolStripMenuItem
 			// 
-			this.m_EditCutToolStripMenuItem.Image = Privibex.EditCut;
+			this.m_EditCutToolStripMenuItem.Image = global::Privibex.Eusdoni.EditCut;
 			this.m_EditCutToolStripMenuItem.Name = "m_EditCutToolStripMenuItem";
 			this.m_EditCutToolStripMenuItem.ShortcutKeys = ((System.Windows.Forms.Keys)((System.Windows.Forms.Keys.Control | System.Windows.Forms.Keys.X)));
 			this.m_EditCutToolStripMenuItem.Size = new System.Drawing.Size(189, 22);
@@ -356,7 +356,7 @@ namespace Privibex
 			// 
 			// m_EditCopyToolStripMenuItem
 			// 
-			this.m_EditCopyToolStripMenuItem.Image = Privibex.EditCopy;
+			this.m_EditCopyToolStripMenuItem.Image = global::Privibex.Eusdoni.EditCopy;
 			this.m_EditCopyToolStripMenuItem.Name = "m_EditCopyToolStripMenuItem";
 			this.m_EditCopyToolStripMenuItem.ShortcutKeys = ((System.Windows.Forms.Keys)((System.Windows.Forms.Keys.Control | System.Windows.Forms.Keys.C)));
 			this.m_EditCopyToolStripMenuItem.Size = new System.Drawing.Size(189, 22);
@@ -365,7 +365,7 @@ namespace Privibex
 			// 
 			// m_EditPasteToolStripMenuItem
 			// 
-			this.m_EditPasteToolStripMenuItem.Image = Privibex.EditPaste;
+			this.m_EditPasteToolStripMenuItem.Image = global::Privibex.Eusdoni.EditPaste;
 			this.m_EditPasteToolStripMenuItem.Name = "m_EditPasteToolStripMenuItem";
 			this.m_EditPasteToolStripMenuItem.ShortcutKeys = ((System.Windows.Forms.Keys)((System.Windows.Forms.Keys.Control | System.Windows.Forms.Keys.V)));
 			this.m_EditPasteToolStripMenuItem.Size = new System.Drawing.Size(189, 22);
@@ -374,7 +374,7 @@ namespace Privibex
 			// 
 			// m_EditDeleteToolStripMenuItem
 			// 
-			this.m_EditDeleteToolStripMenuItem.Image = Privibex.EditDelete;
+			this.m_EditDeleteToolStripMenuItem.Image = global::Privibex.Eusdoni.EditDelete;
 			this.m_EditDeleteToolStripMenuItem.Name = "m_EditDeleteToolStripMenuItem";
 			this.m_EditDeleteToolStripMenuItem.ShortcutKeyDisplayString = "";
 			this.m_EditDeleteToolStripMenuItem.ShortcutKeys = System.Windows.Forms.Keys.Delete;
@@ -384,7 +384,7 @@ namespace Privibex
 			// 
 			// m_PropertiesToolStripMenuItem
 			// 
-			this.m_PropertiesToolStripMenuItem.Image = Privibex.Properties;
+			this.m_PropertiesToolStripMenuItem.Image = global::Privibex.Eusdoni.Properties;
 			this.m_PropertiesToolStripMenuItem.Name = "m_PropertiesToolStripMenuItem";
 			this.m_PropertiesToolStripMenuItem.Size = new System.Drawing.Size(189, 22);
 			this.m_PropertiesToolStripMenuItem.Text = "Eigenschaften";
@@ -397,7 +397,7 @@ namespace Privibex
 			// 
 			// m_QuotesToolStripMenuItem
 			// 
-			this.m_QuotesToolStripMenuItem.Image = Privibex.Quotes;
+			this.m_QuotesToolStripMenuItem.Image = global::Privibex.Eusdoni.Quotes;
 			this.m_QuotesToolStripMenuItem.Name = "m_QuotesToolStripMenuItem";
 			this.m_QuotesToolStripMenuItem.Size = new System.Drawing.Size(189, 22);
 			this.m_QuotesToolStripMenuItem.Text = "Kurse darstellen";
@@ -410,7 +410,7 @@ namespace Privibex
 			// 
 			// m_UpToolStripMenuItem
 			// 
-			this.m_UpToolStripMenuItem.Image = Privibex.MoveUp;
+			this.m_UpToolStripMenuItem.Image = global::Privibex.Eusdoni.MoveUp;
 			this.m_UpToolStripMenuItem.Name = "m_UpToolStripMenuItem";
 			this.m_UpToolStripMenuItem.ShortcutKeyDisplayString = "-";
 			this.m_UpToolStripMenuItem.ShortcutKeys = ((System.Windows.Forms.Keys)(((((((System.Windows.Forms.Keys.LButton | System.Windows.Forms.Keys.MButton) 
@@ -425,7 +425,7 @@ namespace Privibex
 			// 
 			// m_DownToolStripMenuItem
 			// 
-			this.m_DownToolStripMenuItem.Image = Privibex.MoveDown;
+			this.m_DownToolStripMenuItem.Image = global::Privibex.Eusdoni.MoveDown;
 			this.m_DownToolStripMenuItem.Name = "m_DownToolStripMenuItem";
 			this.m_DownToolStripMenuItem.ShortcutKeyDisplayString = "+";
 			this.m_DownToolStripMenuItem.ShortcutKeys = ((System.Windows.Forms.Keys)(((((((System.Windows.Forms.Keys.LButton | System.Windows.Forms.Keys.RButton) 
@@ -1223,7 +1223,7 @@ namespace Privibex
 			}
 			else
 			{
-				m_QuotesToolStripMenuItem.Image = Privibex.Quotes;
+				m_QuotesToolStripMenuItem.Image = global::Privibex.Eusdoni.Quotes;
 				m_QuotesToolStripMenuItem.Checked = false;
 			}
 			

@@ -1087,7 +1087,7 @@ namespace Privibex
             // 
             // m_CopyNameToolStripMenuItem
             // 
-            this.m_CopyNameToolStripMenuItem.Image = global::Privibex.Properties.Resources.EditCopy;
+            this.m_CopyNameToolStripMenuItem.Image = global::Privibex.Eusdoni.EditCopy;
             this.m_CopyNameToolStripMenuItem.Name = "m_CopyNameToolStripMenuItem";
             this.m_CopyNameToolStripMenuItem.Size = new System.Drawing.Size(163, 22);
             this.m_CopyNameToolStripMenuItem.Text = "Name kopieren";
@@ -1095,7 +1095,7 @@ namespace Privibex
             // 
             // m_CopySymbolToolStripMenuItem
             // 
-            this.m_CopySymbolToolStripMenuItem.Image = global::Privibex.Properties.Resources.EditCopy;
+            this.m_CopySymbolToolStripMenuItem.Image = global::Privibex.Eusdoni.EditCopy;
             this.m_CopySymbolToolStripMenuItem.Name = "m_CopySymbolToolStripMenuItem";
             this.m_CopySymbolToolStripMenuItem.Size = new System.Drawing.Size(163, 22);
             this.m_CopySymbolToolStripMenuItem.Text = "Symbol kopieren";

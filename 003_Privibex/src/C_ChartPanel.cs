@@ -98,7 +98,7 @@ namespace Privibex
             }
             else
             {
-                m_DrawQuotesToolStripMenuItem.Image = Properties.Resources.Quotes;
+                m_DrawQuotesToolStripMenuItem.Image = global::Privibex.Eusdoni.Quotes;
                 m_DrawQuotesToolStripMenuItem.Checked = false;
             }
             m_DrawEnterLeftToolStripMenuItem.Checked = false;
@@ -1533,21 +1533,21 @@ namespace Privibex
             // 
             // m_PropertiesToolStripMenuItem
             // 
-            this.m_PropertiesToolStripMenuItem.Image = global::Privibex.Properties.Resources.Properties;
+            this.m_PropertiesToolStripMenuItem.Image = global::Privibex.Eusdoni.Properties;
             this.m_PropertiesToolStripMenuItem.Name = "m_PropertiesToolStripMenuItem";
             this.m_PropertiesToolStripMenuItem.Size = new System.Drawing.Size(206, 22);
             this.m_PropertiesToolStripMenuItem.Text = "Eigenschaften ...";
             // 
             // m_TradingSystemToolStripMenuItem
             // 
-            this.m_TradingSystemToolStripMenuItem.Image = global::Privibex.Properties.Resources.TradingSystem;
+            this.m_TradingSystemToolStripMenuItem.Image = global::Privibex.Eusdoni.TradingSystem;
             this.m_TradingSystemToolStripMenuItem.Name = "m_TradingSystemToolStripMenuItem";
             this.m_TradingSystemToolStripMenuItem.Size = new System.Drawing.Size(206, 22);
             this.m_TradingSystemToolStripMenuItem.Text = "Handelssystem";
             // 
             // m_DeleteToolStripMenuItem
             // 
-            this.m_DeleteToolStripMenuItem.Image = global::Privibex.Properties.Resources.EditDelete;
+            this.m_DeleteToolStripMenuItem.Image = global::Privibex.Eusdoni.EditDelete;
             this.m_DeleteToolStripMenuItem.Name = "m_DeleteToolStripMenuItem";
             this.m_DeleteToolStripMenuItem.ShortcutKeys = ((Keys)(Keys.Delete));
             this.m_DeleteToolStripMenuItem.Size = new System.Drawing.Size(206, 22);
@@ -1555,7 +1555,7 @@ namespace Privibex
             // 
             // m_DrawQuotesToolStripMenuItem
             // 
-            this.m_DrawQuotesToolStripMenuItem.Image = global::Privibex.Properties.Resources.Quotes;
+            this.m_DrawQuotesToolStripMenuItem.Image = global::Privibex.Eusdoni.Quotes;
             this.m_DrawQuotesToolStripMenuItem.Name = "m_DrawQuotesToolStripMenuItem";
             this.m_DrawQuotesToolStripMenuItem.Size = new System.Drawing.Size(206, 22);
             this.m_DrawQuotesToolStripMenuItem.Text = "Kurse zeichnen";
@@ -1847,9 +1847,9 @@ namespace Privibex
                     }
 
                     ToolStripMenuItem pItem = new ToolStripMenuItem(rChartAdjustments.Name);
-                    ToolStripMenuItem pSubItemProperties = new ToolStripMenuItem(C_RM.GetString("IDS_PROPERTIES_CONTEXTMENU"), Properties.Resources.Properties, ItemPropertiesMenuItem_Click);
+                    ToolStripMenuItem pSubItemProperties = new ToolStripMenuItem(C_RM.GetString("IDS_PROPERTIES_CONTEXTMENU"), global::Privibex.Eusdoni.Properties, ItemPropertiesMenuItem_Click);
                     pSubItemProperties.Tag = i;
-                    ToolStripMenuItem pSubItemDelete = new ToolStripMenuItem(C_RM.GetString("IDM_DELETE"), Properties.Resources.EditDelete, ItemDeleteMenuItem_Click);
+                    ToolStripMenuItem pSubItemDelete = new ToolStripMenuItem(C_RM.GetString("IDM_DELETE"), global::Privibex.Eusdoni.EditDelete, ItemDeleteMenuItem_Click);
                     pSubItemDelete.Tag = i;
                     pItem.DropDownItems.Add(pSubItemProperties);
                     pItem.DropDownItems.Add(pSubItemDelete);

@@ -41,24 +41,24 @@ namespace Privibex
 			//
 			m_ContextMenu=new ContextMenuStrip();
 			m_PropertiesMenuItem=new ToolStripMenuItem(C_RM.GetString("IDS_PROPERTIES_CONTEXTMENU"),
-				C_GUIResources.FileNew, new System.EventHandler(this.Properties_Clicked));
+				global::Privibex.Eusdoni.FileNew, new System.EventHandler(this.Properties_Clicked));
 			m_NewMenuItem=new ToolStripMenuItem(C_RM.GetString("IDS_NEW_DRAG_ITEM"),null,
 				new System.EventHandler(this.New_Clicked));
 			m_NewMenuItem.ShortcutKeys=Keys.Insert;
 			m_NewMenuItem.ShowShortcutKeys=true;
-			m_DeleteMenuItem=new ToolStripMenuItem(C_RM.GetString("IDM_DELETE"),C_GUIResources.EditDelete,
+			m_DeleteMenuItem=new ToolStripMenuItem(C_RM.GetString("IDM_DELETE"),global::Privibex.Eusdoni.EditDelete,
 				new System.EventHandler(this.Delete_Clicked));
 			m_DeleteMenuItem.ShortcutKeys=Keys.Delete;
 			m_DeleteMenuItem.ShowShortcutKeys=true;
-			m_CopyMenuItem=new ToolStripMenuItem(C_RM.GetString("IDS_COPY_CONTEXTMENU"),C_GUIResources.EditCopy,
+			m_CopyMenuItem=new ToolStripMenuItem(C_RM.GetString("IDS_COPY_CONTEXTMENU"),global::Privibex.Eusdoni.EditCopy,
 				new System.EventHandler(this.Copy_Clicked));
 			m_CopyMenuItem.ShortcutKeys= Keys.Control | Keys.C;
 			m_CopyMenuItem.ShowShortcutKeys=true;
-			m_CutMenuItem=new ToolStripMenuItem(C_RM.GetString("IDS_CUT_CONTEXTMENU"),C_GUIResources.EditCut,
+			m_CutMenuItem=new ToolStripMenuItem(C_RM.GetString("IDS_CUT_CONTEXTMENU"),global::Privibex.Eusdoni.EditCut,
 				new System.EventHandler(this.Cut_Clicked));
 			m_CutMenuItem.ShortcutKeys=Keys.Control | Keys.X;
 			m_CutMenuItem.ShowShortcutKeys=true;
-			m_PasteMenuItem=new ToolStripMenuItem(C_RM.GetString("IDS_PASTE_CONTEXTMENU"),C_GUIResources.EditPaste,
+			m_PasteMenuItem=new ToolStripMenuItem(C_RM.GetString("IDS_PASTE_CONTEXTMENU"),global::Privibex.Eusdoni.EditPaste,
 				new System.EventHandler(this.Paste_Clicked));
 			m_PasteMenuItem.ShortcutKeys=Keys.Control | Keys.V;
 			m_PasteMenuItem.ShowShortcutKeys=true;

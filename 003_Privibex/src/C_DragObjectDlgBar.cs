@@ -175,7 +175,7 @@ namespace Privibex
             // 
             // m_CopyToolStripMenuItem
             // 
-            this.m_CopyToolStripMenuItem.Image = ((System.Drawing.Image)(Privibex.EditCopy));
+            this.m_CopyToolStripMenuItem.Image = ((System.Drawing.Image)(global::Privibex.Eusdoni.EditCopy));
             this.m_CopyToolStripMenuItem.Name = "m_CopyToolStripMenuItem";
             this.m_CopyToolStripMenuItem.ShortcutKeys = ((System.Windows.Forms.Keys)((System.Windows.Forms.Keys.Control | System.Windows.Forms.Keys.C)));
             this.m_CopyToolStripMenuItem.Size = new System.Drawing.Size(166, 22);

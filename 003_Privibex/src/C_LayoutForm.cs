@@ -1593,7 +1593,7 @@ namespace Privibex
             // 
             // m_ShowTradingSystemToolStripMenuItem
             // 
-            this.m_ShowTradingSystemToolStripMenuItem.Image = Privibex.TradingSystem;
+            this.m_ShowTradingSystemToolStripMenuItem.Image = global::Privibex.Eusdoni.TradingSystem;
             this.m_ShowTradingSystemToolStripMenuItem.Name = "m_ShowTradingSystemToolStripMenuItem";
             this.m_ShowTradingSystemToolStripMenuItem.Size = new System.Drawing.Size(203, 22);
             this.m_ShowTradingSystemToolStripMenuItem.Text = "Handelssystem anzeigen";
@@ -1601,7 +1601,7 @@ namespace Privibex
             // 
             // m_RemoveTradingSystemToolStripMenuItem
             // 
-            this.m_RemoveTradingSystemToolStripMenuItem.Image = Privibex.EditDelete;
+            this.m_RemoveTradingSystemToolStripMenuItem.Image = global::Privibex.Eusdoni.EditDelete;
             this.m_RemoveTradingSystemToolStripMenuItem.Name = "m_RemoveTradingSystemToolStripMenuItem";
             this.m_RemoveTradingSystemToolStripMenuItem.ShortcutKeys = System.Windows.Forms.Keys.Delete;
             this.m_RemoveTradingSystemToolStripMenuItem.Size = new System.Drawing.Size(203, 22);
@@ -1610,7 +1610,7 @@ namespace Privibex
             // 
             // m_MoveTopToolStripMenuItem
             // 
-            this.m_MoveTopToolStripMenuItem.Image = Privibex.MoveUp;
+            this.m_MoveTopToolStripMenuItem.Image = global::Privibex.Eusdoni.MoveUp;
             this.m_MoveTopToolStripMenuItem.Name = "m_MoveTopToolStripMenuItem";
             this.m_MoveTopToolStripMenuItem.ShortcutKeyDisplayString = "+";
             this.m_MoveTopToolStripMenuItem.ShortcutKeys = ((System.Windows.Forms.Keys)((((((System.Windows.Forms.Keys.LButton | System.Windows.Forms.Keys.RButton)
@@ -1625,7 +1625,7 @@ namespace Privibex
             // 
             // m_MoveBottomToolStripMenuItem
             // 
-            this.m_MoveBottomToolStripMenuItem.Image = Privibex.MoveDown;
+            this.m_MoveBottomToolStripMenuItem.Image = global::Privibex.Eusdoni.MoveDown;
             this.m_MoveBottomToolStripMenuItem.Name = "m_MoveBottomToolStripMenuItem";
             this.m_MoveBottomToolStripMenuItem.ShortcutKeyDisplayString = "-";
             this.m_MoveBottomToolStripMenuItem.ShortcutKeys = ((System.Windows.Forms.Keys)((((((System.Windows.Forms.Keys.LButton | System.Windows.Forms.Keys.MButton)
@@ -1682,7 +1682,7 @@ namespace Privibex
             // 
             // m_ShowOtherTradingSystemToolStripMenuItem
             // 
-            this.m_ShowOtherTradingSystemToolStripMenuItem.Image = Privibex.TradingSystem;
+            this.m_ShowOtherTradingSystemToolStripMenuItem.Image = global::Privibex.Eusdoni.TradingSystem;
             this.m_ShowOtherTradingSystemToolStripMenuItem.Name = "m_ShowOtherTradingSystemToolStripMenuItem";
             this.m_ShowOtherTradingSystemToolStripMenuItem.Size = new System.Drawing.Size(203, 22);
             this.m_ShowOtherTradingSystemToolStripMenuItem.Text = "Handelssystem anzeigen";

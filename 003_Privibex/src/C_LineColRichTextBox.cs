@@ -334,7 +334,7 @@ namespace Privibex
             // 
             // m_UndoToolStripMenuItem
             // 
-            this.m_UndoToolStripMenuItem.Image = global::Privibex.Undo;
+            this.m_UndoToolStripMenuItem.Image = global::Privibex.Eusdoni.Undo;
             this.m_UndoToolStripMenuItem.Name = "m_UndoToolStripMenuItem";
             this.m_UndoToolStripMenuItem.ShortcutKeys = ((System.Windows.Forms.Keys)((System.Windows.Forms.Keys.Z | System.Windows.Forms.Keys.Control)));
             this.m_UndoToolStripMenuItem.Size = new System.Drawing.Size(201, 22);
@@ -343,7 +343,7 @@ namespace Privibex
             // 
             // m_RedoToolStripMenuItem
             // 
-            this.m_RedoToolStripMenuItem.Image = global::Privibex.Redo;
+            this.m_RedoToolStripMenuItem.Image = global::Privibex.Eusdoni.Redo;
             this.m_RedoToolStripMenuItem.Name = "m_RedoToolStripMenuItem";
             this.m_RedoToolStripMenuItem.ShortcutKeys = ((System.Windows.Forms.Keys)((System.Windows.Forms.Keys.Y | System.Windows.Forms.Keys.Control)));
             this.m_RedoToolStripMenuItem.Size = new System.Drawing.Size(201, 22);
@@ -357,7 +357,7 @@ namespace Privibex
             // 
             // m_EditCutToolStripMenuItem
             // 
-            this.m_EditCutToolStripMenuItem.Image = global::Privibex.EditCut;
+            this.m_EditCutToolStripMenuItem.Image = global::Privibex.Eusdoni.EditCut;
             this.m_EditCutToolStripMenuItem.Name = "m_EditCutToolStripMenuItem";
             this.m_EditCutToolStripMenuItem.ShortcutKeys = ((System.Windows.Forms.Keys)((System.Windows.Forms.Keys.X | System.Windows.Forms.Keys.Control)));
             this.m_EditCutToolStripMenuItem.Size = new System.Drawing.Size(201, 22);
@@ -366,7 +366,7 @@ namespace Privibex
             // 
             // m_EditCopyToolStripMenuItem
             // 
-            this.m_EditCopyToolStripMenuItem.Image = global::Privibex.EditCopy;
+            this.m_EditCopyToolStripMenuItem.Image = global::Privibex.Eusdoni.EditCopy;
             this.m_EditCopyToolStripMenuItem.Name = "m_EditCopyToolStripMenuItem";
             this.m_EditCopyToolStripMenuItem.ShortcutKeys = ((System.Windows.Forms.Keys)((System.Windows.Forms.Keys.C | System.Windows.Forms.Keys.Control)));
             this.m_EditCopyToolStripMenuItem.Size = new System.Drawing.Size(201, 22);
@@ -375,7 +375,7 @@ namespace Privibex
             // 
             // m_EditPasteToolStripMenuItem
             // 
-            this.m_EditPasteToolStripMenuItem.Image = global::Privibex.EditPaste;
+            this.m_EditPasteToolStripMenuItem.Image = global::Privibex.Eusdoni.EditPaste;
             this.m_EditPasteToolStripMenuItem.Name = "m_EditPasteToolStripMenuItem";
             this.m_EditPasteToolStripMenuItem.ShortcutKeys = ((System.Windows.Forms.Keys)((System.Windows.Forms.Keys.V | System.Windows.Forms.Keys.Control)));
             this.m_EditPasteToolStripMenuItem.Size = new System.Drawing.Size(201, 22);
@@ -384,7 +384,7 @@ namespace Privibex
             // 
             // m_EditDeleteToolStripMenuItem
             // 
-            this.m_EditDeleteToolStripMenuItem.Image = global::Privibex.EditDelete;
+            this.m_EditDeleteToolStripMenuItem.Image = global::Privibex.Eusdoni.EditDelete;
             this.m_EditDeleteToolStripMenuItem.Name = "m_EditDeleteToolStripMenuItem";
             this.m_EditDeleteToolStripMenuItem.ShortcutKeys = ((System.Windows.Forms.Keys)((System.Windows.Forms.Keys.Delete)));
             this.m_EditDeleteToolStripMenuItem.Size = new System.Drawing.Size(201, 22);
@@ -401,7 +401,7 @@ namespace Privibex
             // 
             // m_EditFindToolStripMenuItem
             // 
-            this.m_EditFindToolStripMenuItem.Image = global::Privibex.Search;
+            this.m_EditFindToolStripMenuItem.Image = global::Privibex.Eusdoni.Search;
             this.m_EditFindToolStripMenuItem.Name = "m_EditFindToolStripMenuItem";
             this.m_EditFindToolStripMenuItem.ShortcutKeys = ((System.Windows.Forms.Keys)((System.Windows.Forms.Keys.F | System.Windows.Forms.Keys.Control)));
             this.m_EditFindToolStripMenuItem.Size = new System.Drawing.Size(201, 22);
@@ -410,7 +410,7 @@ namespace Privibex
             // 
             // m_EditReplaceToolStripMenuItem
             // 
-            this.m_EditReplaceToolStripMenuItem.Image = global::Privibex.ReplaceText;
+            this.m_EditReplaceToolStripMenuItem.Image = global::Privibex.Eusdoni.ReplaceText;
             this.m_EditReplaceToolStripMenuItem.Name = "m_EditReplaceToolStripMenuItem";
             this.m_EditReplaceToolStripMenuItem.ShortcutKeys = ((System.Windows.Forms.Keys)((System.Windows.Forms.Keys.R | System.Windows.Forms.Keys.Control)));
             this.m_EditReplaceToolStripMenuItem.Size = new System.Drawing.Size(201, 22);

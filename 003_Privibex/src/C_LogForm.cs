@@ -52,7 +52,7 @@ namespace Privibex
       // m_EditDeleteAllToolStripMenuItem
       // 
       this.m_EditDeleteAllToolStripMenuItem.Enabled = false;
-      this.m_EditDeleteAllToolStripMenuItem.Image = global::Privibex.Properties.Resources.EditDeleteAll;
+      this.m_EditDeleteAllToolStripMenuItem.Image = global::Privibex.Eusdoni.EditDeleteAll;
       this.m_EditDeleteAllToolStripMenuItem.MergeAction = System.Windows.Forms.MergeAction.Replace;
       this.m_EditDeleteAllToolStripMenuItem.Name = "m_EditDeleteAllToolStripMenuItem";
       this.m_EditDeleteAllToolStripMenuItem.Size = new System.Drawing.Size(152, 22);

@@ -411,7 +411,7 @@ namespace Privibex
             // 
             // m_DeleteMenuItem
             // 
-            this.m_DeleteMenuItem.Image = Privibex.EditDelete;
+            this.m_DeleteMenuItem.Image = global::Privibex.Eusdoni.EditDelete;
             this.m_DeleteMenuItem.Name = "m_DeleteMenuItem";
             this.m_DeleteMenuItem.ShortcutKeys = System.Windows.Forms.Keys.Delete;
             this.m_DeleteMenuItem.Size = new System.Drawing.Size(189, 22);
@@ -420,7 +420,7 @@ namespace Privibex
             // 
             // m_DeleteAllMenuItem
             // 
-            this.m_DeleteAllMenuItem.Image = Privibex.EditDeleteAll;
+            this.m_DeleteAllMenuItem.Image = global::Privibex.Eusdoni.EditDeleteAll;
             this.m_DeleteAllMenuItem.Name = "m_DeleteAllMenuItem";
             this.m_DeleteAllMenuItem.Size = new System.Drawing.Size(189, 22);
             this.m_DeleteAllMenuItem.Text = "Alles löschen";
@@ -428,7 +428,7 @@ namespace Privibex
             // 
             // m_CutMenuItem
             // 
-            this.m_CutMenuItem.Image = Privibex.EditCut;
+            this.m_CutMenuItem.Image = global::Privibex.Eusdoni.EditCut;
             this.m_CutMenuItem.Name = "m_CutMenuItem";
             this.m_CutMenuItem.ShortcutKeys = ((System.Windows.Forms.Keys)((System.Windows.Forms.Keys.X | System.Windows.Forms.Keys.Control)));
             this.m_CutMenuItem.Size = new System.Drawing.Size(189, 22);
@@ -437,7 +437,7 @@ namespace Privibex
             // 
             // m_CopyMenuItem
             // 
-            this.m_CopyMenuItem.Image = Privibex.EditCopy;
+            this.m_CopyMenuItem.Image = global::Privibex.Eusdoni.EditCopy;
             this.m_CopyMenuItem.Name = "m_CopyMenuItem";
             this.m_CopyMenuItem.ShortcutKeys = ((System.Windows.Forms.Keys)((System.Windows.Forms.Keys.C | System.Windows.Forms.Keys.Control)));
             this.m_CopyMenuItem.Size = new System.Drawing.Size(189, 22);
@@ -446,7 +446,7 @@ namespace Privibex
             // 
             // m_PasteMenuItem
             // 
-            this.m_PasteMenuItem.Image = Privibex.EditPaste;
+            this.m_PasteMenuItem.Image = global::Privibex.Eusdoni.EditPaste;
             this.m_PasteMenuItem.Name = "m_PasteMenuItem";
             this.m_PasteMenuItem.ShortcutKeys = ((System.Windows.Forms.Keys)((System.Windows.Forms.Keys.V | System.Windows.Forms.Keys.Control)));
             this.m_PasteMenuItem.Size = new System.Drawing.Size(189, 22);

@@ -43,6 +43,11 @@ namespace Privibex
 			m_TradingSystems.Add(rForm_);
 		}
 
+		public void Insert(int iIndex_, C_TradingSystemForm rForm_)
+		{
+			m_TradingSystems.Insert(iIndex_, rForm_);
+		}
+
 		public int	IndexOf(C_TradingSystemForm	rForm_)
 		{
 			for(int i=0; i<m_TradingSystems.Count; i++)

@@ -618,7 +618,7 @@ namespace Privibex
       //
       // m_ShowChartToolStripMenuItem
       //
-      this.m_ShowChartToolStripMenuItem.Image = global::Privibex.Properties.Resources.Chart;
+      this.m_ShowChartToolStripMenuItem.Image = global::Privibex.Eusdoni.Chart;
       this.m_ShowChartToolStripMenuItem.Name = "m_ShowChartToolStripMenuItem";
       this.m_ShowChartToolStripMenuItem.Size = new System.Drawing.Size(173, 22);
       this.m_ShowChartToolStripMenuItem.Text = "Im Chart anzeigen";
@@ -626,7 +626,7 @@ namespace Privibex
       //
       // m_CopyNameToolStripMenuItem
       //
-      this.m_CopyNameToolStripMenuItem.Image = global::Privibex.Properties.Resources.EditCopy;
+      this.m_CopyNameToolStripMenuItem.Image = global::Privibex.Eusdoni.EditCopy;
       this.m_CopyNameToolStripMenuItem.Name = "m_CopyNameToolStripMenuItem";
       this.m_CopyNameToolStripMenuItem.Size = new System.Drawing.Size(173, 22);
       this.m_CopyNameToolStripMenuItem.Text = "Name kopieren";
@@ -634,7 +634,7 @@ namespace Privibex
       //
       // m_CopySymbolToolStripMenuItem
       //
-      this.m_CopySymbolToolStripMenuItem.Image = global::Privibex.Properties.Resources.EditCopy;
+      this.m_CopySymbolToolStripMenuItem.Image = global::Privibex.Eusdoni.EditCopy;
       this.m_CopySymbolToolStripMenuItem.Name = "m_CopySymbolToolStripMenuItem";
       this.m_CopySymbolToolStripMenuItem.Size = new System.Drawing.Size(173, 22);
       this.m_CopySymbolToolStripMenuItem.Text = "Symbol kopieren";

@@ -40,25 +40,25 @@ namespace Privibex
             m_ContextMenu = new ContextMenuStrip();
 
             // Create the shortcut menu.
-            m_PropertiesMenuItem = new ToolStripMenuItem(C_RM.GetString("IDS_PROPERTIES_CONTEXTMENU"), Privibex.FileNew, new EventHandler(Properties_Clicked));
+            m_PropertiesMenuItem = new ToolStripMenuItem(C_RM.GetString("IDS_PROPERTIES_CONTEXTMENU"), global::Privibex.Eusdoni.FileNew, new EventHandler(Properties_Clicked));
                                    
             m_NewMenuItem        = new ToolStripMenuItem(C_RM.GetString("IDS_NEW_DRAG_ITEM"), null, new EventHandler(New_Clicked));
             m_NewMenuItem.ShortcutKeys   = Keys.Insert;
             m_NewMenuItem.ShowShortcutKeys = true;
 
-            m_DeleteMenuItem     = new ToolStripMenuItem(C_RM.GetString("IDM_DELETE"),              Privibex.EditDelete,  new EventHandler(Delete_Clicked));
+            m_DeleteMenuItem     = new ToolStripMenuItem(C_RM.GetString("IDM_DELETE"),              global::Privibex.Eusdoni.EditDelete,  new EventHandler(Delete_Clicked));
             m_DeleteMenuItem.ShortcutKeys   = Keys.Delete;
             m_DeleteMenuItem.ShowShortcutKeys = true;
 
-            m_CopyMenuItem       = new ToolStripMenuItem(C_RM.GetString("IDS_COPY_CONTEXTMENU"),    Privibex.EditCopy,    new EventHandler(Copy_Clicked));
+            m_CopyMenuItem       = new ToolStripMenuItem(C_RM.GetString("IDS_COPY_CONTEXTMENU"),    global::Privibex.Eusdoni.EditCopy,    new EventHandler(Copy_Clicked));
             m_CopyMenuItem.ShortcutKeys   = Keys.C | Keys.Control;
             m_CopyMenuItem.ShowShortcutKeys = true;
 
-            m_CutMenuItem        = new ToolStripMenuItem(C_RM.GetString("IDS_CUT_CONTEXTMENU"),     Privibex.EditCut,     new EventHandler(Cut_Clicked)); 
+            m_CutMenuItem        = new ToolStripMenuItem(C_RM.GetString("IDS_CUT_CONTEXTMENU"),     global::Privibex.Eusdoni.EditCut,     new EventHandler(Cut_Clicked)); 
             m_CutMenuItem.ShortcutKeys   = Keys.X | Keys.Control;
             m_CutMenuItem.ShowShortcutKeys = true;
 
-            m_PasteMenuItem      = new ToolStripMenuItem(C_RM.GetString("IDS_PASTE_CONTEXTMENU"),   Privibex.EditPaste,  new EventHandler(Paste_Clicked));
+            m_PasteMenuItem      = new ToolStripMenuItem(C_RM.GetString("IDS_PASTE_CONTEXTMENU"),   global::Privibex.Eusdoni.EditPaste,  new EventHandler(Paste_Clicked));
             m_PasteMenuItem.ShortcutKeys   = Keys.V | Keys.Control;
             m_PasteMenuItem.ShowShortcutKeys = true;
 

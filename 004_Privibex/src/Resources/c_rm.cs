@@ -66,6 +66,12 @@ namespace Privibex.Resources
 			return String.Format( GetString( s_ ), o_ );
 		}
 
+		// format string with the arguments in an array
+		public static string Format( string s_, object[] o_ )
+		{
+			return String.Format( GetString( s_ ), o_ );
+		}
+
 		// format string
 		public static string Format( string s_, object o1_, object o2_ )
 		{
@@ -84,7 +90,7 @@ namespace Privibex.Resources
 		private static void CreateResourceManager()
 		{
 			if( m_ResourceManager == null )
-			m_ResourceManager = new ResourceManager( "Eusdoni.Controls.Eusdoni", Assembly.GetAssembly( typeof( C_RM ) ) );
+			m_ResourceManager = new ResourceManager( "Privibex.Controls.Privibex", Assembly.GetAssembly( typeof( C_RM ) ) );
 		}
 	}
 }
