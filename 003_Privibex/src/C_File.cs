@@ -12,6 +12,26 @@ namespace Privibex
     {
     }
 
+    /// <summary>
+    /// Whether the file exists, also for a name written with backslashes or in another letter case than
+    /// on disk: Mono's MONO_IOMAP maps these when a file is opened, but not in File.Exists.
+    /// </summary>
+    public static bool Exists(string rFilename_)
+    {
+      if (System.IO.File.Exists(rFilename_))
+        return true;
+      string sPath = rFilename_.Replace('\\', System.IO.Path.DirectorySeparatorChar);
+      string sDirectory = System.IO.Path.GetDirectoryName(sPath);
+      if (string.IsNullOrEmpty(sDirectory) || !System.IO.Directory.Exists(sDirectory))
+        return false;
+      foreach (string sFile in System.IO.Directory.GetFiles(sDirectory))
+      {
+        if (string.Equals(System.IO.Path.GetFileName(sFile), System.IO.Path.GetFileName(sPath), System.StringComparison.OrdinalIgnoreCase))
+          return true;
+      }
+      return false;
+    }
+
     public System.Exception LastException
     {
       get

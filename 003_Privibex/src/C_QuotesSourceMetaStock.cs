@@ -82,8 +82,8 @@ namespace Privibex
 				}
 			}
 
-			bool	bEMasterExists	= File.Exists(lDirectoryName + "emaster");
-			bool	bXMasterExists	= File.Exists(lDirectoryName + "xmaster");
+			bool	bEMasterExists	= C_File.Exists(lDirectoryName + "emaster");
+			bool	bXMasterExists	= C_File.Exists(lDirectoryName + "xmaster");
 			C_Market pMarket		= null;
 			if(bEMasterExists || bXMasterExists)
 			{

@@ -37,7 +37,7 @@ namespace Privibex
 		{
 			string sFileName;
 			sFileName = Environment.GetFolderPath( Environment.SpecialFolder.ApplicationData ) +  @"\Privibex\Eusdoni.wdb";
-			if( !File.Exists( sFileName ) )
+			if( !C_File.Exists( sFileName ) )
 			{
 				sFileName = Application.StartupPath +  @"\Eusdoni.wdb";
 			}
