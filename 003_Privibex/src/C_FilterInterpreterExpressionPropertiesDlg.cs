@@ -38,6 +38,7 @@ namespace Privibex
                                                          E_TradingSystemItemEditorFunction eTradingSystemItemEditorFunction_) :
                                                          base(rFilterInterpreterExpression_, null, false, eTradingSystemItemEditorFunction_)
       {
+        InitializeComponent();
         mr_FilterInterpreterExpression = rFilterInterpreterExpression_;        
         C_HelpProvider.SetHelpKeyword(this, "hidd_interpreter_bool_expression.htm");
         this.Icon    = C_RM.GetIcon("IDI_FILTER");        

@@ -25,6 +25,7 @@ namespace Privibex
       private C_IndicatorFromInterpreterPropertiesDlg(C_Indicator rValue_, E_TradingSystemItemEditorFunction eTradingSystemItemEditorFunction_) :
                                                       base(rValue_, null, true, eTradingSystemItemEditorFunction_)
       {
+        InitializeComponent();
         mr_Indicator = rValue_;
         this.Icon    = C_RM.GetIcon("IDI_INDICATOR_EDITOR");        
         C_HelpProvider.SetHelpKeyword(this, "hidd_indicator_from_interpreter.htm");

@@ -32,6 +32,7 @@ namespace Privibex
     protected C_Interpreter_FunctionPropertiesDlg(C_Interpreter_Function rValue_, C_TradingSystemItem pParent_, E_TradingSystemItemEditorFunction eTradingSystemItemEditorFunction_)
       : base(rValue_, pParent_, false, eTradingSystemItemEditorFunction_)
     {
+      InitializeComponent();
       mr_Function = rValue_;
       this.Icon = C_RM.GetIcon("IDI_FUNCTION");
       C_HelpProvider.SetHelpKeyword(this, "hidd_interpreter_function.htm");

@@ -51,6 +51,7 @@ namespace Privibex
                                                    E_TradingSystemItemEditorFunction eTradingSystemItemEditorFunction_) :
                                                    base(rIndicator_, pParent_, false, eTradingSystemItemEditorFunction_)
       {
+        InitializeComponent();
         mr_Function = rIndicator_;        
         this.Icon = C_RM.GetIcon("IDI_INDICATOR_EDITOR");        
         C_HelpProvider.SetHelpKeyword(this, "hidd_interpreter_indicator.htm");

@@ -43,6 +43,7 @@ namespace Privibex
       E_TradingSystemItemEditorFunction eTradingSystemItemEditorFunction_)
       : base(rValue_, pParent_, false, eTradingSystemItemEditorFunction_)
     {
+      InitializeComponent();
       mr_Function = rValue_;
       Icon = Resources.C_RM.GetIcon("IDI_SIGNAL");
       C_HelpProvider.SetHelpKeyword(this, "hidd_interpreter_signal.htm");

@@ -26,6 +26,7 @@ namespace Privibex
 		}
 		private C_SignalFromInterpreterPropertiesDlg(C_Signal rValue_) : base(rValue_, null, true, E_TradingSystemItemEditorFunction.EditItem)
 		{
+			InitializeComponent();
 			this.Icon = C_RM.GetIcon("IDI_SIGNAL");
 			C_HelpProvider.SetHelpKeyword(this, "hidd_signal_from_interpreter.htm");
 		}

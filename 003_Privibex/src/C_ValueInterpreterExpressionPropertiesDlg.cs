@@ -33,6 +33,7 @@ namespace Privibex
 
 		private C_ValueInterpreterExpressionPropertiesDlg(C_ValueInterpreterExpression rValue_, E_TradingSystemItemEditorFunction eTradingSystemItemEditorFunction_) : base(rValue_, null, false, eTradingSystemItemEditorFunction_)
 		{
+			InitializeComponent();
 			mr_Value = rValue_;
 
 			C_HelpProvider.SetHelpKeyword(this, "hidd_interpreter_numeric_expression.htm");
