@@ -43,15 +43,25 @@ namespace Privibex
 			return GetIndicatorValues(rIndicatorSource_)[iDayIndex_];
 		}
 		////////////////////////////////////////////////////////
+		/// <summary>
+		/// The result of an indicator function (not read-only) takes the day's value; a parameter takes
+		/// only a whole indicator
+		/// </summary>
 		public override void SetIndicatorValue(C_IndicatorSource rIndicatorSource_, int iDayIndex_, C_RuntimeExpression rExpression_)
 		{
 			switch(rExpression_.ReturnType)
 			{
 				case E_VariableTyp.IntegerTyp:
 				case E_VariableTyp.RealTyp:
-					throw new Exception(String.Format(C_RM.GetString("IDS_NO_INDICATOR_VAR_ASSIGNMENT"), GetVarName()));
+					if(mb_ReadOnly)
+						throw new Exception(String.Format(C_RM.GetString("IDS_NO_INDICATOR_VAR_ASSIGNMENT"), GetVarName()));
+					GetIndicatorValues()[iDayIndex_] = rExpression_.GetDoubleValue(rIndicatorSource_, iDayIndex_);
+					break;
 				case E_VariableTyp.IndicatorTyp:
-					SetIndicatorValues(rIndicatorSource_, rExpression_.GetIndicatorValues(rIndicatorSource_));
+					if(mb_ReadOnly)
+						SetIndicatorValues(rIndicatorSource_, rExpression_.GetIndicatorValues(rIndicatorSource_));
+					else
+						GetIndicatorValues()[iDayIndex_] = rExpression_.GetIndicatorValues(rIndicatorSource_)[iDayIndex_];
 					break;
 			}
 		}

@@ -45,8 +45,8 @@ namespace Privibex.Tests
             C_TradingSystemValues rValues = pData.GetTradingSystemValues();
             // buy when the close is below 11 (day 0), sell when it is above 13 (day 2); each order
             // is carried out the next day: 1000 bought at 12, sold at 16, costs 120 and 160
-            SetFilter(rValues, 0, "Close () < 11");
-            SetFilter(rValues, 1, "Close () > 13");
+            C_LanguageTests.SetItem(rValues, 0, "Close () < 11", false);
+            C_LanguageTests.SetItem(rValues, 1, "Close () > 13", false);
 
             C_TradingSystemForm pForm = new C_TradingSystemForm(pData, true);
             Assert.True(pForm.StartTest(true));
@@ -56,18 +56,6 @@ namespace Privibex.Tests
             Assert.StartsWith("Gewinn: 3.720,00 ", pData.GetTradingSummary());
             Assert.EndsWith(" Trans.: 2 Gewinn/Trans.: 1.860,00", pData.GetTradingSummary());
             pForm.Dispose();
-        }
-
-        /// <summary> Sets a back-test filter's text as its editor does </summary>
-        internal static void SetFilter(C_TradingSystemValues rValues_, int iIndex_, string rText_)
-        {
-            C_IndicatorParser pParser = C_IndicatorParser.CreateParser(rText_);
-            C_FilterInterpreterExpression pFilter = new C_FilterInterpreterExpression((Antlr.Runtime.Tree.ITree)pParser.expression().Tree, pParser);
-            Assert.Equal(0, pParser.ErrorCount);
-            pFilter.SetInterpreterText(rText_);
-            C_MemorySerialisator pBuffer = new C_MemorySerialisator();
-            pFilter.DataToBuffer(pBuffer);
-            rValues_.m_Childs[iIndex_].GetTradingSystemItem().DataFromBuffer(pBuffer.Reader);
         }
     }
 }
