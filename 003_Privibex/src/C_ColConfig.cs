@@ -5,6 +5,7 @@ namespace Privibex
     /// <summary>
     /// One column of the results list: whether it is shown, which column it is and how wide
     /// </summary>
+    [Serializable]
     internal sealed class C_ColConfig
     {
         public bool                     mb_Visible;

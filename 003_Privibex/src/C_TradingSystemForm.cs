@@ -129,7 +129,7 @@ namespace Privibex
             this.m_SecuritiesLabel.Location = new Point(8, 86);
             this.m_SecuritiesLabel.Name = "m_SecuritiesLabel";
             this.m_SecuritiesLabel.Size = new Size(300, 20);
-            this.m_SecuritiesLabel.Text = "Wertpapiere (aus dem Wertpapierfenster ziehen oder einfügen):";
+            this.m_SecuritiesLabel.Text = "Wertpapiere:";
             // 
             // m_SecuritiesListView
             // 

@@ -22,12 +22,18 @@ namespace Privibex.Tests
         public readonly float[] m_Closes = { 10f, 12f, 14f, 16f };
         public readonly float[] m_Volumes = { 100f, 200f, 300f, 400f };
 
+        private readonly string m_OldGlobalItemsDirectory, m_OldDataDirectory;
+        private readonly int mi_OldQuotesImportFrom;
+
         public C_ProgramFixture()
         {
             // the German culture the program is made for, on every thread of the tests
             CultureInfo.DefaultThreadCurrentUICulture = CultureInfo.DefaultThreadCurrentCulture = new CultureInfo("de-DE", false);
             Thread.CurrentThread.CurrentUICulture = Thread.CurrentThread.CurrentCulture = CultureInfo.DefaultThreadCurrentCulture;
             C_Registry.AppString = "EusdoniNET";
+            m_OldGlobalItemsDirectory = C_Registry.GetProfileString(C_Properties.GLOBELEMDIR, "");
+            m_OldDataDirectory = C_Registry.GetProfileString(C_Properties.DATADIR_STRING, "");
+            mi_OldQuotesImportFrom = C_Registry.GetProfileInt(C_Properties.QUOTES_IMPORT_FROM, 0);
 
             string sGlobalItems = Path.Combine(m_Directory, "global");
             Directory.CreateDirectory(sGlobalItems);
@@ -106,8 +112,12 @@ namespace Privibex.Tests
             }
         }
 
+        /// <summary> The user's own settings come back </summary>
         public void Dispose()
         {
+            C_Registry.SetProfileString(C_Properties.GLOBELEMDIR, m_OldGlobalItemsDirectory);
+            C_Registry.SetProfileString(C_Properties.DATADIR_STRING, m_OldDataDirectory);
+            C_Registry.SetProfileInt(C_Properties.QUOTES_IMPORT_FROM, mi_OldQuotesImportFrom);
             try { Directory.Delete(m_Directory, true); } catch (IOException) { }
         }
     }

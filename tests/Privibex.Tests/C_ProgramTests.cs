@@ -1,4 +1,5 @@
 using System.Linq;
+using System.Reflection;
 using Xunit;
 
 namespace Privibex.Tests
@@ -40,22 +41,115 @@ namespace Privibex.Tests
         [Fact]
         public void BackTestGivesTheProfitWorkedOutByHand()
         {
-            C_TradingSystemData pData = new C_TradingSystemData("Test");
-            pData.GetSecurities().InsertSecurity(C_ProgramFixture.Symbol);
-            C_TradingSystemValues rValues = pData.GetTradingSystemValues();
-            // buy when the close is below 11 (day 0), sell when it is above 13 (day 2); each order
-            // is carried out the next day: 1000 bought at 12, sold at 16, costs 120 and 160
-            C_LanguageTests.SetItem(rValues, 0, "Close () < 11", false);
-            C_LanguageTests.SetItem(rValues, 1, "Close () > 13", false);
+            C_TradingSystemData pData = BuyAndSellSystem();
+            C_TradingSystemForm pForm = RunBackTest(pData);
 
-            C_TradingSystemForm pForm = new C_TradingSystemForm(pData, true);
-            Assert.True(pForm.StartTest(true));
-            C_ProgramFixture.WaitFor(pForm.IsTestFinished);
-
-            Assert.Equal(0, pForm.GetErrorAndWarningContainer().Count);
+            Assert.Empty(Errors(pForm));
             Assert.StartsWith("Gewinn: 3.720,00 ", pData.GetTradingSummary());
             Assert.EndsWith(" Trans.: 2 Gewinn/Trans.: 1.860,00", pData.GetTradingSummary());
             pForm.Dispose();
+        }
+
+        [Fact]
+        public void SavedSystemReopensAndTestsToTheSameSummary()
+        {
+            C_TradingSystemForm pForm = RunBackTest(BuyAndSellSystem());
+            string sPath = System.IO.Path.Combine(m_Fixture.m_Directory, "Kauf und Verkauf.tsy");
+            C_TradingSystemData rData = pForm.GetTradingSystemData();
+            Assert.True(C_File.Save(sPath, rData, new C_VersionExtended(rData.Version, "TradingSystemData", System.DateTime.Now)));
+            string sSummary = rData.GetTradingSummary();
+            pForm.Dispose();
+
+            C_TradingSystemForm rReopened = (C_TradingSystemForm)m_Fixture.MainForm.RecentFileList.OpenTradingSystem(m_Fixture.MainForm, sPath, false);
+            Assert.Equal("Kauf und Verkauf", rReopened.GetTradingSystemData().Name);
+            Assert.False(rReopened.DataChanged);
+            Assert.True(rReopened.StartTest(false));
+            C_ProgramFixture.WaitFor(rReopened.IsTestFinished);
+            Assert.Equal(sSummary, rReopened.GetTradingSystemData().GetTradingSummary());
+            rReopened.Close();
+        }
+
+        [Fact]
+        public void ResultsListTheTradesAndExportThemAsCsv()
+        {
+            C_TradingSystemForm pForm = RunBackTest(BuyAndSellSystem());
+            C_TradingResultsForm pResults = new C_TradingResultsForm(pForm);
+            System.Windows.Forms.ListView rList = (System.Windows.Forms.ListView)typeof(C_TradingResultsForm)
+                .GetField("m_ResultsListView", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(pResults);
+            Assert.Equal(2, rList.Items.Count);
+
+            string sPath = System.IO.Path.Combine(m_Fixture.m_Directory, "ergebnisse.csv");
+            typeof(C_TradingResultsForm).GetMethod("SaveCSVReport", BindingFlags.NonPublic | BindingFlags.Instance)
+                .Invoke(pResults, new object[] { sPath, null, null });
+            string[] aLines = System.IO.File.ReadAllLines(sPath);
+            Assert.Equal(3, aLines.Length);
+            Assert.Contains("Long eröffnen", aLines[1] + aLines[2]);
+            Assert.Contains("Long schließen", aLines[1] + aLines[2]);
+            Assert.All(aLines.Skip(1), l => Assert.Contains(C_ProgramFixture.Symbol, l));
+            pResults.Dispose();
+            pForm.Dispose();
+        }
+
+        [Fact]
+        public void LinkErrorIsReportedInsteadOfTesting()
+        {
+            C_TradingSystemData pData = C_LanguageTests.NewData();
+            C_LanguageTests.SetItem(pData.GetTradingSystemValues(), 0, "Unbekannt () > 1", false);
+            C_TradingSystemForm pForm = RunBackTest(pData);
+            Assert.Contains(Errors(pForm), e => e.Contains("Unbekannt"));
+            Assert.Equal("", pData.GetTradingSummary());
+            pForm.Dispose();
+        }
+
+        [Fact]
+        public void FileOlderThanFourteenDaysIsRefusedWhileNotRegistered()
+        {
+            C_TradingSystemData pData = C_LanguageTests.NewData();
+            typeof(C_TradingSystemData).GetField("mi_CreationDate", BindingFlags.NonPublic | BindingFlags.Instance)
+                .SetValue(pData, C_Date.DateTime2int(System.DateTime.Now.AddDays(-15)));
+            string sPath = System.IO.Path.Combine(m_Fixture.m_Directory, "alt.tsy");
+            Assert.True(C_File.Save(sPath, pData, new C_VersionExtended(pData.Version, "TradingSystemData", System.DateTime.Now)));
+
+            // the question to register is answered by closing it
+            System.Windows.Forms.Timer pTimer = new System.Windows.Forms.Timer { Interval = 300 };
+            pTimer.Tick += (s, e) =>
+            {
+                foreach (System.Windows.Forms.Form f in System.Windows.Forms.Application.OpenForms.Cast<System.Windows.Forms.Form>().ToArray())
+                    if (f.Modal) f.Close();
+            };
+            pTimer.Start();
+            Assert.False(C_Shareware.GetShareware().Registered);
+            Assert.Null(m_Fixture.MainForm.RecentFileList.OpenTradingSystem(m_Fixture.MainForm, sPath, false));
+            pTimer.Dispose();
+        }
+
+        /// <summary> The errors and warnings the window shows after a test </summary>
+        private static string[] Errors(C_TradingSystemForm rForm_)
+        {
+            System.Windows.Forms.ListBox rList = (System.Windows.Forms.ListBox)typeof(C_TradingSystemForm)
+                .GetField("m_ErrorsListBox", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(rForm_);
+            return rList.Items.Cast<object>().Select(o => o.ToString()).ToArray();
+        }
+
+        /// <summary> Buys when the close is below 11 (day 0) and sells when it is above 13 (day 2) </summary>
+        private static C_TradingSystemData BuyAndSellSystem()
+        {
+            C_TradingSystemData pData = C_LanguageTests.NewData();
+            C_LanguageTests.SetItem(pData.GetTradingSystemValues(), 0, "Close () < 11", false);
+            C_LanguageTests.SetItem(pData.GetTradingSystemValues(), 1, "Close () > 13", false);
+            return pData;
+        }
+
+        /// <summary>
+        /// Tests the system in its window. Each order is carried out the next day: 1000 bought at 12,
+        /// sold at 16, costs 120 and 160, so the profit is 4000 - 280 = 3720 over 2 transactions.
+        /// </summary>
+        internal static C_TradingSystemForm RunBackTest(C_TradingSystemData rData_)
+        {
+            C_TradingSystemForm pForm = new C_TradingSystemForm(rData_, true);
+            Assert.True(pForm.StartTest(true));
+            C_ProgramFixture.WaitFor(pForm.IsTestFinished);
+            return pForm;
         }
     }
 }
