@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using Antlr.Runtime;
+using static Privibex.IndicatorTokenTypes;
 
 namespace Privibex
 {
@@ -10,56 +11,16 @@ namespace Privibex
 	public class IndicatorLexer : Lexer
 	{
 		#region Token types
-		public const int VAR = 4;
-		public const int INTEGER = 5;
-		public const int BOOLEAN = 6;
-		public const int REAL = 7;
-		public const int INDICATOR = 8;
-		public const int SIGNAL = 9;
-		public const int CHAR = 10;
-		public const int FUNCTION = 11;
-		public const int BEGIN = 12;
-		public const int END = 13;
-		public const int IF = 14;
-		public const int THEN = 15;
-		public const int ELSE = 16;
-		public const int WHILE = 17;
-		public const int DO = 18;
-		public const int NOT = 19;
-		public const int PTRUE = 20;
-		public const int PFALSE = 21;
-		public const int AND = 22;
-		public const int OR = 23;
-		public const int TO = 24;
-		public const int FOR = 25;
-		public const int DOWNTO = 26;
-		public const int NFloat = 28;
-		public const int NVar_Declaration = 29;
-		public const int NParameter_Specification = 30;
-		public const int NFunction_Declaration = 33;
-		public const int NFunctionCall = 34;
-		public const int NUnary = 36;
-		public const int SEMI = 38;
-		public const int COMMA = 39;
-		public const int COLON = 40;
-		public const int LPAREN = 41;
-		public const int RPAREN = 42;
-		public const int DOT = 43;
-		public const int RELOP = 45;
-		public const int STAR = 46;
-		public const int DIV = 47;
-		public const int PLUS = 48;
-		public const int MINUS = 49;
-		public const int ASSIGNOP = 50;
-		public const int ID = 53;
-		public const int NUMBER = 54;
-		public const int STRING_LITERAL = 55;
-
-		// Statement node types the statement factory switches on
-		public const int STATEMENT_LIST = 35;
-		public const int ASSIGNMENT = ASSIGNOP;
-		public const int PROCEDURE_CALL = ID;
-		public const int EMPTY_STATEMENT = NUnary;
+		// Statement node types the statement factory switches on; the other token types are those of
+		// IndicatorTokenTypes
+		public const int IF = IndicatorTokenTypes.IF;
+		public const int WHILE = IndicatorTokenTypes.WHILE;
+		public const int BEGIN = IndicatorTokenTypes.BEGIN;
+		public const int FOR = IndicatorTokenTypes.FOR;
+		public const int STATEMENT_LIST = IndicatorTokenTypes.NAssignment_Statement;
+		public const int ASSIGNMENT = IndicatorTokenTypes.ASSIGNOP;
+		public const int PROCEDURE_CALL = IndicatorTokenTypes.ID;
+		public const int EMPTY_STATEMENT = IndicatorTokenTypes.NUnary;
 		#endregion
 
 		private static readonly Dictionary<string, int> m_Keywords = new Dictionary<string, int>

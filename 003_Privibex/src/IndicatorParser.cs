@@ -54,93 +54,34 @@ namespace Privibex
 		/// <summary> function ID [( param {; param} )] : type ; {var_section} compound [;] </summary>
 		public function_declaration_return function_declaration()
 		{
-			function_declaration_return retval = new function_declaration_return();
-			retval.Start = input.LT(1);
-			try
-			{
-				CommonTree root = Imaginary(IndicatorLexer.NFunction_Declaration, "FUNCTION", Expect(IndicatorLexer.FUNCTION));
-				CommonTree header = Node(Expect(IndicatorLexer.ID));
-				root.AddChild(header);
-				if (LA1 == IndicatorLexer.LPAREN)
-				{
-					Consume();
-					if (LA1 != IndicatorLexer.RPAREN)
-					{
-						header.AddChild(Parameter());
-						while (LA1 == IndicatorLexer.SEMI)
-						{
-							Consume();
-							header.AddChild(Parameter());
-						}
-					}
-					Expect(IndicatorLexer.RPAREN);
-				}
-				Expect(IndicatorLexer.COLON);
-				header.AddChild(Type());
-				Expect(IndicatorLexer.SEMI);
-				while (LA1 == IndicatorLexer.VAR)
-					root.AddChild(VarSection());
-				root.AddChild(Compound());
-				if (LA1 == IndicatorLexer.SEMI)
-					Consume();
-				ExpectEnd();
-				retval.Tree = root;
-			}
-			catch (RecognitionException re)
-			{
-				ReportError(re);
-			}
-			retval.Stop = input.LT(-1);
-			return retval;
+			return EntryRule<function_declaration_return>(FunctionDeclaration);
 		}
 
 		/// <summary> ID [( [expr {, expr}] )] </summary>
 		public function_call_return function_call()
 		{
-			function_call_return retval = new function_call_return();
-			retval.Start = input.LT(1);
-			try
-			{
-				CommonTree call = Node(Expect(IndicatorLexer.ID));
-				if (LA1 == IndicatorLexer.LPAREN)
-					Arguments(call);
-				ExpectEnd();
-				retval.Tree = call;
-			}
-			catch (RecognitionException re)
-			{
-				ReportError(re);
-			}
-			retval.Stop = input.LT(-1);
-			return retval;
+			return EntryRule<function_call_return>(FunctionCall);
 		}
 
 		public expression_return expression()
 		{
-			expression_return retval = new expression_return();
-			retval.Start = input.LT(1);
-			try
-			{
-				CommonTree tree = Expr();
-				ExpectEnd();
-				retval.Tree = tree;
-			}
-			catch (RecognitionException re)
-			{
-				ReportError(re);
-			}
-			retval.Stop = input.LT(-1);
-			return retval;
+			return EntryRule<expression_return>(Expr);
 		}
 
 		/// <summary> One name that is no keyword </summary>
 		public identifier_return identifier()
 		{
-			identifier_return retval = new identifier_return();
+			return EntryRule<identifier_return>(() => Node(Expect(IndicatorTokenTypes.ID)));
+		}
+
+		/// <summary> Runs a rule over the whole input; a syntax error goes to ReportError and leaves Tree null </summary>
+		private T EntryRule<T>(System.Func<CommonTree> rRule_) where T : AstParserRuleReturnScope<CommonTree, IToken>, new()
+		{
+			T retval = new T();
 			retval.Start = input.LT(1);
 			try
 			{
-				CommonTree tree = Node(Expect(IndicatorLexer.ID));
+				CommonTree tree = rRule_();
 				ExpectEnd();
 				retval.Tree = tree;
 			}
@@ -154,14 +95,52 @@ namespace Privibex
 		#endregion
 
 		#region Declarations
+		private CommonTree FunctionDeclaration()
+		{
+			CommonTree root = Imaginary(IndicatorTokenTypes.NFunction_Declaration, "FUNCTION", Expect(IndicatorTokenTypes.FUNCTION));
+			CommonTree header = Node(Expect(IndicatorTokenTypes.ID));
+			root.AddChild(header);
+			if (LA1 == IndicatorTokenTypes.LPAREN)
+			{
+				Consume();
+				if (LA1 != IndicatorTokenTypes.RPAREN)
+				{
+					header.AddChild(Parameter());
+					while (LA1 == IndicatorTokenTypes.SEMI)
+					{
+						Consume();
+						header.AddChild(Parameter());
+					}
+				}
+				Expect(IndicatorTokenTypes.RPAREN);
+			}
+			Expect(IndicatorTokenTypes.COLON);
+			header.AddChild(Type());
+			Expect(IndicatorTokenTypes.SEMI);
+			while (LA1 == IndicatorTokenTypes.VAR)
+				root.AddChild(VarSection());
+			root.AddChild(Compound());
+			if (LA1 == IndicatorTokenTypes.SEMI)
+				Consume();
+			return root;
+		}
+
+		private CommonTree FunctionCall()
+		{
+			CommonTree call = Node(Expect(IndicatorTokenTypes.ID));
+			if (LA1 == IndicatorTokenTypes.LPAREN)
+				Arguments(call);
+			return call;
+		}
+
 		/// <summary> ^(NParameter_Specification VAR? ID type) </summary>
 		private CommonTree Parameter()
 		{
-			CommonTree param = Imaginary(IndicatorLexer.NParameter_Specification, "PARAM", input.LT(1));
-			if (LA1 == IndicatorLexer.VAR)
+			CommonTree param = Imaginary(IndicatorTokenTypes.NParameter_Specification, "PARAM", input.LT(1));
+			if (LA1 == IndicatorTokenTypes.VAR)
 				param.AddChild(Node(Consume()));
-			param.AddChild(Node(Expect(IndicatorLexer.ID)));
-			Expect(IndicatorLexer.COLON);
+			param.AddChild(Node(Expect(IndicatorTokenTypes.ID)));
+			Expect(IndicatorTokenTypes.COLON);
 			param.AddChild(Type());
 			return param;
 		}
@@ -169,26 +148,26 @@ namespace Privibex
 		/// <summary> var (ID {, ID} : type ;)+ as ^(NVar_Declaration (ID type)+) </summary>
 		private CommonTree VarSection()
 		{
-			CommonTree vars = Imaginary(IndicatorLexer.NVar_Declaration, "VAR", Expect(IndicatorLexer.VAR));
+			CommonTree vars = Imaginary(IndicatorTokenTypes.NVar_Declaration, "VAR", Expect(IndicatorTokenTypes.VAR));
 			do
 			{
 				System.Collections.Generic.List<IToken> names = new System.Collections.Generic.List<IToken>();
-				names.Add(Expect(IndicatorLexer.ID));
-				while (LA1 == IndicatorLexer.COMMA)
+				names.Add(Expect(IndicatorTokenTypes.ID));
+				while (LA1 == IndicatorTokenTypes.COMMA)
 				{
 					Consume();
-					names.Add(Expect(IndicatorLexer.ID));
+					names.Add(Expect(IndicatorTokenTypes.ID));
 				}
-				Expect(IndicatorLexer.COLON);
+				Expect(IndicatorTokenTypes.COLON);
 				IToken type = TypeToken();
-				Expect(IndicatorLexer.SEMI);
+				Expect(IndicatorTokenTypes.SEMI);
 				foreach (IToken name in names)
 				{
 					vars.AddChild(Node(name));
 					vars.AddChild(Node(type));
 				}
 			}
-			while (LA1 == IndicatorLexer.ID);
+			while (LA1 == IndicatorTokenTypes.ID);
 			return vars;
 		}
 
@@ -199,7 +178,7 @@ namespace Privibex
 
 		private IToken TypeToken()
 		{
-			if (LA1 < IndicatorLexer.INTEGER || LA1 > IndicatorLexer.CHAR)
+			if (LA1 < IndicatorTokenTypes.INTEGER || LA1 > IndicatorTokenTypes.CHAR)
 				throw new MismatchedSetException(null, input);
 			return Consume();
 		}
@@ -211,12 +190,12 @@ namespace Privibex
 		{
 			CommonTree block = Node(Expect(IndicatorLexer.BEGIN));
 			AddStatement(block);
-			while (LA1 == IndicatorLexer.SEMI)
+			while (LA1 == IndicatorTokenTypes.SEMI)
 			{
 				Consume();
 				AddStatement(block);
 			}
-			Expect(IndicatorLexer.END);
+			Expect(IndicatorTokenTypes.END);
 			return block;
 		}
 
@@ -237,9 +216,9 @@ namespace Privibex
 				{
 					CommonTree node = Node(Consume());
 					node.AddChild(Expr());
-					Expect(IndicatorLexer.THEN);
+					Expect(IndicatorTokenTypes.THEN);
 					node.AddChild(Statement());
-					if (LA1 == IndicatorLexer.ELSE)
+					if (LA1 == IndicatorTokenTypes.ELSE)
 					{
 						Consume();
 						node.AddChild(Statement());
@@ -250,28 +229,28 @@ namespace Privibex
 				{
 					CommonTree node = Node(Consume());
 					node.AddChild(Expr());
-					Expect(IndicatorLexer.DO);
+					Expect(IndicatorTokenTypes.DO);
 					node.AddChild(Statement());
 					return node;
 				}
 				case IndicatorLexer.FOR:
 				{
 					CommonTree node = Node(Consume());
-					node.AddChild(Node(Expect(IndicatorLexer.ID)));
-					Expect(IndicatorLexer.ASSIGNOP);
+					node.AddChild(Node(Expect(IndicatorTokenTypes.ID)));
+					Expect(IndicatorTokenTypes.ASSIGNOP);
 					node.AddChild(Expr());
-					if (LA1 != IndicatorLexer.TO && LA1 != IndicatorLexer.DOWNTO)
+					if (LA1 != IndicatorTokenTypes.TO && LA1 != IndicatorTokenTypes.DOWNTO)
 						throw new MismatchedSetException(null, input);
 					node.AddChild(Node(Consume()));
 					node.AddChild(Expr());
-					Expect(IndicatorLexer.DO);
+					Expect(IndicatorTokenTypes.DO);
 					node.AddChild(Statement());
 					return node;
 				}
-				case IndicatorLexer.ID:
+				case IndicatorTokenTypes.ID:
 				{
 					IToken id = Consume();
-					if (LA1 == IndicatorLexer.ASSIGNOP)
+					if (LA1 == IndicatorTokenTypes.ASSIGNOP)
 					{
 						CommonTree assignment = Node(Consume());
 						assignment.AddChild(Node(id));
@@ -279,13 +258,13 @@ namespace Privibex
 						return assignment;
 					}
 					CommonTree call = Node(id);
-					if (LA1 == IndicatorLexer.LPAREN)
+					if (LA1 == IndicatorTokenTypes.LPAREN)
 						Arguments(call);
 					return call;
 				}
-				case IndicatorLexer.SEMI:
-				case IndicatorLexer.END:
-				case IndicatorLexer.ELSE:
+				case IndicatorTokenTypes.SEMI:
+				case IndicatorTokenTypes.END:
+				case IndicatorTokenTypes.ELSE:
 				case TokenTypes.EndOfFile:
 					return Imaginary(IndicatorLexer.EMPTY_STATEMENT, "EMPTY", input.LT(1));
 				default:
@@ -298,7 +277,7 @@ namespace Privibex
 		private CommonTree Expr()
 		{
 			CommonTree left = AndExpr();
-			while (LA1 == IndicatorLexer.OR)
+			while (LA1 == IndicatorTokenTypes.OR)
 				left = Binary(Consume(), left, AndExpr());
 			return left;
 		}
@@ -306,7 +285,7 @@ namespace Privibex
 		private CommonTree AndExpr()
 		{
 			CommonTree left = RelExpr();
-			while (LA1 == IndicatorLexer.AND)
+			while (LA1 == IndicatorTokenTypes.AND)
 				left = Binary(Consume(), left, RelExpr());
 			return left;
 		}
@@ -314,7 +293,7 @@ namespace Privibex
 		private CommonTree RelExpr()
 		{
 			CommonTree left = AddExpr();
-			if (LA1 == IndicatorLexer.RELOP)
+			if (LA1 == IndicatorTokenTypes.RELOP)
 				left = Binary(Consume(), left, AddExpr());
 			return left;
 		}
@@ -322,7 +301,7 @@ namespace Privibex
 		private CommonTree AddExpr()
 		{
 			CommonTree left = MulExpr();
-			while (LA1 == IndicatorLexer.PLUS || LA1 == IndicatorLexer.MINUS)
+			while (LA1 == IndicatorTokenTypes.PLUS || LA1 == IndicatorTokenTypes.MINUS)
 				left = Binary(Consume(), left, MulExpr());
 			return left;
 		}
@@ -330,7 +309,7 @@ namespace Privibex
 		private CommonTree MulExpr()
 		{
 			CommonTree left = Unary();
-			while (LA1 == IndicatorLexer.STAR || LA1 == IndicatorLexer.DIV)
+			while (LA1 == IndicatorTokenTypes.STAR || LA1 == IndicatorTokenTypes.DIV)
 				left = Binary(Consume(), left, Unary());
 			return left;
 		}
@@ -338,10 +317,10 @@ namespace Privibex
 		/// <summary> ^(NUnary op operand) </summary>
 		private CommonTree Unary()
 		{
-			if (LA1 == IndicatorLexer.PLUS || LA1 == IndicatorLexer.MINUS || LA1 == IndicatorLexer.NOT)
+			if (LA1 == IndicatorTokenTypes.PLUS || LA1 == IndicatorTokenTypes.MINUS || LA1 == IndicatorTokenTypes.NOT)
 			{
 				IToken op = Consume();
-				CommonTree node = Imaginary(IndicatorLexer.NUnary, "UNARY", op);
+				CommonTree node = Imaginary(IndicatorTokenTypes.NUnary, "UNARY", op);
 				node.AddChild(Node(op));
 				node.AddChild(Unary());
 				return node;
@@ -353,37 +332,37 @@ namespace Privibex
 		{
 			switch (LA1)
 			{
-				case IndicatorLexer.NUMBER:
+				case IndicatorTokenTypes.NUMBER:
 				{
 					IToken number = Consume();
-					if (LA1 != IndicatorLexer.DOT)
+					if (LA1 != IndicatorTokenTypes.DOT)
 						return Node(number);
 					Consume();
-					CommonTree node = Imaginary(IndicatorLexer.NFloat, "FLOAT", number);
+					CommonTree node = Imaginary(IndicatorTokenTypes.NFloat, "FLOAT", number);
 					node.AddChild(Node(number));
-					node.AddChild(Node(Expect(IndicatorLexer.NUMBER)));
+					node.AddChild(Node(Expect(IndicatorTokenTypes.NUMBER)));
 					return node;
 				}
-				case IndicatorLexer.STRING_LITERAL:
-				case IndicatorLexer.PTRUE:
-				case IndicatorLexer.PFALSE:
+				case IndicatorTokenTypes.STRING_LITERAL:
+				case IndicatorTokenTypes.PTRUE:
+				case IndicatorTokenTypes.PFALSE:
 					return Node(Consume());
-				case IndicatorLexer.ID:
+				case IndicatorTokenTypes.ID:
 				{
 					IToken id = Consume();
-					if (LA1 != IndicatorLexer.LPAREN)
+					if (LA1 != IndicatorTokenTypes.LPAREN)
 						return Node(id);
 					CommonTree call = Node(id);
 					Arguments(call);
-					CommonTree node = Imaginary(IndicatorLexer.NFunctionCall, "CALL", id);
+					CommonTree node = Imaginary(IndicatorTokenTypes.NFunctionCall, "CALL", id);
 					node.AddChild(call);
 					return node;
 				}
-				case IndicatorLexer.LPAREN:
+				case IndicatorTokenTypes.LPAREN:
 				{
 					Consume();
 					CommonTree node = Expr();
-					Expect(IndicatorLexer.RPAREN);
+					Expect(IndicatorTokenTypes.RPAREN);
 					return node;
 				}
 				default:
@@ -394,17 +373,17 @@ namespace Privibex
 		/// <summary> ( [expr {, expr}] ), each argument a child of call_ </summary>
 		private void Arguments(CommonTree call_)
 		{
-			Expect(IndicatorLexer.LPAREN);
-			if (LA1 != IndicatorLexer.RPAREN)
+			Expect(IndicatorTokenTypes.LPAREN);
+			if (LA1 != IndicatorTokenTypes.RPAREN)
 			{
 				call_.AddChild(Expr());
-				while (LA1 == IndicatorLexer.COMMA)
+				while (LA1 == IndicatorTokenTypes.COMMA)
 				{
 					Consume();
 					call_.AddChild(Expr());
 				}
 			}
-			Expect(IndicatorLexer.RPAREN);
+			Expect(IndicatorTokenTypes.RPAREN);
 		}
 		#endregion
 

@@ -6,21 +6,21 @@ namespace Privibex
 	/// </summary>
 	internal static class TradingSystemParser
 	{
-		public const int FUNCTIONCALL = IndicatorLexer.NFunctionCall;
-		public const int VARIABLE = IndicatorLexer.ID;
-		public const int FLOATINGPOINT = IndicatorLexer.NFloat;
-		public const int INTEGER = IndicatorLexer.NUMBER;
-		public const int STRING = IndicatorLexer.STRING_LITERAL;
-		public const int TERM_ADD = IndicatorLexer.PLUS;
-		public const int TERM_SUBSTRACT = IndicatorLexer.MINUS;
-		public const int FACTOR_MUL = IndicatorLexer.STAR;
-		public const int FACTOR_DIV = IndicatorLexer.DIV;
-		public const int UNARY_TERM = IndicatorLexer.NUnary;
-		public const int NOT = IndicatorLexer.NOT;
-		public const int PARAM_TRUE = IndicatorLexer.PTRUE;
-		public const int PARAM_FALSE = IndicatorLexer.PFALSE;
-		public const int FILTER_AND = IndicatorLexer.AND;
-		public const int FILTER_OR = IndicatorLexer.OR;
-		public const int LOGICTERM = IndicatorLexer.RELOP;
+		public const int FUNCTIONCALL = IndicatorTokenTypes.NFunctionCall;
+		public const int VARIABLE = IndicatorTokenTypes.ID;
+		public const int FLOATINGPOINT = IndicatorTokenTypes.NFloat;
+		public const int INTEGER = IndicatorTokenTypes.NUMBER;
+		public const int STRING = IndicatorTokenTypes.STRING_LITERAL;
+		public const int TERM_ADD = IndicatorTokenTypes.PLUS;
+		public const int TERM_SUBSTRACT = IndicatorTokenTypes.MINUS;
+		public const int FACTOR_MUL = IndicatorTokenTypes.STAR;
+		public const int FACTOR_DIV = IndicatorTokenTypes.DIV;
+		public const int UNARY_TERM = IndicatorTokenTypes.NUnary;
+		public const int NOT = IndicatorTokenTypes.NOT;
+		public const int PARAM_TRUE = IndicatorTokenTypes.PTRUE;
+		public const int PARAM_FALSE = IndicatorTokenTypes.PFALSE;
+		public const int FILTER_AND = IndicatorTokenTypes.AND;
+		public const int FILTER_OR = IndicatorTokenTypes.OR;
+		public const int LOGICTERM = IndicatorTokenTypes.RELOP;
 	}
 }
