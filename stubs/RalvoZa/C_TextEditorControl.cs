@@ -243,11 +243,19 @@ namespace RalvoZa.SourceCodeEdit
 		public int Line { get { return m_Owner.Document.OffsetToPosition(Offset).Y; } }
 		public int Column { get { return m_Owner.Document.OffsetToPosition(Offset).X; } }
 
-		/// <summary> X is the column, Y the line, both 0-based </summary>
+		/// <summary>
+		/// X is the column, Y the line, both 0-based. The caret stands at an end of the selection:
+		/// moving it to either end keeps the selection, moving it elsewhere ends the selection.
+		/// </summary>
 		public Point Position
 		{
 			get { return m_Owner.Document.OffsetToPosition(Offset); }
-			set { m_Owner.JumpTo(value.Y, value.X); }
+			set
+			{
+				int iOffset = m_Owner.Document.PositionToOffset(value);
+				if (m_Owner.SelectionLength == 0 || (iOffset != m_Owner.SelectionStart && iOffset != m_Owner.SelectionStart + m_Owner.SelectionLength))
+					m_Owner.Select(iOffset, 0);
+			}
 		}
 
 		internal void OnPositionChanged()

@@ -111,16 +111,11 @@ namespace Privibex.Tests
             Assert.True(C_File.Save(sPath, pData, new C_VersionExtended(pData.Version, "TradingSystemData", System.DateTime.Now)));
 
             // the question to register is answered by closing it
-            System.Windows.Forms.Timer pTimer = new System.Windows.Forms.Timer { Interval = 300 };
-            pTimer.Tick += (s, e) =>
+            using (System.Windows.Forms.Timer pTimer = C_EditorTests.CloseModalForms(new System.Collections.Generic.List<string>()))
             {
-                foreach (System.Windows.Forms.Form f in System.Windows.Forms.Application.OpenForms.Cast<System.Windows.Forms.Form>().ToArray())
-                    if (f.Modal) f.Close();
-            };
-            pTimer.Start();
-            Assert.False(C_Shareware.GetShareware().Registered);
-            Assert.Null(m_Fixture.MainForm.RecentFileList.OpenTradingSystem(m_Fixture.MainForm, sPath, false));
-            pTimer.Dispose();
+                Assert.False(C_Shareware.GetShareware().Registered);
+                Assert.Null(m_Fixture.MainForm.RecentFileList.OpenTradingSystem(m_Fixture.MainForm, sPath, false));
+            }
         }
 
         /// <summary> The errors and warnings the window shows after a test </summary>

@@ -1,0 +1,85 @@
+using System.Collections.Generic;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using Privibex.Controls;
+using RalvoZa.SourceCodeEdit;
+using Xunit;
+
+namespace Privibex.Tests
+{
+    /// <summary> The language editors' replace dialog working on the source editor control </summary>
+    [Collection("Program")]
+    public class C_EditorTests
+    {
+        [Fact]
+        public void ReplaceChangesTheTextAndUndoesInOneStep()
+        {
+            C_TextEditorControl pEditor = new C_TextEditorControl();
+            pEditor.Text = "a := 1;\r\nb := 1;\nc := 2;";
+            Assert.Equal("a := 1;\nb := 1;\nc := 2;", pEditor.Text);
+
+            // the first press finds the match, the second replaces it: removal and insertion are one undo step
+            C_ReplaceForm pForm = NewReplaceForm(pEditor, "1", "3");
+            Invoke(pForm, "m_ReplaceButton_Click");
+            Assert.Equal(5, pEditor.TextArea.SelectionManager.Selection.Offset);
+            Invoke(pForm, "m_ReplaceButton_Click");
+            Assert.Equal("a := 3;\nb := 1;\nc := 2;", pEditor.Text);
+            pEditor.Undo();
+            Assert.Equal("a := 1;\nb := 1;\nc := 2;", pEditor.Text);
+            Assert.False(pEditor.EnableUndo);
+
+            // replace all and report the count
+            pEditor.TextArea.SelectionManager.SetSelection(0, 0);
+            pForm = NewReplaceForm(pEditor, "1", "33");
+            List<string> aShown = new List<string>();
+            using (Timer pTimer = CloseModalForms(aShown))
+                Invoke(pForm, "m_ReplaceAllButton_Click");
+            Assert.Equal("a := 33;\nb := 33;\nc := 2;", pEditor.Text);
+            Assert.Contains("2 Stellen ersetzt.", aShown);
+            pEditor.Undo();
+            Assert.Equal("a := 1;\nb := 1;\nc := 2;", pEditor.Text);
+        }
+
+        private static C_ReplaceForm NewReplaceForm(C_TextEditorControl rEditor_, string rSearch_, string rReplace_)
+        {
+            C_ReplaceForm pForm = new C_ReplaceForm(null, rEditor_);
+            Field(pForm, "m_SearchAfterTextBox").Text = rSearch_;
+            Field(pForm, "m_ReplaceWithTextBox").Text = rReplace_;
+            return pForm;
+        }
+
+        private static TextBox Field(C_ReplaceForm rForm_, string rName_)
+        {
+            return (TextBox)typeof(C_ReplaceForm).GetField(rName_, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(rForm_);
+        }
+
+        private static void Invoke(C_ReplaceForm rForm_, string rHandler_)
+        {
+            typeof(C_ReplaceForm).GetMethod(rHandler_, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(rForm_, new object[] { null, null });
+        }
+
+        /// <summary> Closes each modal window the code opens, keeping the texts it showed </summary>
+        internal static Timer CloseModalForms(List<string> aShown_)
+        {
+            Timer pTimer = new Timer { Interval = 200 };
+            pTimer.Tick += (s, e) =>
+            {
+                foreach (Form f in Application.OpenForms.Cast<Form>().Where(f => f.Modal).ToArray())
+                {
+                    Collect(f, aShown_);
+                    f.Close();
+                }
+            };
+            pTimer.Start();
+            return pTimer;
+        }
+
+        private static void Collect(Control rControl_, List<string> aShown_)
+        {
+            aShown_.Add(rControl_.Text);
+            foreach (Control c in rControl_.Controls)
+                Collect(c, aShown_);
+        }
+    }
+}
