@@ -17,6 +17,7 @@ namespace Privibex.Tests
     public sealed class C_ProgramFixture : IDisposable
     {
         public const string Symbol = "TST";
+        public const string XSymbol = "XTST";
         public readonly string m_Directory = Path.Combine(Path.GetTempPath(), "privibex-tests-" + Guid.NewGuid().ToString("N"));
         public readonly int[] m_Dates;
         public readonly float[] m_Closes = { 10f, 12f, 14f, 16f };
@@ -46,6 +47,7 @@ namespace Privibex.Tests
                 m_Dates[i] = C_Date.DateTime2int(DateTime.Today.AddDays(i - 20));
             string sMarket = Path.Combine(m_Directory, "msdata");
             WriteMetaStock(sMarket, Symbol, "Testaktie", m_Dates, m_Closes, m_Volumes);
+            WriteMetaStock(Path.Combine(sMarket, "xmaster-markt"), XSymbol, "Aktie aus XMASTER", m_Dates, m_Closes, m_Volumes);
             C_Registry.SetProfileString(C_Properties.DATADIR_STRING, sMarket);
             C_Registry.SetProfileInt(C_Properties.QUOTES_IMPORT_FROM, (int)E_QuotesImportFrom.MetaStock);
 
@@ -54,27 +56,44 @@ namespace Privibex.Tests
 
         internal C_MainForm MainForm { get; private set; }
 
-        /// <summary> An EMASTER with one security and its data file F1.DAT, quotes with open = high = low = close </summary>
+        /// <summary>
+        /// A master file with one security and its data file, quotes with open = high = low = close: with a
+        /// symbol of 3 letters an EMASTER and F1.DAT, else an XMASTER and F256.MWD
+        /// </summary>
         public static void WriteMetaStock(string rDirectory_, string rSymbol_, string rName_, int[] aDates_, float[] aCloses_, float[] aVolumes_)
         {
             Directory.CreateDirectory(rDirectory_);
-            using (BinaryWriter w = new BinaryWriter(File.Create(Path.Combine(rDirectory_, "EMASTER"))))
+            bool bEMaster = rSymbol_.Length == 3;
+            int iFile = bEMaster ? 1 : 256;
+            using (BinaryWriter w = new BinaryWriter(File.Create(Path.Combine(rDirectory_, bEMaster ? "EMASTER" : "XMASTER"))))
             {
-                w.Write((ushort)1);
-                w.Write((ushort)1);
-                w.Write(new byte[188]);
-                byte[] record = new byte[192];
-                record[2] = 1;
-                record[6] = 7;
-                Encoding.ASCII.GetBytes(rSymbol_).CopyTo(record, 11);
-                Encoding.ASCII.GetBytes(rName_).CopyTo(record, 32);
-                record[60] = (byte)'D';
-                BitConverter.GetBytes((float)(aDates_[0] - 19000000)).CopyTo(record, 64);
-                BitConverter.GetBytes((float)(aDates_[aDates_.Length - 1] - 19000000)).CopyTo(record, 72);
-                BitConverter.GetBytes(aDates_[0]).CopyTo(record, 126);
+                byte[] header = new byte[bEMaster ? 192 : 150];
+                BitConverter.GetBytes((ushort)1).CopyTo(header, bEMaster ? 0 : 10);
+                w.Write(header);
+                byte[] record = new byte[header.Length];
+                if (bEMaster)
+                {
+                    record[2] = (byte)iFile;
+                    record[6] = 7;
+                    Encoding.ASCII.GetBytes(rSymbol_).CopyTo(record, 11);
+                    Encoding.ASCII.GetBytes(rName_).CopyTo(record, 32);
+                    record[60] = (byte)'D';
+                    BitConverter.GetBytes((float)(aDates_[0] - 19000000)).CopyTo(record, 64);
+                    BitConverter.GetBytes((float)(aDates_[aDates_.Length - 1] - 19000000)).CopyTo(record, 72);
+                    BitConverter.GetBytes(aDates_[0]).CopyTo(record, 126);
+                }
+                else
+                {
+                    Encoding.ASCII.GetBytes(rSymbol_).CopyTo(record, 1);
+                    Encoding.ASCII.GetBytes(rName_).CopyTo(record, 16);
+                    record[62] = (byte)'D';
+                    BitConverter.GetBytes((ushort)iFile).CopyTo(record, 65);
+                    BitConverter.GetBytes(aDates_[0]).CopyTo(record, 108);
+                    BitConverter.GetBytes(aDates_[aDates_.Length - 1]).CopyTo(record, 116);
+                }
                 w.Write(record);
             }
-            using (BinaryWriter w = new BinaryWriter(File.Create(Path.Combine(rDirectory_, "F1.DAT"))))
+            using (BinaryWriter w = new BinaryWriter(File.Create(Path.Combine(rDirectory_, bEMaster ? "F1.DAT" : "F256.MWD"))))
             {
                 w.Write((ushort)0);
                 w.Write((ushort)(aDates_.Length + 1));

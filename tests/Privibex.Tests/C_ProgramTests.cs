@@ -25,17 +25,30 @@ namespace Privibex.Tests
         [Fact]
         public void MetaStockQuotesReadBackAsWritten()
         {
-            C_Quotes rQuotes = C_QuotesSource.GetQuotesSource().GetSecurity(C_ProgramFixture.Symbol).GetQuotes(0);
-            Assert.Equal(m_Fixture.m_Dates.Length, rQuotes.DateArray.Length);
-            for (int i = 0; i < m_Fixture.m_Dates.Length; i++)
+            foreach (string rSymbol in new[] { C_ProgramFixture.Symbol, C_ProgramFixture.XSymbol })
             {
-                Assert.Equal(m_Fixture.m_Dates[i], rQuotes.DateArray[i]);
-                Assert.Equal(m_Fixture.m_Closes[i], rQuotes.OpenArray[i]);
-                Assert.Equal(m_Fixture.m_Closes[i], rQuotes.HighArray[i]);
-                Assert.Equal(m_Fixture.m_Closes[i], rQuotes.LowArray[i]);
-                Assert.Equal(m_Fixture.m_Closes[i], rQuotes.CloseArray[i]);
-                Assert.Equal(m_Fixture.m_Volumes[i], rQuotes.VolumeArray[i]);
+                C_Security rSecurity = C_QuotesSource.GetQuotesSource().GetSecurity(rSymbol);
+                Assert.EndsWith(rSymbol == C_ProgramFixture.Symbol ? "msdata" : "xmaster-markt", rSecurity.GetMarket().Name);
+                C_Quotes rQuotes = rSecurity.GetQuotes(0);
+                Assert.Equal(m_Fixture.m_Dates.Length, rQuotes.DateArray.Length);
+                for (int i = 0; i < m_Fixture.m_Dates.Length; i++)
+                {
+                    Assert.Equal(m_Fixture.m_Dates[i], rQuotes.DateArray[i]);
+                    Assert.Equal(m_Fixture.m_Closes[i], rQuotes.OpenArray[i]);
+                    Assert.Equal(m_Fixture.m_Closes[i], rQuotes.HighArray[i]);
+                    Assert.Equal(m_Fixture.m_Closes[i], rQuotes.LowArray[i]);
+                    Assert.Equal(m_Fixture.m_Closes[i], rQuotes.CloseArray[i]);
+                    Assert.Equal(m_Fixture.m_Volumes[i], rQuotes.VolumeArray[i]);
+                }
             }
+        }
+
+        [Fact]
+        public void SymbolMissingFromTheSourceGoesToTheDeletedSecurities()
+        {
+            C_Security rSecurity = C_QuotesSource.GetQuotesSource().GetSecurity("FEHLT");
+            Assert.Equal("Gelöschte Wertpapiere", rSecurity.GetMarket().Name);
+            Assert.Equal(0, rSecurity.GetQuotes(0).DateArray.Length);
         }
 
         [Fact]
