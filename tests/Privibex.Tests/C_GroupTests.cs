@@ -1,0 +1,58 @@
+using System.IO;
+using Xunit;
+
+namespace Privibex.Tests
+{
+    /// <summary> Trading-system groups: the group window over its document C_LayoutData </summary>
+    [Collection("Program")]
+    public class C_GroupTests
+    {
+        private readonly C_ProgramFixture m_Fixture;
+
+        public C_GroupTests(C_ProgramFixture rFixture_)
+        {
+            m_Fixture = rFixture_;
+        }
+
+        [Fact]
+        public void GroupReopensItsMembersAndNamesAMissingOne()
+        {
+            string sFirst = SaveSystem("Erstes.tsy");
+            string sSecond = SaveSystem("Zweites.tsy");
+            C_LayoutData pGroup = new C_LayoutData();
+            pGroup.Add(Open(sFirst));
+            pGroup.Add(Open(sSecond));
+            pGroup.Days = 7;
+            pGroup.Hold = false;
+            string sPath = Path.Combine(m_Fixture.m_Directory, "Gruppe.tsg");
+            Assert.True(C_File.Save(sPath, pGroup, new C_VersionExtended(pGroup.Version, "Group", System.DateTime.Now)));
+            foreach (C_TradingSystemForm rForm in pGroup)
+                rForm.Close();
+            File.Delete(sSecond);
+
+            C_LayoutForm rReopened = (C_LayoutForm)m_Fixture.MainForm.RecentFileList.OpenTradingSystem(m_Fixture.MainForm, sPath, false);
+            C_LayoutData rData = rReopened.LayoutData;
+            Assert.Equal("Gruppe", rData.Name);
+            Assert.Equal(1, rData.Count);
+            Assert.Equal(sFirst, rData[0].GetTradingSystemData().Path);
+            Assert.Equal(7, rData.Days);
+            Assert.False(rData.Hold);
+            Assert.True(rData.EnterLong);
+            Assert.Contains(sSecond, rData.OpenErrors);
+            rReopened.Dispose();
+        }
+
+        private string SaveSystem(string rName_)
+        {
+            C_TradingSystemData pData = C_LanguageTests.NewData();
+            string sPath = Path.Combine(m_Fixture.m_Directory, rName_);
+            Assert.True(C_File.Save(sPath, pData, new C_VersionExtended(pData.Version, "TradingSystemData", System.DateTime.Now)));
+            return sPath;
+        }
+
+        private C_TradingSystemForm Open(string rPath_)
+        {
+            return (C_TradingSystemForm)m_Fixture.MainForm.RecentFileList.OpenTradingSystem(m_Fixture.MainForm, rPath_, false);
+        }
+    }
+}
