@@ -124,9 +124,9 @@ namespace Privibex.Tests
             return pData;
         }
 
-        private static double Value(string rText_, int iDay_)
+        internal static double Value(string rText_, int iDay_, bool bSystemTest_ = true)
         {
-            return Value(NewData(), rText_, iDay_);
+            return Value(NewData(), rText_, iDay_, bSystemTest_);
         }
 
         private static bool Filter(string rText_, int iDay_)
@@ -135,10 +135,10 @@ namespace Privibex.Tests
         }
 
         /// <summary> The back-test value "securities to buy" set to the text, linked and run for one day </summary>
-        private static double Value(C_TradingSystemData rData_, string rText_, int iDay_)
+        private static double Value(C_TradingSystemData rData_, string rText_, int iDay_, bool bSystemTest_ = true)
         {
             SetItem(rData_.GetTradingSystemValues(), 4, rText_, true);
-            C_IndicatorSource pSource = Link(rData_);
+            C_IndicatorSource pSource = Link(rData_, bSystemTest_);
             return pSource.Interpreter_Context.GetTradingSystemData().GetTradingSystemValues().GetEnterSecuritiesCountValue().GetDoubleValue(pSource, iDay_);
         }
 
@@ -150,12 +150,13 @@ namespace Privibex.Tests
             return pSource.Interpreter_Context.GetTradingSystemData().GetTradingSystemValues().GetEnterLongFilter().GetBoolValue(pSource, iDay_);
         }
 
-        private static C_IndicatorSource Link(C_TradingSystemData rData_)
+        /// <summary> Links the system; its indicator source is a back-test's, or with bSystemTest_ false a chart's </summary>
+        private static C_IndicatorSource Link(C_TradingSystemData rData_, bool bSystemTest_ = true)
         {
             C_Interpreter_Context pContext = new C_Interpreter_Context(null, rData_);
             bool bLinked = pContext.Link(true);
             Assert.True(bLinked, string.Join(Environment.NewLine, pContext.GetLinkErrorList()));
-            C_IndicatorSource pSource = new C_IndicatorSource(pContext, true, C_QuotesSource.GetQuotesSource().GetSecurity(C_ProgramFixture.Symbol), 0);
+            C_IndicatorSource pSource = new C_IndicatorSource(pContext, bSystemTest_, C_QuotesSource.GetQuotesSource().GetSecurity(C_ProgramFixture.Symbol), 0);
             pSource.SetSecurityNumber(0, 1);
             return pSource;
         }
