@@ -38,5 +38,32 @@ namespace Privibex.Tests
             Exception e = Assert.ThrowsAny<Exception>(() => C_LanguageTests.Value("UpperRaffRegressionChannel " + sArguments, 2, true));
             Assert.Contains("darf nur im Chart benutzt werden", e.Message);
         }
+
+        [Fact]
+        public void SIAndTRINCombineTheSystemsSecurities()
+        {
+            // day 1: TST 12 * 200 risen from 10, TSD 18 * 200 fallen from 20
+            // SI = (12 * 12 * 200 + 18 * 18 * 200) / ((12 * 200 + 18 * 200) * 2) = 7.8; TRIN = (1 * 3600) / (1 * 2400)
+            Assert.Equal(7.8, TwoSecuritiesValue("SI ()", 1), 9);
+            Assert.Equal(1.5, TwoSecuritiesValue("TRIN ()", 1), 9);
+            Assert.True(double.IsNaN(TwoSecuritiesValue("TRIN ()", 0)));
+        }
+
+        /// <summary> A value over the securities TST and TSD, prepared as a back-test prepares them </summary>
+        private static double TwoSecuritiesValue(string rText_, int iDay_)
+        {
+            C_TradingSystemData pData = C_LanguageTests.NewData();
+            pData.GetSecurities().InsertSecurity(C_ProgramFixture.SecondSymbol);
+            C_LanguageTests.SetItem(pData.GetTradingSystemValues(), 4, rText_, true);
+            using (C_TradingSystemForm pForm = new C_TradingSystemForm(pData, true))
+            {
+                C_ProcessUnit pUnit = new C_ProcessUnit(true, pForm);
+                Assert.True(pUnit.Interpreter_Context.Link(true));
+                pUnit.PrepareTestSecurities(new C_ErrorAndWarningContainer());
+                Assert.Equal(2, pUnit.m_TestSecurities.Count);
+                C_IndicatorSource rSource = pUnit.m_TestSecurities[0].IndicatorSource;
+                return pUnit.Interpreter_Context.GetTradingSystemData().GetTradingSystemValues().GetEnterSecuritiesCountValue().GetDoubleValue(rSource, iDay_);
+            }
+        }
     }
 }

@@ -42,9 +42,39 @@ namespace Privibex.Tests
             rReopened.Dispose();
         }
 
-        private string SaveSystem(string rName_)
+        [Fact]
+        public void GroupShowsTheTestedSignalsThatItsFilterAndDaysLetThrough()
         {
-            C_TradingSystemData pData = C_LanguageTests.NewData();
+            C_LayoutForm pGroupForm = new C_LayoutForm(null);
+            C_TradingSystemForm rMember = Open(SaveSystem("Mitglied.tsy", C_ProgramTests.BuyAndSellSystem()));
+            pGroupForm.LayoutData.Add(rMember);
+            pGroupForm.On_StartTest();
+            C_ProgramFixture.WaitFor(rMember.IsTestFinished);
+
+            // long entered 19 days ago, closed 17 days ago
+            pGroupForm.LayoutData.Days = 30;
+            Assert.Equal(new[] { E_TradingSignal.EnterLong, E_TradingSignal.CloseLong }, Signals(pGroupForm));
+            pGroupForm.LayoutData.CloseLong = false;
+            Assert.Equal(new[] { E_TradingSignal.EnterLong }, Signals(pGroupForm));
+            pGroupForm.LayoutData.CloseLong = true;
+            pGroupForm.LayoutData.Days = 18;
+            Assert.Equal(new[] { E_TradingSignal.CloseLong }, Signals(pGroupForm));
+            rMember.Close();
+            pGroupForm.Dispose();
+        }
+
+        private static E_TradingSignal[] Signals(C_LayoutForm rGroupForm_)
+        {
+            C_SecurityAndTradingActions rActions = rGroupForm_.GetSecuritiesAndTradingActions().GetSecurity(C_ProgramFixture.Symbol);
+            E_TradingSignal[] aSignals = new E_TradingSignal[rActions == null ? 0 : rActions.Count];
+            for (int i = 0; i < aSignals.Length; i++)
+                aSignals[i] = rActions[i].GetSignal().TradingSignal;
+            return aSignals;
+        }
+
+        private string SaveSystem(string rName_, C_TradingSystemData pData = null)
+        {
+            pData = pData ?? C_LanguageTests.NewData();
             string sPath = Path.Combine(m_Fixture.m_Directory, rName_);
             Assert.True(C_File.Save(sPath, pData, new C_VersionExtended(pData.Version, "TradingSystemData", System.DateTime.Now)));
             return sPath;

@@ -18,10 +18,12 @@ namespace Privibex.Tests
     {
         public const string Symbol = "TST";
         public const string XSymbol = "XTST";
+        public const string SecondSymbol = "TSD";
         public readonly string m_Directory = Path.Combine(Path.GetTempPath(), "privibex-tests-" + Guid.NewGuid().ToString("N"));
         public readonly int[] m_Dates;
         public readonly float[] m_Closes = { 10f, 12f, 14f, 16f };
         public readonly float[] m_Volumes = { 100f, 200f, 300f, 400f };
+        public readonly float[] m_SecondCloses = { 20f, 18f, 19f, 17f };
 
         private readonly string m_OldGlobalItemsDirectory, m_OldDataDirectory;
         private readonly int mi_OldQuotesImportFrom;
@@ -48,6 +50,7 @@ namespace Privibex.Tests
             string sMarket = Path.Combine(m_Directory, "msdata");
             WriteMetaStock(sMarket, Symbol, "Testaktie", m_Dates, m_Closes, m_Volumes);
             WriteMetaStock(Path.Combine(sMarket, "xmaster-markt"), XSymbol, "Aktie aus XMASTER", m_Dates, m_Closes, m_Volumes);
+            WriteMetaStock(Path.Combine(sMarket, "zweiter-markt"), SecondSymbol, "Zweite Aktie", m_Dates, m_SecondCloses, m_Volumes);
             C_Registry.SetProfileString(C_Properties.DATADIR_STRING, sMarket);
             C_Registry.SetProfileInt(C_Properties.QUOTES_IMPORT_FROM, (int)E_QuotesImportFrom.MetaStock);
 

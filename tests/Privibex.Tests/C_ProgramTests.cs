@@ -104,6 +104,60 @@ namespace Privibex.Tests
         }
 
         [Fact]
+        public void ChartIndicatorKeepsItsSettingsAndValuesAfterReopening()
+        {
+            C_TradingSystemData pData = C_LanguageTests.NewData();
+            C_IndicatorParser pParser = C_IndicatorParser.CreateParser("CCI (3)");
+            C_Indicator pIndicator = new C_Indicator(((Antlr.Runtime.Tree.ITree)pParser.expression().Tree).GetChild(0), pParser);
+            pIndicator.SetInterpreterText("CCI (3)");
+            C_ChartAdjustmentsIndicator pElement = new C_ChartAdjustmentsIndicator();
+            pElement.SetIndicator(pIndicator, null);
+            pElement.Color = System.Drawing.Color.Red;
+            pElement.PenStyle = E_ChartPenStyle.Dot;
+            pElement.GetHorizontalLines().Add(new C_ChartHorizontalLine(System.Drawing.Drawing2D.DashStyle.Dash, System.Drawing.Color.Blue, 100));
+            pData.ChartProperties[0].GetChartAdjustmentsList().Append(pElement, E_Source.Editor);
+            string sPath = System.IO.Path.Combine(m_Fixture.m_Directory, "Chart.tsy");
+            Assert.True(C_File.Save(sPath, pData, new C_VersionExtended(pData.Version, "TradingSystemData", System.DateTime.Now)));
+
+            C_TradingSystemForm rReopened = (C_TradingSystemForm)m_Fixture.MainForm.RecentFileList.OpenTradingSystem(m_Fixture.MainForm, sPath, false);
+            C_TradingSystemData rData = rReopened.GetTradingSystemData();
+            C_ChartAdjustmentsIndicator rElement = (C_ChartAdjustmentsIndicator)rData.ChartProperties[0].GetChartAdjustmentsList()[1];
+            Assert.Equal("CCI (3)", rElement.GetIndicator().GetInterpreterText());
+            Assert.Equal(System.Drawing.Color.Red.ToArgb(), rElement.Color.ToArgb());
+            Assert.Equal(E_ChartPenStyle.Dot, rElement.PenStyle);
+            Assert.Equal(100.0, rElement.GetHorizontalLines().Single().GetValue());
+
+            // the chart computes the element from the runtime copy, as C_ChartForm does
+            C_Interpreter_Context pContext = new C_Interpreter_Context(null, rData);
+            pContext.SetChartAdjustmentsSplitterProps(rData.ChartProperties);
+            Assert.True(pContext.Link(false));
+            C_RuntimeChartAdjustmentsIndicator rRuntime = (C_RuntimeChartAdjustmentsIndicator)pContext.GetTradingSystemData().ChartProperties[0][1];
+            rRuntime.CalcValues(new C_IndicatorSource(pContext, false, C_QuotesSource.GetQuotesSource().GetSecurity(C_ProgramFixture.Symbol), 0));
+            Assert.Equal(100.0, rRuntime.GetIndicatorValues()[3], 9);
+            rReopened.Close();
+        }
+
+        [Fact]
+        public void AbortStopsARunningTest()
+        {
+            C_TradingSystemData pData = C_LanguageTests.NewData();
+            pData.GetTradingSystemUserItems().GetFunctionList().Append(C_LanguageTests.Compile(
+                "function endless : real;\nbegin\n  while true do\n    endless := 1.0;\nend;"), 1);
+            C_LanguageTests.SetItem(pData.GetTradingSystemValues(), 0, "endless () > 0", false);
+            C_TradingSystemForm pForm = new C_TradingSystemForm(pData, true);
+            Assert.True(pForm.StartTest(true));
+            System.Threading.Thread.Sleep(300);
+            Assert.False(pForm.IsTestFinished());
+            pForm.AbortTest();
+            C_ProgramFixture.WaitFor(pForm.IsTestFinished);
+            Assert.Equal("", pData.GetTradingSummary());
+            Assert.True(pForm.StartTest(false));
+            pForm.AbortTest();
+            C_ProgramFixture.WaitFor(pForm.IsTestFinished);
+            pForm.Dispose();
+        }
+
+        [Fact]
         public void LinkErrorIsReportedInsteadOfTesting()
         {
             C_TradingSystemData pData = C_LanguageTests.NewData();
@@ -140,7 +194,7 @@ namespace Privibex.Tests
         }
 
         /// <summary> Buys when the close is below 11 (day 0) and sells when it is above 13 (day 2) </summary>
-        private static C_TradingSystemData BuyAndSellSystem()
+        internal static C_TradingSystemData BuyAndSellSystem()
         {
             C_TradingSystemData pData = C_LanguageTests.NewData();
             C_LanguageTests.SetItem(pData.GetTradingSystemValues(), 0, "Close () < 11", false);
