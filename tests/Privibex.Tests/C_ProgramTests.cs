@@ -158,6 +158,44 @@ namespace Privibex.Tests
         }
 
         [Fact]
+        public void ResultsArePrintedToThePrinterQueue()
+        {
+            // the printer is the PDF queue that .ci/run sets up: cups-pdf writes each job to ~/PDF
+            string sPdfDirectory = System.IO.Path.Combine(System.Environment.GetEnvironmentVariable("HOME"), "PDF");
+            System.IO.Directory.CreateDirectory(sPdfDirectory);
+            string[] aBefore = System.IO.Directory.GetFiles(sPdfDirectory);
+            C_TradingSystemForm pForm = RunBackTest(BuyAndSellSystem());
+            C_TradingResultsForm pResults = new C_TradingResultsForm(pForm);
+
+            System.Windows.Forms.Timer pTimer = new System.Windows.Forms.Timer { Interval = 200 };
+            pTimer.Tick += (s, e) =>
+            {
+                foreach (System.Windows.Forms.Form f in System.Windows.Forms.Application.OpenForms.Cast<System.Windows.Forms.Form>().Where(f => f.Modal).ToArray())
+                    Controls(f).OfType<System.Windows.Forms.Button>().First(b => b.Text == "OK").PerformClick();
+            };
+            pTimer.Start();
+            C_Print.Print(pResults);
+            pTimer.Dispose();
+
+            string sPdf = null;
+            C_ProgramFixture.WaitFor(() => (sPdf = System.IO.Directory.GetFiles(sPdfDirectory).Except(aBefore).FirstOrDefault()) != null
+                && System.IO.File.ReadAllText(sPdf).TrimEnd().EndsWith("%%EOF"));
+            Assert.Contains("/Count 1", System.IO.File.ReadAllText(sPdf));
+            pResults.Dispose();
+            pForm.Dispose();
+        }
+
+        private static System.Collections.Generic.IEnumerable<System.Windows.Forms.Control> Controls(System.Windows.Forms.Control rParent_)
+        {
+            foreach (System.Windows.Forms.Control c in rParent_.Controls)
+            {
+                yield return c;
+                foreach (System.Windows.Forms.Control d in Controls(c))
+                    yield return d;
+            }
+        }
+
+        [Fact]
         public void LinkErrorIsReportedInsteadOfTesting()
         {
             C_TradingSystemData pData = C_LanguageTests.NewData();
