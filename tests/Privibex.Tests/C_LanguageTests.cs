@@ -63,6 +63,19 @@ namespace Privibex.Tests
             Assert.Equal(625.0, Value("Floor (10000.0 / Close ())", 3));
             Assert.False(Filter("false", 3));
             Assert.True(double.IsNaN(Value("NaN", 3)));
+            foreach (string rDefault in new[] { "SecurityCount ()", "Max (10.0, EnterCount () * EnterQuote () * 0.01)", "RelHigh (Close (), 8)" })
+            {
+                C_IndicatorParser pParser = C_IndicatorParser.CreateParser(rDefault);
+                pParser.expression();
+                Assert.Equal(0, pParser.ErrorCount);
+            }
+        }
+
+        [Fact]
+        public void ValueStoreKeepsValuesPerSecurity()
+        {
+            Assert.True(Filter("ValueStore ('wert', Close ()) and ValueGet ('wert', 'TST') = 16 and ValueCount ('wert') = 1 and ValueSymbolGetByIndex ('wert', 1) = 'TST'", 3));
+            Assert.True(double.IsNaN(Value("ValueGet ('wert', 'TSD')", 3)));
         }
 
         [Fact]
