@@ -44,6 +44,28 @@ namespace Privibex.Tests
         }
 
         [Fact]
+        public void ChangingTheGlobalItemsFolderSwitchesToItsItems()
+        {
+            C_TradingSystemUserItems pItems = new C_TradingSystemUserItems();
+            pItems.GetIndicatorList().Append(C_LanguageTests.Compile("function viertel (a : indicator) : indicator;\nbegin\n  viertel := a / 4;\nend;"), 1);
+            string sOther = Path.Combine(m_Fixture.m_Directory, "andere");
+            Directory.CreateDirectory(sOther);
+            C_File.Save(Path.Combine(sOther, "Eusdoni.gie"), pItems, new C_VersionExtended(new C_Version(2, 1), "GlobalCustomItems", System.DateTime.Now));
+            string sOld = C_Properties.GetProperties().GetGlobalItemsDirectory();
+            try
+            {
+                C_Properties.GetProperties().SetGlobalItemsDirectory(sOther);
+                Assert.Contains(C_IndicatorFactory.GetFactory().GetNamesAndKeys(), i => i.Name.StartsWith("viertel ("));
+                Assert.Equal(4.0, C_LanguageTests.Value("viertel (Close ())", 3), 9);
+            }
+            finally
+            {
+                C_Properties.GetProperties().SetGlobalItemsDirectory(sOld);
+            }
+            Assert.DoesNotContain(C_IndicatorFactory.GetFactory().GetNamesAndKeys(), i => i.Name.StartsWith("viertel ("));
+        }
+
+        [Fact]
         public void AddInAssemblyGivesItsIndicatorsAndOtherFilesAreRefused()
         {
             C_NET_AddIns rAddIns = C_IndicatorFactory.GetFactory().GetCustomItems().NET_AddIns;

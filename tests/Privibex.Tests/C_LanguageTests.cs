@@ -72,6 +72,25 @@ namespace Privibex.Tests
         }
 
         [Fact]
+        public void SavedIndicatorsAndSignalsLoadBack()
+        {
+            string sFile = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "privibex-" + Guid.NewGuid().ToString("N"));
+            try
+            {
+                Assert.True(Filter("SaveIndicator (High (), '" + sFile + ".ind') and SaveSignal (NewHigh (Close (), 2), '" + sFile + ".sig')", 3));
+                Assert.Equal(14.0, Value("LoadIndicator ('" + sFile + ".ind')", 2));
+                // a new high of two days from the third day on
+                Assert.False(Filter("LoadSignal ('" + sFile + ".sig')", 1));
+                Assert.True(Filter("LoadSignal ('" + sFile + ".sig')", 2));
+            }
+            finally
+            {
+                System.IO.File.Delete(sFile + ".ind");
+                System.IO.File.Delete(sFile + ".sig");
+            }
+        }
+
+        [Fact]
         public void ValueStoreKeepsValuesPerSecurity()
         {
             Assert.True(Filter("ValueStore ('wert', Close ()) and ValueGet ('wert', 'TST') = 16 and ValueCount ('wert') = 1 and ValueSymbolGetByIndex ('wert', 1) = 'TST'", 3));
