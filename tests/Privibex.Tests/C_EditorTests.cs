@@ -62,24 +62,36 @@ namespace Privibex.Tests
         /// <summary> Closes each modal window the code opens, keeping the texts it showed </summary>
         internal static Timer CloseModalForms(List<string> aShown_)
         {
+            return OnModalForms(f =>
+            {
+                aShown_.Add(f.Text);
+                aShown_.AddRange(Controls(f).Select(c => c.Text));
+                f.Close();
+            });
+        }
+
+        /// <summary> Does the action with each modal window the code opens </summary>
+        internal static Timer OnModalForms(System.Action<Form> rAction_)
+        {
             Timer pTimer = new Timer { Interval = 200 };
             pTimer.Tick += (s, e) =>
             {
                 foreach (Form f in Application.OpenForms.Cast<Form>().Where(f => f.Modal).ToArray())
-                {
-                    Collect(f, aShown_);
-                    f.Close();
-                }
+                    rAction_(f);
             };
             pTimer.Start();
             return pTimer;
         }
 
-        private static void Collect(Control rControl_, List<string> aShown_)
+        /// <summary> The controls in the control, at every depth </summary>
+        internal static IEnumerable<Control> Controls(Control rParent_)
         {
-            aShown_.Add(rControl_.Text);
-            foreach (Control c in rControl_.Controls)
-                Collect(c, aShown_);
+            foreach (Control c in rParent_.Controls)
+            {
+                yield return c;
+                foreach (Control d in Controls(c))
+                    yield return d;
+            }
         }
     }
 }

@@ -50,7 +50,7 @@ namespace Privibex.Tests
             pItems.GetIndicatorList().Append(C_LanguageTests.Compile("function viertel (a : indicator) : indicator;\nbegin\n  viertel := a / 4;\nend;"), 1);
             string sOther = Path.Combine(m_Fixture.m_Directory, "andere");
             Directory.CreateDirectory(sOther);
-            C_File.Save(Path.Combine(sOther, "Eusdoni.gie"), pItems, new C_VersionExtended(new C_Version(2, 1), "GlobalCustomItems", System.DateTime.Now));
+            C_ProgramFixture.SaveGlobalItems(sOther, pItems);
             string sOld = C_Properties.GetProperties().GetGlobalItemsDirectory();
             try
             {

@@ -72,11 +72,10 @@ namespace Privibex.Tests
             return aSignals;
         }
 
-        private string SaveSystem(string rName_, C_TradingSystemData pData = null)
+        private string SaveSystem(string rName_, C_TradingSystemData pData_ = null)
         {
-            pData = pData ?? C_LanguageTests.NewData();
             string sPath = Path.Combine(m_Fixture.m_Directory, rName_);
-            Assert.True(C_File.Save(sPath, pData, new C_VersionExtended(pData.Version, "TradingSystemData", System.DateTime.Now)));
+            C_ProgramTests.Save(pData_ ?? C_LanguageTests.NewData(), sPath);
             return sPath;
         }
 

@@ -40,8 +40,7 @@ namespace Privibex.Tests
 
             string sGlobalItems = Path.Combine(m_Directory, "global");
             Directory.CreateDirectory(sGlobalItems);
-            C_File.Save(Path.Combine(sGlobalItems, "Eusdoni.gie"), new C_TradingSystemUserItems(),
-                new C_VersionExtended(new C_Version(2, 1), "GlobalCustomItems", DateTime.Now));
+            SaveGlobalItems(sGlobalItems, new C_TradingSystemUserItems());
             C_Registry.SetProfileString(C_Properties.GLOBELEMDIR, sGlobalItems);
 
             m_Dates = new int[m_Closes.Length];
@@ -58,6 +57,13 @@ namespace Privibex.Tests
         }
 
         internal C_MainForm MainForm { get; private set; }
+
+        /// <summary> Writes the folder's global items file Eusdoni.gie as the program saves it </summary>
+        internal static void SaveGlobalItems(string rDirectory_, C_TradingSystemUserItems rItems_)
+        {
+            Assert.True(C_File.Save(Path.Combine(rDirectory_, "Eusdoni.gie"), rItems_,
+                new C_VersionExtended(new C_Version(2, 1), "GlobalCustomItems", DateTime.Now)));
+        }
 
         /// <summary>
         /// A master file with one security and its data file, quotes with open = high = low = close: with a

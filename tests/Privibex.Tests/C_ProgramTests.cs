@@ -69,7 +69,7 @@ namespace Privibex.Tests
             C_TradingSystemForm pForm = RunBackTest(BuyAndSellSystem());
             string sPath = System.IO.Path.Combine(m_Fixture.m_Directory, "Kauf und Verkauf.tsy");
             C_TradingSystemData rData = pForm.GetTradingSystemData();
-            Assert.True(C_File.Save(sPath, rData, new C_VersionExtended(rData.Version, "TradingSystemData", System.DateTime.Now)));
+            Save(rData, sPath);
             string sSummary = rData.GetTradingSummary();
             pForm.Dispose();
 
@@ -107,17 +107,14 @@ namespace Privibex.Tests
         public void ChartIndicatorKeepsItsSettingsAndValuesAfterReopening()
         {
             C_TradingSystemData pData = C_LanguageTests.NewData();
-            C_IndicatorParser pParser = C_IndicatorParser.CreateParser("CCI (3)");
-            C_Indicator pIndicator = new C_Indicator(((Antlr.Runtime.Tree.ITree)pParser.expression().Tree).GetChild(0), pParser);
-            pIndicator.SetInterpreterText("CCI (3)");
             C_ChartAdjustmentsIndicator pElement = new C_ChartAdjustmentsIndicator();
-            pElement.SetIndicator(pIndicator, null);
+            pElement.SetIndicator(new C_IndicatorAbsorber("CCI (3)", null).GetIndicator(), null);
             pElement.Color = System.Drawing.Color.Red;
             pElement.PenStyle = E_ChartPenStyle.Dot;
             pElement.GetHorizontalLines().Add(new C_ChartHorizontalLine(System.Drawing.Drawing2D.DashStyle.Dash, System.Drawing.Color.Blue, 100));
             pData.ChartProperties[0].GetChartAdjustmentsList().Append(pElement, E_Source.Editor);
             string sPath = System.IO.Path.Combine(m_Fixture.m_Directory, "Chart.tsy");
-            Assert.True(C_File.Save(sPath, pData, new C_VersionExtended(pData.Version, "TradingSystemData", System.DateTime.Now)));
+            Save(pData, sPath);
 
             C_TradingSystemForm rReopened = (C_TradingSystemForm)m_Fixture.MainForm.RecentFileList.OpenTradingSystem(m_Fixture.MainForm, sPath, false);
             C_TradingSystemData rData = rReopened.GetTradingSystemData();
@@ -167,15 +164,9 @@ namespace Privibex.Tests
             C_TradingSystemForm pForm = RunBackTest(BuyAndSellSystem());
             C_TradingResultsForm pResults = new C_TradingResultsForm(pForm);
 
-            System.Windows.Forms.Timer pTimer = new System.Windows.Forms.Timer { Interval = 200 };
-            pTimer.Tick += (s, e) =>
-            {
-                foreach (System.Windows.Forms.Form f in System.Windows.Forms.Application.OpenForms.Cast<System.Windows.Forms.Form>().Where(f => f.Modal).ToArray())
-                    Controls(f).OfType<System.Windows.Forms.Button>().First(b => b.Text == "OK").PerformClick();
-            };
-            pTimer.Start();
-            C_Print.Print(pResults);
-            pTimer.Dispose();
+            using (System.Windows.Forms.Timer pTimer = C_EditorTests.OnModalForms(
+                f => C_EditorTests.Controls(f).OfType<System.Windows.Forms.Button>().First(b => b.Text == "OK").PerformClick()))
+                C_Print.Print(pResults);
 
             string sPdf = null;
             C_ProgramFixture.WaitFor(() => (sPdf = System.IO.Directory.GetFiles(sPdfDirectory).Except(aBefore).FirstOrDefault()) != null
@@ -183,16 +174,6 @@ namespace Privibex.Tests
             Assert.Contains("/Count 1", System.IO.File.ReadAllText(sPdf));
             pResults.Dispose();
             pForm.Dispose();
-        }
-
-        private static System.Collections.Generic.IEnumerable<System.Windows.Forms.Control> Controls(System.Windows.Forms.Control rParent_)
-        {
-            foreach (System.Windows.Forms.Control c in rParent_.Controls)
-            {
-                yield return c;
-                foreach (System.Windows.Forms.Control d in Controls(c))
-                    yield return d;
-            }
         }
 
         [Fact]
@@ -213,7 +194,7 @@ namespace Privibex.Tests
             typeof(C_TradingSystemData).GetField("mi_CreationDate", BindingFlags.NonPublic | BindingFlags.Instance)
                 .SetValue(pData, C_Date.DateTime2int(System.DateTime.Now.AddDays(-15)));
             string sPath = System.IO.Path.Combine(m_Fixture.m_Directory, "alt.tsy");
-            Assert.True(C_File.Save(sPath, pData, new C_VersionExtended(pData.Version, "TradingSystemData", System.DateTime.Now)));
+            Save(pData, sPath);
 
             // the question to register is answered by closing it
             using (System.Windows.Forms.Timer pTimer = C_EditorTests.CloseModalForms(new System.Collections.Generic.List<string>()))
@@ -229,6 +210,12 @@ namespace Privibex.Tests
             System.Windows.Forms.ListBox rList = (System.Windows.Forms.ListBox)typeof(C_TradingSystemForm)
                 .GetField("m_ErrorsListBox", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(rForm_);
             return rList.Items.Cast<object>().Select(o => o.ToString()).ToArray();
+        }
+
+        /// <summary> Saves the system as the trading-system window does </summary>
+        internal static void Save(C_TradingSystemData rData_, string rPath_)
+        {
+            Assert.True(C_File.Save(rPath_, rData_, new C_VersionExtended(rData_.Version, "TradingSystemData", System.DateTime.Now)));
         }
 
         /// <summary> Buys when the close is below 11 (day 0) and sells when it is above 13 (day 2) </summary>
