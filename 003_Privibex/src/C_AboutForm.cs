@@ -116,7 +116,7 @@ namespace Privibex
             this.m_VersionLabel.Font = new System.Drawing.Font("Microsoft Sans Serif", 9.75F, System.Drawing.FontStyle.Bold, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
             this.m_VersionLabel.Location = new System.Drawing.Point(48, 8);
             this.m_VersionLabel.Name = "m_VersionLabel";
-            this.m_VersionLabel.Size = new System.Drawing.Size(232, 16);
+            this.m_VersionLabel.Size = new System.Drawing.Size(232, 20); // a line of its bold font is taller than 16 pixels
             this.m_VersionLabel.TabIndex = 1;
             this.m_VersionLabel.Text = "Eusdoni Version";
             // 

@@ -87,7 +87,10 @@ public sealed class C_IndicatorSource
 	{return m_Name;}
 
 	public bool SystemTest
-	{ get{return mb_SystemTest;}}
+	{
+		get{return mb_SystemTest;}
+		internal set{mb_SystemTest = value;}
+	}
 
 	public bool ChartCalc
 	{

@@ -63,9 +63,9 @@ namespace Privibex
     {
       System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(C_Interpreter_SignalPropertiesDlg));
       this.SuspendLayout();
-      this.m_CommitButton.Location = new System.Drawing.Point(332, 244);
       this.AutoScaleBaseSize = new System.Drawing.Size(5, 13);
       this.ClientSize = new System.Drawing.Size(592, 269);
+      this.m_CommitButton.Location = new System.Drawing.Point(332, 244); // after the size, so the anchor keeps it beside OK
       this.Icon = ((System.Drawing.Icon)(resources.GetObject("$this.Icon")));
       this.Name = "C_Interpreter_SignalPropertiesDlg";
       this.ShowInTaskbar = false;

@@ -32,6 +32,10 @@ namespace Privibex
         internal void ResetSystemTest()
         {
             mb_SystemTest = false;
+            foreach ( C_TestSecurity rSecurity in m_TestSecurities )
+            {
+                rSecurity.IndicatorSource.SystemTest = false;
+            }
         }
 
         internal int ID

@@ -36,7 +36,7 @@ namespace Privibex
             this.m_VersionLabel.Font = new Font("Microsoft Sans Serif", 9.75F, FontStyle.Bold);
             this.m_VersionLabel.Location = new Point(8, 8);
             this.m_VersionLabel.Name = "m_VersionLabel";
-            this.m_VersionLabel.Size = new Size(272, 16);
+            this.m_VersionLabel.Size = new Size(272, 20);
             this.m_CopyrightLabel.Location = new Point(8, 32);
             this.m_CopyrightLabel.Name = "m_CopyrightLabel";
             this.m_CopyrightLabel.Size = new Size(272, 16);

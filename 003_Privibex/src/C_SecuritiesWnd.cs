@@ -566,9 +566,9 @@ namespace Privibex
 				{
 					C_Market	pMarket = GetMarket( mp_DoDragDropNode );
 					
-					DoDragDrop( pMarket.GetSymbols(), DragDropEffects.Copy );
 					mp_DoDragDropNode = null;
 					m_DragStartPos.X = -1;
+					DoDragDrop( pMarket.GetSymbols(), DragDropEffects.Copy );
 				}
 			}
 		}
@@ -603,8 +603,8 @@ namespace Privibex
 
 					C_SecuritySymbols pSymbols = new C_SecuritySymbols( rSymbol );
 				
+					m_DragStartPos.X = -1; // before the drag: under Mono its loop raises MouseMove again
 					DoDragDrop( pSymbols, DragDropEffects.Copy );
-					m_DragStartPos.X = -1;
 				}
 			}
 		}

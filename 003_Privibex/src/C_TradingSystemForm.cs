@@ -91,6 +91,7 @@ namespace Privibex
             this.m_GeneralTabPage.Controls.Add(this.m_TestProgressBar);
             this.m_GeneralTabPage.Name = "m_GeneralTabPage";
             this.m_GeneralTabPage.Padding = new Padding(3);
+            this.m_GeneralTabPage.Size = new Size(582, 384); // the size its controls' anchors are placed for
             this.m_GeneralTabPage.Text = "Allgemein";
             // 
             // m_CommentLabel
@@ -494,6 +495,14 @@ namespace Privibex
                 C_MemorySerialisator pBuffer = new C_MemorySerialisator();
                 mp_ProcessUnit.Securities.DataToBuffer(pBuffer);
                 m_TradingSystemData.GetSecurities().DataFromBuffer(pBuffer.Reader);
+            }
+            else
+            {
+                // nothing of an earlier run stays
+                m_TradingSystemData.GetTradingTestResults().Assign(new C_TradingTestResults());
+                foreach (C_SecurityAndTradingActions rSecurity in m_TradingSystemData.GetSecurities())
+                    rSecurity.GetTradingActions().Clear();
+                m_TradingSystemData.GetSecurities().SetRecalcCounts();
             }
             for (C_Interpreter_Error pError = m_ErrorAndWarningContainer.GetFirstErrorOrWarning(); pError != null; pError = m_ErrorAndWarningContainer.GetFirstErrorOrWarning())
             {

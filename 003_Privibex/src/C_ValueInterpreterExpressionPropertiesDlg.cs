@@ -58,14 +58,11 @@ namespace Privibex
 			System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(C_ValueInterpreterExpressionPropertiesDlg));
 			this.SuspendLayout();
 			// 
-			// m_CommitButton
-			// 
-			this.m_CommitButton.Location = new System.Drawing.Point(332, 244);
-			// 
 			// C_ValueInterpreterExpressionPropertiesDlg
 			// 
 			this.AutoScaleBaseSize = new System.Drawing.Size(5, 13);
 			this.ClientSize = new System.Drawing.Size(592, 269);
+			this.m_CommitButton.Location = new System.Drawing.Point(332, 244); // after the size, so the anchor keeps it beside OK
 			this.Icon = ((System.Drawing.Icon)(resources.GetObject("$this.Icon")));
 			this.Name = "C_ValueInterpreterExpressionPropertiesDlg";
 			this.ShowInTaskbar = false;

@@ -64,9 +64,10 @@ namespace RalvoZa.SourceCodeEdit.Document
 			return m_Owner.Text.Substring(iOffset_, iLength_);
 		}
 
+		/// <summary> The character at the offset; at or beyond the text's end '\0', which is no word character </summary>
 		public char GetCharAt(int iOffset_)
 		{
-			return m_Owner.Text[iOffset_];
+			return iOffset_ < m_Owner.Text.Length ? m_Owner.Text[iOffset_] : '\0';
 		}
 
 		/// <summary> Point(column, line), both 0-based </summary>

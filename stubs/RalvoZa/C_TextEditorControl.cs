@@ -166,6 +166,25 @@ namespace RalvoZa.SourceCodeEdit
 			if (!mb_Applying) Caret.OnPositionChanged();
 		}
 
+		/// <summary>
+		/// Ctrl keys go on to the items of the parents' context menus, as the editor passed on the keys it
+		/// does not handle (Mono registers no shortcut keys that a ContextMenuStrip's items get after they
+		/// were added). The items' actions check the editor's state themselves.
+		/// </summary>
+		protected override bool ProcessCmdKey(ref Message msg_, Keys keyData_)
+		{
+			if ((keyData_ & Keys.Control) != 0)
+				for (Control rParent = Parent; rParent != null; rParent = rParent.Parent)
+					if (rParent.ContextMenuStrip != null)
+						foreach (ToolStripItem rItem in rParent.ContextMenuStrip.Items)
+							if (rItem is ToolStripMenuItem && ((ToolStripMenuItem)rItem).ShortcutKeys == keyData_)
+							{
+								rItem.PerformClick();
+								return true;
+							}
+			return base.ProcessCmdKey(ref msg_, keyData_);
+		}
+
 		private void Record(C_EditPart part_)
 		{
 			C_Edit edit = new C_Edit();

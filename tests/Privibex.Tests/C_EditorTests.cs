@@ -41,6 +41,18 @@ namespace Privibex.Tests
             Assert.Equal("a := 1;\nb := 1;\nc := 2;", pEditor.Text);
         }
 
+        [Fact]
+        public void SearchOpensWithTheCaretAtTheEndOfTheText()
+        {
+            // the search text is the word at the caret: at the end there is none
+            C_TextEditorControl pEditor = new C_TextEditorControl();
+            pEditor.Text = "a := wert";
+            pEditor.TextArea.SelectionManager.SetSelection(pEditor.Text.Length, 0);
+            C_SearchForm pForm = new C_SearchForm(null, pEditor);
+            Assert.Equal("", ((TextBox)typeof(C_SearchForm).GetField("m_SearchAfterTextBox", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(pForm)).Text);
+            pForm.Dispose();
+        }
+
         private static C_ReplaceForm NewReplaceForm(C_TextEditorControl rEditor_, string rSearch_, string rReplace_)
         {
             C_ReplaceForm pForm = new C_ReplaceForm(null, rEditor_);

@@ -135,19 +135,22 @@ namespace Privibex.Tests
         }
 
         [Fact]
-        public void AbortStopsARunningTest()
+        public void AbortStopsARunningTestAndLeavesNothingOfTheRunBefore()
         {
-            C_TradingSystemData pData = C_LanguageTests.NewData();
+            C_TradingSystemData pData = BuyAndSellSystem();
             pData.GetTradingSystemUserItems().GetFunctionList().Append(C_LanguageTests.Compile(
                 "function endless : real;\nbegin\n  while true do\n    endless := 1.0;\nend;"), 1);
+            C_TradingSystemForm pForm = RunBackTest(pData);
+            Assert.NotEqual("", pData.GetTradingSummary());
             C_LanguageTests.SetItem(pData.GetTradingSystemValues(), 0, "endless () > 0", false);
-            C_TradingSystemForm pForm = new C_TradingSystemForm(pData, true);
             Assert.True(pForm.StartTest(true));
             System.Threading.Thread.Sleep(300);
             Assert.False(pForm.IsTestFinished());
             pForm.AbortTest();
             C_ProgramFixture.WaitFor(pForm.IsTestFinished);
             Assert.Equal("", pData.GetTradingSummary());
+            Assert.Equal(0, pData.GetSecurities().GetTransactionCount());
+            Assert.Equal("", Field<System.Windows.Forms.Label>(pForm, "m_SummaryLabel").Text);
             Assert.True(pForm.StartTest(false));
             pForm.AbortTest();
             C_ProgramFixture.WaitFor(pForm.IsTestFinished);
@@ -204,12 +207,48 @@ namespace Privibex.Tests
             }
         }
 
+        [Fact]
+        public void SummaryErrorsAndProgressBarLieOnTheGeneralPage()
+        {
+            C_TradingSystemForm pForm = new C_TradingSystemForm(C_LanguageTests.NewData(), true);
+            System.Windows.Forms.TabPage rPage = Field<System.Windows.Forms.TabPage>(pForm, "m_GeneralTabPage");
+            foreach (System.Drawing.Size size in new[] { pForm.Size, new System.Drawing.Size(1280, 1000) })
+            {
+                pForm.Size = size;
+                pForm.PerformLayout();
+                foreach (string rName in new[] { "m_SecuritiesListView", "m_SummaryLabel", "m_ErrorsListBox", "m_TestProgressBar" })
+                    Assert.True(rPage.ClientRectangle.Contains(Field<System.Windows.Forms.Control>(pForm, rName).Bounds), rName + " at " + size);
+            }
+            pForm.Dispose();
+        }
+
+        [Fact]
+        public void RaffChannelIsComputedInTheChartOfATestedSystem()
+        {
+            C_TradingSystemData pData = BuyAndSellSystem();
+            C_ChartAdjustmentsIndicator pElement = new C_ChartAdjustmentsIndicator();
+            pElement.SetIndicator(new C_IndicatorAbsorber("UpperRaffRegressionChannel (Close (), " + m_Fixture.m_Dates[3] + ", 3, 0)", null).GetIndicator(), null);
+            pData.ChartProperties[0].GetChartAdjustmentsList().Append(pElement, E_Source.Editor);
+            C_TradingSystemForm pForm = RunBackTest(pData);
+
+            C_ChartForm pChart = new C_ChartForm(pForm, null);
+            C_ProgramFixture.WaitFor(() => !pChart.IsCalculating);
+            C_RuntimeChartAdjustmentsIndicator rRuntime = (C_RuntimeChartAdjustmentsIndicator)pForm.GetProcessUnitPointer()
+                .Interpreter_Context.GetTradingSystemData().ChartProperties[0][1];
+            Assert.Equal(14.0, rRuntime.GetIndicatorValues()[2], 9);
+            pChart.Dispose();
+            pForm.Dispose();
+        }
+
         /// <summary> The errors and warnings the window shows after a test </summary>
         private static string[] Errors(C_TradingSystemForm rForm_)
         {
-            System.Windows.Forms.ListBox rList = (System.Windows.Forms.ListBox)typeof(C_TradingSystemForm)
-                .GetField("m_ErrorsListBox", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(rForm_);
-            return rList.Items.Cast<object>().Select(o => o.ToString()).ToArray();
+            return Field<System.Windows.Forms.ListBox>(rForm_, "m_ErrorsListBox").Items.Cast<object>().Select(o => o.ToString()).ToArray();
+        }
+
+        private static T Field<T>(C_TradingSystemForm rForm_, string rName_)
+        {
+            return (T)typeof(C_TradingSystemForm).GetField(rName_, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(rForm_);
         }
 
         /// <summary> Saves the system as the trading-system window does </summary>
