@@ -65,11 +65,11 @@ namespace Privibex
       this.SuspendLayout();
       this.AutoScaleBaseSize = new System.Drawing.Size(5, 13);
       this.ClientSize = new System.Drawing.Size(592, 269);
-      this.m_CommitButton.Location = new System.Drawing.Point(332, 244); // after the size, so the anchor keeps it beside OK
+      this.m_CommitButton.Location = new System.Drawing.Point(332, 244); // after the size; ResumeLayout(true) then moves the anchored OK and Abbrechen beside it
       this.Icon = ((System.Drawing.Icon)(resources.GetObject("$this.Icon")));
       this.Name = "C_Interpreter_SignalPropertiesDlg";
       this.ShowInTaskbar = false;
-      this.ResumeLayout(false);
+      this.ResumeLayout(true);
     }
 
     #endregion

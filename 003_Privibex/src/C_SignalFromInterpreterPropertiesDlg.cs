@@ -44,12 +44,12 @@ namespace Privibex
 			// 
 			this.AutoScaleBaseSize = new System.Drawing.Size(5, 13);
 			this.ClientSize = new System.Drawing.Size(592, 269);
-			this.m_CommitButton.Location = new System.Drawing.Point(332, 244); // after the size, so the anchor keeps it beside OK
+			this.m_CommitButton.Location = new System.Drawing.Point(332, 244); // after the size; ResumeLayout(true) then moves the anchored OK and Abbrechen beside it
 			this.Icon = ((System.Drawing.Icon)(resources.GetObject("$this.Icon")));
 			this.Name = "C_SignalFromInterpreterPropertiesDlg";
 			this.ShowInTaskbar = false;
 			this.Text = "Signal";
-			this.ResumeLayout(false);
+			this.ResumeLayout(true);
 
 		}
 		#endregion

@@ -185,7 +185,7 @@ namespace Privibex.Tests
             C_TradingSystemData pData = C_LanguageTests.NewData();
             C_LanguageTests.SetItem(pData.GetTradingSystemValues(), 0, "Unbekannt () > 1", false);
             C_TradingSystemForm pForm = RunBackTest(pData);
-            Assert.Contains(Errors(pForm), e => e.Contains("Unbekannt"));
+            Assert.Contains("Fehler In den Werten Long eröffnen. (1; 1) Die Funktion Unbekannt ist nicht vorhanden.", Errors(pForm));
             Assert.Equal("", pData.GetTradingSummary());
             pForm.Dispose();
         }
