@@ -207,7 +207,7 @@ namespace Privibex
 		/// </summary>
 		protected override void Dispose( bool disposing )
 		{
-            if (disposing)
+            if (disposing && !IsDisposed) // Mono disposes a closed MDI child twice: in MdiClient.ChildFormClosed and after it
             {
                 StopCalculating();
                 GetOrigChartProperties().UnregisterForResultChanges();

@@ -7,7 +7,7 @@ namespace Privibex
     /// <summary>
     ///		Shown while the quotes source of the provider chosen in the settings is created (its markets
     ///		and securities are read); closes itself when done. A source that cannot be initialised
-    ///		leaves none.
+    ///		stays without markets, after its own message.
     /// </summary>
     internal sealed class C_CreateQuoteSourceDlg : Form
     {
@@ -42,8 +42,7 @@ namespace Privibex
         {
             Refresh();
             Cursor = Cursors.WaitCursor;
-            if (C_QuotesSourceFactory.CreateQuoteSource() == null)
-                C_QuotesSource.Destroy();
+            C_QuotesSourceFactory.CreateQuoteSource();
             Cursor = Cursors.Default;
             Close();
         }

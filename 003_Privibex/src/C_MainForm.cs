@@ -902,6 +902,7 @@ internal class C_MainForm : Form
         this.m_FileToolStripMenuItem.DropDownOpening += new System.EventHandler(this.m_FileMenu_Popup);
 
         m_MainForm = this;
+        Application.Idle += new EventHandler(On_ApplicationIdle);
 
         C_HelpProvider.SetHelpKeyword(this, "welcome.htm");
         C_HelpProvider.SetHelpKeyword(m_PrintPreviewDialog, "hid_file_print_preview.htm");
@@ -972,6 +973,28 @@ internal class C_MainForm : Form
     {
         this.m_SignalDragObjectDlgBarToolStrip.DragObjectDlgBar.UpdateIndicators(C_SignalFactory.GetFactory().GetNamesAndKeys());
     }
+
+    #region active MDI child
+    private Form mr_ActiveMdiChild;
+
+    /// <summary>
+    /// Mono does not raise an MDI child's Activated and Deactivate on every change of the active child, nor
+    /// always in that order; once the messages are handled, a change is raised here to the window left and
+    /// then to the window now active, so that the menu and toolbar hold the active window's commands
+    /// </summary>
+    private void On_ApplicationIdle(object sender, EventArgs e)
+    {
+        Form rActive = ActiveMdiChild;
+        if (rActive == mr_ActiveMdiChild)
+            return;
+        System.Reflection.BindingFlags eFlags = System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance;
+        if (mr_ActiveMdiChild != null && !mr_ActiveMdiChild.IsDisposed)
+            typeof(Form).GetMethod("OnDeactivate", eFlags).Invoke(mr_ActiveMdiChild, new object[] { EventArgs.Empty });
+        mr_ActiveMdiChild = rActive;
+        if (rActive != null)
+            typeof(Form).GetMethod("OnActivated", eFlags).Invoke(rActive, new object[] { EventArgs.Empty });
+    }
+    #endregion
 
     #region menu item with button
     public void EnableFileSave(MenuDelegate pMenuDelegate_)

@@ -52,6 +52,27 @@ namespace Privibex.Tests
         }
 
         [Fact]
+        public void QuotesSourceThatCannotBeReadStaysWithoutMarkets()
+        {
+            // Tai-Pan without its folder: the program says so and goes on with no markets
+            string sTaiPanDirectory = System.Environment.GetEnvironmentVariable("TAIPAN_DIR");
+            System.Environment.SetEnvironmentVariable("TAIPAN_DIR", null);
+            Privibex.Resources.C_Properties.GetProperties().SetQuotesImportFrom(Privibex.Resources.E_QuotesImportFrom.TaiPan);
+            C_QuotesSource.Destroy();
+            try
+            {
+                using (System.Windows.Forms.Timer pTimer = C_EditorTests.CloseModalForms(new System.Collections.Generic.List<string>()))
+                    Assert.Empty(C_QuotesSource.GetQuotesSource().GetMarkets());
+            }
+            finally
+            {
+                System.Environment.SetEnvironmentVariable("TAIPAN_DIR", sTaiPanDirectory);
+                Privibex.Resources.C_Properties.GetProperties().SetQuotesImportFrom(Privibex.Resources.E_QuotesImportFrom.MetaStock);
+                C_QuotesSource.Destroy();
+            }
+        }
+
+        [Fact]
         public void BackTestGivesTheProfitWorkedOutByHand()
         {
             C_TradingSystemData pData = BuyAndSellSystem();
@@ -223,7 +244,7 @@ namespace Privibex.Tests
         }
 
         [Fact]
-        public void RaffChannelIsComputedInTheChartOfATestedSystem()
+        public void ChartOfATestedSystemComputesTheRaffChannelAndClosesTwice()
         {
             C_TradingSystemData pData = BuyAndSellSystem();
             C_ChartAdjustmentsIndicator pElement = new C_ChartAdjustmentsIndicator();
@@ -236,6 +257,8 @@ namespace Privibex.Tests
             C_RuntimeChartAdjustmentsIndicator rRuntime = (C_RuntimeChartAdjustmentsIndicator)pForm.GetProcessUnitPointer()
                 .Interpreter_Context.GetTradingSystemData().ChartProperties[0][1];
             Assert.Equal(14.0, rRuntime.GetIndicatorValues()[2], 9);
+            // Mono disposes a closed MDI child twice
+            pChart.Dispose();
             pChart.Dispose();
             pForm.Dispose();
         }
