@@ -48,7 +48,6 @@ namespace Privibex
 		private Label  m_ColumnLabel;
 		protected C_TradingSystemItem mp_Parent;
 		protected E_TradingSystemItemEditorFunction me_TradingSystemItemEditorFunction;
-		protected bool mb_DoNotClose;
 
 		public C_InterpreterItemPropertiesForm()
 		{
@@ -415,7 +414,7 @@ namespace Privibex
 			// m_OK_Button
 			// 
 			this.m_OK_Button.Anchor = (System.Windows.Forms.AnchorStyles.Bottom | System.Windows.Forms.AnchorStyles.Right);
-			this.m_OK_Button.DialogResult = System.Windows.Forms.DialogResult.OK;
+			// no DialogResult: under Mono it closes a dialog before m_OK_Button_Click can refuse the text
 			this.m_OK_Button.Location = new System.Drawing.Point(348, 240);
 			this.m_OK_Button.Name = "m_OK_Button";
 			this.m_OK_Button.Size = new System.Drawing.Size(75, 23);
@@ -468,7 +467,6 @@ namespace Privibex
 			this.Text = "Interpreter Element";
 			this.Deactivate += new System.EventHandler(this.On_Deactivate);
 			this.Activated += new System.EventHandler(this.On_Activated);
-			this.FormClosing += new System.Windows.Forms.FormClosingEventHandler(this.C_InterpreterItemPropertiesForm_FormClosing);
 			this.m_SplitterPanel.ResumeLayout(false);
 			this.m_ErrorAndWarningsPanel.ResumeLayout(false);
 			this.m_ErrorAndWarningsGroupBox.ResumeLayout(false);
@@ -481,13 +479,6 @@ namespace Privibex
 			if (TransferDataToClone(C_Properties.GetProperties().GetDisplayMessageAgain("DisplaySyntaxWarning")) == true)
 			{
 				Close();
-			}
-			else
-			{
-				if (MdiParent == null)
-				{
-					mb_DoNotClose = true;
-				}
 			}
 		}
 		private void m_CommitButton_Click(object sender, EventArgs e)
@@ -592,15 +583,6 @@ namespace Privibex
 					System.Windows.Forms.Application.StartupPath + "\\Eusdoni.chm",
 					System.Windows.Forms.HelpNavigator.KeywordIndex, strWord);
 				hlpevent.Handled = true;
-			}
-		}
-
-		private void C_InterpreterItemPropertiesForm_FormClosing(object sender, System.Windows.Forms.FormClosingEventArgs e)
-		{
-			if (mb_DoNotClose == true)
-			{
-				e.Cancel = true;
-				mb_DoNotClose = false;
 			}
 		}
 	}

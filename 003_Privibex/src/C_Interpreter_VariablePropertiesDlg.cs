@@ -4,9 +4,9 @@
  * the trimmed name: it must not be empty, must contain only letters, digits or underscores, and
  * must pass the parser's identifier rule. It builds a new variable of the checked type and either
  * appends it to the parent's item list or replaces the original, depending on the editor mode.
- * Because the OK button has DialogResult.OK, the form would close after any click. Each failed
- * check therefore sets mb_DoNotClose, which the FormClosing handler uses to cancel that one close
- * and then resets.
+ * The OK button has no DialogResult: under Mono a button's DialogResult closes the form before its
+ * Click handler runs, so OK_Button_Click closes the form itself once the checks pass, and a failed
+ * check leaves it open.
  */
 using System;
 using System.Drawing;
@@ -55,11 +55,6 @@ namespace Privibex
 		private System.Windows.Forms.GroupBox groupBox2;
 		private System.Windows.Forms.Button m_CancelButton;
 		private System.Windows.Forms.Button m_OK_Button;
-		/// <summary>
-		/// One-shot flag: set by a failed validation, consumed and cleared by the FormClosing
-		/// handler.
-		/// </summary>
-		private bool mb_DoNotClose = false;
 		private System.Windows.Forms.RadioButton m_BoolRadioButton;
 		private System.Windows.Forms.RadioButton m_IntegerRadioButton;
 		private System.Windows.Forms.RadioButton m_RealRadioButton;
@@ -285,7 +280,6 @@ namespace Privibex
 			// m_OK_Button
 			// 
 			this.m_OK_Button.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Bottom | System.Windows.Forms.AnchorStyles.Right)));
-			this.m_OK_Button.DialogResult = System.Windows.Forms.DialogResult.OK;
 			this.m_OK_Button.Location = new System.Drawing.Point( 114, 186 );
 			this.m_OK_Button.Name = "m_OK_Button";
 			this.m_OK_Button.Size = new System.Drawing.Size( 75, 23 );
@@ -310,7 +304,6 @@ namespace Privibex
 			this.ShowInTaskbar = false;
 			this.SizeGripStyle = System.Windows.Forms.SizeGripStyle.Hide;
 			this.Text = "Variable";
-			this.FormClosing += new System.Windows.Forms.FormClosingEventHandler(this.C_Interpreter_VariablePropertiesDlg_FormClosing);
 			this.groupBox1.ResumeLayout(false);
 			this.groupBox1.PerformLayout();
 			this.groupBox2.ResumeLayout(false);
@@ -329,7 +322,6 @@ namespace Privibex
 				MessageBox.Show( C_RM.GetString("IDS_VAR_NAME_MISSING"), C_RM.GetString("IDS_EUSDONI"),
 					MessageBoxButtons.OK, MessageBoxIcon.Error );
 				m_NameTextBox.Focus();
-				mb_DoNotClose = true;
 				return;
 			}
 
@@ -343,7 +335,6 @@ namespace Privibex
 					MessageBox.Show( C_RM.GetString("IDS_SPACES_FORBIDDEN_IN_VAR_NAME"), C_RM.GetString("IDS_EUSDONI"),
 						MessageBoxButtons.OK, MessageBoxIcon.Error );
 					m_NameTextBox.Focus();
-					mb_DoNotClose = true;
 					return;
 				}
 				else
@@ -353,7 +344,6 @@ namespace Privibex
 						MessageBox.Show( C_RM.GetString("IDS_SPECIAL_CHAR_FORBIDDEN_IN_VAR_NAME"), C_RM.GetString("IDS_EUSDONI"),
 							MessageBoxButtons.OK, MessageBoxIcon.Error );
 						m_NameTextBox.Focus();
-						mb_DoNotClose = true;
 						return;
 					}
 				}
@@ -378,7 +368,6 @@ namespace Privibex
 				MessageBox.Show( o_StringBuilder.ToString(), C_RM.GetString("IDS_EUSDONI"),
 					MessageBoxButtons.OK, MessageBoxIcon.Error );
 				m_NameTextBox.Focus();
-				mb_DoNotClose = true;
 				return;
 			}
 
@@ -439,8 +428,6 @@ namespace Privibex
 				}
 			}
 
-			// mb_DoNotClose is false on this path, so the FormClosing handler lets the close
-			// proceed.
 			this.Close();
 		}
 
@@ -448,14 +435,6 @@ namespace Privibex
 		{
 			// Closes without touching the parent's list; the copy in m_Clone is never inserted.
 			this.Close();
-		}
-
-		private void C_Interpreter_VariablePropertiesDlg_FormClosing( object sender, System.Windows.Forms.FormClosingEventArgs e )
-		{
-			// Resetting after use means a later close, such as Cancel or the title bar, is not
-			// blocked by an earlier validation failure.
-			e.Cancel = mb_DoNotClose;
-			mb_DoNotClose = false;
 		}
 	}
 }

@@ -90,23 +90,38 @@ namespace Privibex.Tests
         }
 
         [Fact]
-        public void VariableNameWithASpaceOrAKeywordIsRefused()
+        public void VariableDialogStaysOpenOnARefusedNameAndClosesOnAGoodOne()
         {
             C_Interpreter_VariableList rVariables = C_LanguageTests.NewData().GetTradingSystemUserItems().GetVariableList();
+            Queue<string> aNames = new Queue<string>(new[] { "mein wert", "begin", "wert" });
             List<string> aShown = new List<string>();
-            foreach (string rName in new[] { "mein wert", "begin", "wert" })
+            bool bClicking = false;
+            // the message boxes are closed; the dialog gets the next name and its OK is clicked
+            using (Timer pTimer = C_EditorTests.OnModalForms(f =>
             {
-                Form pDialog = (Form)typeof(C_Interpreter_VariablePropertiesDlg).GetConstructors(BindingFlags.NonPublic | BindingFlags.Instance)[0]
-                    .Invoke(new object[] { new C_Interpreter_VariableReal("x"), rVariables, E_TradingSystemItemEditorFunction.CreateNewItem });
-                ((TextBox)typeof(C_Interpreter_VariablePropertiesDlg).GetField("m_NameTextBox", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(pDialog)).Text = rName;
-                using (Timer pTimer = C_EditorTests.CloseModalForms(aShown))
-                    typeof(C_Interpreter_VariablePropertiesDlg).GetMethod("OK_Button_Click", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(pDialog, new object[] { null, null });
-                pDialog.Dispose();
-            }
-            // one message for each refused name
+                if (!(f is C_Interpreter_VariablePropertiesDlg))
+                {
+                    aShown.Add(f.Text);
+                    f.Close();
+                }
+                else if (!bClicking)
+                {
+                    // clicked after the timer's tick, whose handler a message box would hold up
+                    bClicking = true;
+                    Field<TextBox>(f, "m_NameTextBox").Text = aNames.Dequeue();
+                    f.BeginInvoke((MethodInvoker)delegate { Field<Button>(f, "m_OK_Button").PerformClick(); bClicking = false; });
+                }
+            }))
+                C_Interpreter_VariablePropertiesDlg.PropertiesDlg(new C_Interpreter_VariableReal("x"), rVariables, E_TradingSystemItemEditorFunction.CreateNewItem);
+            Assert.Empty(aNames);
             Assert.Equal(2, aShown.Count(s => s == C_RM.GetString("IDS_EUSDONI")));
             Assert.Equal(1, rVariables.Count);
             Assert.Equal("wert : real", rVariables[0].Name);
+        }
+
+        private static T Field<T>(Form rDialog_, string rName_)
+        {
+            return (T)typeof(C_Interpreter_VariablePropertiesDlg).GetField(rName_, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(rDialog_);
         }
     }
 }
