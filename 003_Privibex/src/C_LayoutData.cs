@@ -157,16 +157,26 @@ namespace Privibex
             }
         }
 
-        public int Days { get { return mi_Days; } set { mi_Days = value; DataChanged = true; } }
-        public bool EnterLong { get { return mb_EnterLong; } set { mb_EnterLong = value; DataChanged = true; } }
-        public bool EnterLongEnd { get { return mb_EnterLongEnd; } set { mb_EnterLongEnd = value; DataChanged = true; } }
-        public bool CloseLong { get { return mb_CloseLong; } set { mb_CloseLong = value; DataChanged = true; } }
-        public bool CloseLongEnd { get { return mb_CloseLongEnd; } set { mb_CloseLongEnd = value; DataChanged = true; } }
-        public bool EnterShort { get { return mb_EnterShort; } set { mb_EnterShort = value; DataChanged = true; } }
-        public bool EnterShortEnd { get { return mb_EnterShortEnd; } set { mb_EnterShortEnd = value; DataChanged = true; } }
-        public bool CloseShort { get { return mb_CloseShort; } set { mb_CloseShort = value; DataChanged = true; } }
-        public bool CloseShortEnd { get { return mb_CloseShortEnd; } set { mb_CloseShortEnd = value; DataChanged = true; } }
-        public bool Hold { get { return mb_Hold; } set { mb_Hold = value; DataChanged = true; } }
+        public int Days { get { return mi_Days; } set { Set(ref mi_Days, value); } }
+        public bool EnterLong { get { return mb_EnterLong; } set { Set(ref mb_EnterLong, value); } }
+        public bool EnterLongEnd { get { return mb_EnterLongEnd; } set { Set(ref mb_EnterLongEnd, value); } }
+        public bool CloseLong { get { return mb_CloseLong; } set { Set(ref mb_CloseLong, value); } }
+        public bool CloseLongEnd { get { return mb_CloseLongEnd; } set { Set(ref mb_CloseLongEnd, value); } }
+        public bool EnterShort { get { return mb_EnterShort; } set { Set(ref mb_EnterShort, value); } }
+        public bool EnterShortEnd { get { return mb_EnterShortEnd; } set { Set(ref mb_EnterShortEnd, value); } }
+        public bool CloseShort { get { return mb_CloseShort; } set { Set(ref mb_CloseShort, value); } }
+        public bool CloseShortEnd { get { return mb_CloseShortEnd; } set { Set(ref mb_CloseShortEnd, value); } }
+        public bool Hold { get { return mb_Hold; } set { Set(ref mb_Hold, value); } }
+
+        /// <summary> Only a real change of a setting marks the group changed </summary>
+        private void Set<T>(ref T rField_, T value_)
+        {
+            if (!Equals(rField_, value_))
+            {
+                rField_ = value_;
+                DataChanged = true;
+            }
+        }
         #endregion
 
         public void Dispose()

@@ -138,8 +138,6 @@ namespace Privibex
             m_CloseShortEndCheckBox.Checked = m_LayoutData.CloseShortEnd;
             m_HoldCheckBox.Checked = m_LayoutData.Hold;
 
-            m_DaysNumericUpDown.TextChanged += new EventHandler(m_DaysNumericUpDown_ValueChanged);
-
             m_TradingSystemClosedEventHandler = new EventHandler(On_TradingSystemClosed);
             m_LayoutChangedEventHandler = new D_TradingSystemFormDelegate(On_LayoutChanged);
             m_TradingSystemOpenDelegate = new D_TradingSystemFormDelegate(On_TradingSystemOpen);

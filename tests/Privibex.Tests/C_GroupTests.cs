@@ -39,6 +39,7 @@ namespace Privibex.Tests
             Assert.False(rData.Hold);
             Assert.True(rData.EnterLong);
             Assert.Contains(sSecond, rData.OpenErrors);
+            Assert.False(rData.DataChanged);
             rReopened.Dispose();
         }
 
@@ -52,7 +53,8 @@ namespace Privibex.Tests
             C_ProgramFixture.WaitFor(rMember.IsTestFinished);
 
             // long entered 19 days ago, closed 17 days ago
-            pGroupForm.LayoutData.Days = 30;
+            TypeDays(pGroupForm, "30");
+            Assert.Equal(30, pGroupForm.LayoutData.Days);
             Assert.Equal(new[] { E_TradingSignal.EnterLong, E_TradingSignal.CloseLong }, Signals(pGroupForm));
             pGroupForm.LayoutData.CloseLong = false;
             Assert.Equal(new[] { E_TradingSignal.EnterLong }, Signals(pGroupForm));
@@ -61,6 +63,17 @@ namespace Privibex.Tests
             Assert.Equal(new[] { E_TradingSignal.CloseLong }, Signals(pGroupForm));
             rMember.Close();
             pGroupForm.Dispose();
+        }
+
+        /// <summary> Types the days into the group's Tage field key by key; reading the value validates it as leaving the field does </summary>
+        private static void TypeDays(C_LayoutForm rGroupForm_, string rDays_)
+        {
+            System.Windows.Forms.NumericUpDown rField = (System.Windows.Forms.NumericUpDown)typeof(C_LayoutForm)
+                .GetField("m_DaysNumericUpDown", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(rGroupForm_);
+            System.Windows.Forms.TextBox rTextBox = System.Linq.Enumerable.First(System.Linq.Enumerable.OfType<System.Windows.Forms.TextBox>(C_EditorTests.Controls(rField)));
+            for (int i = 1; i <= rDays_.Length; i++)
+                rTextBox.Text = rDays_.Substring(0, i);
+            Assert.Equal(decimal.Parse(rDays_), rField.Value);
         }
 
         private static E_TradingSignal[] Signals(C_LayoutForm rGroupForm_)
