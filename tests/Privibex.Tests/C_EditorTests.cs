@@ -49,21 +49,16 @@ namespace Privibex.Tests
             pEditor.Text = "a := wert";
             pEditor.TextArea.SelectionManager.SetSelection(pEditor.Text.Length, 0);
             C_SearchForm pForm = new C_SearchForm(null, pEditor);
-            Assert.Equal("", ((TextBox)typeof(C_SearchForm).GetField("m_SearchAfterTextBox", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(pForm)).Text);
+            Assert.Equal("", C_ProgramFixture.Field<TextBox>(pForm, "m_SearchAfterTextBox").Text);
             pForm.Dispose();
         }
 
         private static C_ReplaceForm NewReplaceForm(C_TextEditorControl rEditor_, string rSearch_, string rReplace_)
         {
             C_ReplaceForm pForm = new C_ReplaceForm(null, rEditor_);
-            Field(pForm, "m_SearchAfterTextBox").Text = rSearch_;
-            Field(pForm, "m_ReplaceWithTextBox").Text = rReplace_;
+            C_ProgramFixture.Field<TextBox>(pForm, "m_SearchAfterTextBox").Text = rSearch_;
+            C_ProgramFixture.Field<TextBox>(pForm, "m_ReplaceWithTextBox").Text = rReplace_;
             return pForm;
-        }
-
-        private static TextBox Field(C_ReplaceForm rForm_, string rName_)
-        {
-            return (TextBox)typeof(C_ReplaceForm).GetField(rName_, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(rForm_);
         }
 
         private static void Invoke(C_ReplaceForm rForm_, string rHandler_)

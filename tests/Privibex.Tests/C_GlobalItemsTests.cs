@@ -108,8 +108,8 @@ namespace Privibex.Tests
                 {
                     // clicked after the timer's tick, whose handler a message box would hold up
                     bClicking = true;
-                    Field<TextBox>(f, "m_NameTextBox").Text = aNames.Dequeue();
-                    f.BeginInvoke((MethodInvoker)delegate { Field<Button>(f, "m_OK_Button").PerformClick(); bClicking = false; });
+                    C_ProgramFixture.Field<TextBox>(f, "m_NameTextBox").Text = aNames.Dequeue();
+                    f.BeginInvoke((MethodInvoker)delegate { C_ProgramFixture.Field<Button>(f, "m_OK_Button").PerformClick(); bClicking = false; });
                 }
             }))
                 C_Interpreter_VariablePropertiesDlg.PropertiesDlg(new C_Interpreter_VariableReal("x"), rVariables, E_TradingSystemItemEditorFunction.CreateNewItem);
@@ -117,11 +117,6 @@ namespace Privibex.Tests
             Assert.Equal(2, aShown.Count(s => s == C_RM.GetString("IDS_EUSDONI")));
             Assert.Equal(1, rVariables.Count);
             Assert.Equal("wert : real", rVariables[0].Name);
-        }
-
-        private static T Field<T>(Form rDialog_, string rName_)
-        {
-            return (T)typeof(C_Interpreter_VariablePropertiesDlg).GetField(rName_, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(rDialog_);
         }
     }
 }

@@ -68,8 +68,7 @@ namespace Privibex.Tests
         /// <summary> Types the days into the group's Tage field key by key; reading the value validates it as leaving the field does </summary>
         private static void TypeDays(C_LayoutForm rGroupForm_, string rDays_)
         {
-            System.Windows.Forms.NumericUpDown rField = (System.Windows.Forms.NumericUpDown)typeof(C_LayoutForm)
-                .GetField("m_DaysNumericUpDown", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(rGroupForm_);
+            System.Windows.Forms.NumericUpDown rField = C_ProgramFixture.Field<System.Windows.Forms.NumericUpDown>(rGroupForm_, "m_DaysNumericUpDown");
             System.Windows.Forms.TextBox rTextBox = System.Linq.Enumerable.First(System.Linq.Enumerable.OfType<System.Windows.Forms.TextBox>(C_EditorTests.Controls(rField)));
             for (int i = 1; i <= rDays_.Length; i++)
                 rTextBox.Text = rDays_.Substring(0, i);

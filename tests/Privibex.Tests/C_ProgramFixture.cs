@@ -140,6 +140,12 @@ namespace Privibex.Tests
             }
         }
 
+        /// <summary> A private field of the object, as the tests reach into the program's windows </summary>
+        internal static T Field<T>(object rObject_, string rName_)
+        {
+            return (T)rObject_.GetType().GetField(rName_, System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(rObject_);
+        }
+
         /// <summary> The user's own settings come back </summary>
         public void Dispose()
         {

@@ -171,7 +171,7 @@ namespace Privibex.Tests
             C_ProgramFixture.WaitFor(pForm.IsTestFinished);
             Assert.Equal("", pData.GetTradingSummary());
             Assert.Equal(0, pData.GetSecurities().GetTransactionCount());
-            Assert.Equal("", Field<System.Windows.Forms.Label>(pForm, "m_SummaryLabel").Text);
+            Assert.Equal("", C_ProgramFixture.Field<System.Windows.Forms.Label>(pForm, "m_SummaryLabel").Text);
             Assert.True(pForm.StartTest(false));
             pForm.AbortTest();
             C_ProgramFixture.WaitFor(pForm.IsTestFinished);
@@ -232,13 +232,13 @@ namespace Privibex.Tests
         public void SummaryErrorsAndProgressBarLieOnTheGeneralPage()
         {
             C_TradingSystemForm pForm = new C_TradingSystemForm(C_LanguageTests.NewData(), true);
-            System.Windows.Forms.TabPage rPage = Field<System.Windows.Forms.TabPage>(pForm, "m_GeneralTabPage");
+            System.Windows.Forms.TabPage rPage = C_ProgramFixture.Field<System.Windows.Forms.TabPage>(pForm, "m_GeneralTabPage");
             foreach (System.Drawing.Size size in new[] { pForm.Size, new System.Drawing.Size(1280, 1000) })
             {
                 pForm.Size = size;
                 pForm.PerformLayout();
                 foreach (string rName in new[] { "m_SecuritiesListView", "m_SummaryLabel", "m_ErrorsListBox", "m_TestProgressBar" })
-                    Assert.True(rPage.ClientRectangle.Contains(Field<System.Windows.Forms.Control>(pForm, rName).Bounds), rName + " at " + size);
+                    Assert.True(rPage.ClientRectangle.Contains(C_ProgramFixture.Field<System.Windows.Forms.Control>(pForm, rName).Bounds), rName + " at " + size);
             }
             pForm.Dispose();
         }
@@ -266,12 +266,7 @@ namespace Privibex.Tests
         /// <summary> The errors and warnings the window shows after a test </summary>
         private static string[] Errors(C_TradingSystemForm rForm_)
         {
-            return Field<System.Windows.Forms.ListBox>(rForm_, "m_ErrorsListBox").Items.Cast<object>().Select(o => o.ToString()).ToArray();
-        }
-
-        private static T Field<T>(C_TradingSystemForm rForm_, string rName_)
-        {
-            return (T)typeof(C_TradingSystemForm).GetField(rName_, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(rForm_);
+            return C_ProgramFixture.Field<System.Windows.Forms.ListBox>(rForm_, "m_ErrorsListBox").Items.Cast<object>().Select(o => o.ToString()).ToArray();
         }
 
         /// <summary> Saves the system as the trading-system window does </summary>
