@@ -2497,7 +2497,7 @@ namespace Privibex
                 GetMainForm().SaveWithoutAsk = false;
             }
             mb_Closeing = false;
-            if (!CanCloseForm())
+            if (arrObjectsChanged.Count == 0 && !CanCloseForm())
             {
                 e.Cancel = true;
             }

@@ -382,7 +382,7 @@ namespace Privibex
         {
             int iImage = GetImageIndex(rTradingSystemItem_);
             string strName;
-            if(rTradingSystemItem_.GetTradingSystemItemAbsorber() != null)
+            if(rTradingSystemItem_.GetTradingSystemItemAbsorber() != null && rTradingSystemItem_.GetTradingSystemItemAbsorber().TreePrefix != "")
             {
                 strName = rTradingSystemItem_.GetTradingSystemItemAbsorber().TreePrefix + ": " + rTradingSystemItem_.Name;
             }

@@ -167,12 +167,20 @@ namespace RalvoZa.SourceCodeEdit
 		}
 
 		/// <summary>
-		/// Ctrl keys go on to the items of the parents' context menus, as the editor passed on the keys it
-		/// does not handle (Mono registers no shortcut keys that a ContextMenuStrip's items get after they
-		/// were added). The items' actions check the editor's state themselves.
+		/// The editor does undo, redo, cut, copy and paste itself whenever it can at that moment. Other Ctrl
+		/// keys go on to the items of the parents' context menus, as the editor passed on the keys it does
+		/// not handle (Mono registers no shortcut keys that a ContextMenuStrip's items get after they were added).
 		/// </summary>
 		protected override bool ProcessCmdKey(ref Message msg_, Keys keyData_)
 		{
+			switch (keyData_)
+			{
+				case Keys.Control | Keys.Z: Undo(); return true;
+				case Keys.Control | Keys.Y: Redo(); return true;
+				case Keys.Control | Keys.X: TextArea.ClipboardHandler.Cut(); return true;
+				case Keys.Control | Keys.C: TextArea.ClipboardHandler.Copy(); return true;
+				case Keys.Control | Keys.V: TextArea.ClipboardHandler.Paste(); return true;
+			}
 			if ((keyData_ & Keys.Control) != 0)
 				for (Control rParent = Parent; rParent != null; rParent = rParent.Parent)
 					if (rParent.ContextMenuStrip != null)

@@ -61,8 +61,16 @@ namespace Privibex.Tests
             pGroupForm.LayoutData.CloseLong = true;
             pGroupForm.LayoutData.Days = 18;
             Assert.Equal(new[] { E_TradingSignal.CloseLong }, Signals(pGroupForm));
-            rMember.Close();
+
+            // closing the changed group asks once for it and its tested member, in one list
+            System.Collections.Generic.List<string> aShown = new System.Collections.Generic.List<string>();
+            System.ComponentModel.CancelEventArgs pClosing = new System.ComponentModel.CancelEventArgs();
+            using (System.Windows.Forms.Timer pTimer = C_EditorTests.OnModalForms(f => { aShown.Add(f.Text); f.DialogResult = System.Windows.Forms.DialogResult.No; }))
+                typeof(C_LayoutForm).GetMethod("On_Closing", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke(pGroupForm, new object[] { null, pClosing });
+            Assert.Single(aShown);
+            Assert.False(pClosing.Cancel);
             pGroupForm.Dispose();
+            rMember.Close();
         }
 
         /// <summary> Types the days into the group's Tage field key by key; reading the value validates it as leaving the field does </summary>

@@ -207,6 +207,8 @@ namespace Privibex.Tests
             C_LanguageTests.SetItem(pData.GetTradingSystemValues(), 0, "Unbekannt () > 1", false);
             C_TradingSystemForm pForm = RunBackTest(pData);
             Assert.Contains("Fehler In den Werten Long eröffnen. (1; 1) Die Funktion Unbekannt ist nicht vorhanden.", Errors(pForm));
+            System.Windows.Forms.TreeNode rValues = C_ProgramFixture.Field<System.Windows.Forms.TreeView>(pForm, "m_ValuesTreeCtrl").Nodes[0];
+            Assert.Equal(new[] { "Werte des Handelssystems", "Long eröffnen: Unbekannt () > 1" }, new[] { rValues.Text, rValues.Nodes[0].Text });
             Assert.Equal("", pData.GetTradingSummary());
             pForm.Dispose();
         }
