@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using System.Linq;
-using System.Reflection;
 using System.Windows.Forms;
 using Privibex.Controls;
 using RalvoZa.SourceCodeEdit;
@@ -21,9 +20,9 @@ namespace Privibex.Tests
 
             // the first press finds the match, the second replaces it: removal and insertion are one undo step
             C_ReplaceForm pForm = NewReplaceForm(pEditor, "1", "3");
-            Invoke(pForm, "m_ReplaceButton_Click");
+            C_ProgramFixture.Call(pForm, "m_ReplaceButton_Click", null, null);
             Assert.Equal(5, pEditor.TextArea.SelectionManager.Selection.Offset);
-            Invoke(pForm, "m_ReplaceButton_Click");
+            C_ProgramFixture.Call(pForm, "m_ReplaceButton_Click", null, null);
             Assert.Equal("a := 3;\nb := 1;\nc := 2;", pEditor.Text);
             pEditor.Undo();
             Assert.Equal("a := 1;\nb := 1;\nc := 2;", pEditor.Text);
@@ -34,7 +33,7 @@ namespace Privibex.Tests
             pForm = NewReplaceForm(pEditor, "1", "33");
             List<string> aShown = new List<string>();
             using (Timer pTimer = CloseModalForms(aShown))
-                Invoke(pForm, "m_ReplaceAllButton_Click");
+                C_ProgramFixture.Call(pForm, "m_ReplaceAllButton_Click", null, null);
             Assert.Equal("a := 33;\nb := 33;\nc := 2;", pEditor.Text);
             Assert.Contains("2 Stellen ersetzt.", aShown);
             pEditor.Undo();
@@ -59,11 +58,6 @@ namespace Privibex.Tests
             C_ProgramFixture.Field<TextBox>(pForm, "m_SearchAfterTextBox").Text = rSearch_;
             C_ProgramFixture.Field<TextBox>(pForm, "m_ReplaceWithTextBox").Text = rReplace_;
             return pForm;
-        }
-
-        private static void Invoke(C_ReplaceForm rForm_, string rHandler_)
-        {
-            typeof(C_ReplaceForm).GetMethod(rHandler_, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(rForm_, new object[] { null, null });
         }
 
         /// <summary> Closes each modal window the code opens, keeping the texts it showed </summary>

@@ -66,7 +66,7 @@ namespace Privibex.Tests
             System.Collections.Generic.List<string> aShown = new System.Collections.Generic.List<string>();
             System.ComponentModel.CancelEventArgs pClosing = new System.ComponentModel.CancelEventArgs();
             using (System.Windows.Forms.Timer pTimer = C_EditorTests.OnModalForms(f => { aShown.Add(f.Text); f.DialogResult = System.Windows.Forms.DialogResult.No; }))
-                typeof(C_LayoutForm).GetMethod("On_Closing", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke(pGroupForm, new object[] { null, pClosing });
+                C_ProgramFixture.Call(pGroupForm, "On_Closing", null, pClosing);
             Assert.Single(aShown);
             Assert.False(pClosing.Cancel);
             pGroupForm.Dispose();

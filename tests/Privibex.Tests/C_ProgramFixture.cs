@@ -146,6 +146,12 @@ namespace Privibex.Tests
             return (T)rObject_.GetType().GetField(rName_, System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(rObject_);
         }
 
+        /// <summary> Calls a private method of the object, as the window's own controls and events call it </summary>
+        internal static void Call(object rObject_, string rName_, params object[] aArguments_)
+        {
+            rObject_.GetType().GetMethod(rName_, System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke(rObject_, aArguments_);
+        }
+
         /// <summary> The user's own settings come back </summary>
         public void Dispose()
         {

@@ -108,13 +108,11 @@ namespace Privibex.Tests
         {
             C_TradingSystemForm pForm = RunBackTest(BuyAndSellSystem());
             C_TradingResultsForm pResults = new C_TradingResultsForm(pForm);
-            System.Windows.Forms.ListView rList = (System.Windows.Forms.ListView)typeof(C_TradingResultsForm)
-                .GetField("m_ResultsListView", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(pResults);
+            System.Windows.Forms.ListView rList = C_ProgramFixture.Field<System.Windows.Forms.ListView>(pResults, "m_ResultsListView");
             Assert.Equal(2, rList.Items.Count);
 
             string sPath = System.IO.Path.Combine(m_Fixture.m_Directory, "ergebnisse.csv");
-            typeof(C_TradingResultsForm).GetMethod("SaveCSVReport", BindingFlags.NonPublic | BindingFlags.Instance)
-                .Invoke(pResults, new object[] { sPath, null, null });
+            C_ProgramFixture.Call(pResults, "SaveCSVReport", sPath, null, null);
             string[] aLines = System.IO.File.ReadAllLines(sPath);
             Assert.Equal(3, aLines.Length);
             Assert.Contains("Long eröffnen", aLines[1] + aLines[2]);
