@@ -905,7 +905,7 @@ namespace Privibex
             // m_OK_Button
             // 
             this.m_OK_Button.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Bottom | System.Windows.Forms.AnchorStyles.Right)));
-            this.m_OK_Button.DialogResult = System.Windows.Forms.DialogResult.OK;
+            // no DialogResult: under Mono it closes a dialog before OK_Button_Click can refuse the input
             this.m_OK_Button.Location = new System.Drawing.Point(266, 293);
             this.m_OK_Button.Name = "m_OK_Button";
             this.m_OK_Button.Size = new System.Drawing.Size(75, 23);
