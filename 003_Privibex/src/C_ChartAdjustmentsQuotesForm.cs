@@ -562,28 +562,28 @@ namespace Privibex
 			{
 				int iIndex = m_OpenIndicatorComboBox.SelectedIndex;
 				m_OpenIndicatorComboBox.Items.RemoveAt(iIndex);
-				m_OpenIndicatorComboBox.Items.Insert(iIndex, rTradingSystemItem_);
+				iIndex = m_OpenIndicatorComboBox.Items.Add(rTradingSystemItem_);
 				m_OpenIndicatorComboBox.SelectedIndex = iIndex;
 			}
 			else if(rTradingSystemItem_ == m_Clone.GetHighIndicator())
 			{
 				int iIndex = m_HighIndicatorComboBox.SelectedIndex;
 				m_HighIndicatorComboBox.Items.RemoveAt(iIndex);
-				m_HighIndicatorComboBox.Items.Insert(iIndex, rTradingSystemItem_);
+				iIndex = m_HighIndicatorComboBox.Items.Add(rTradingSystemItem_);
 				m_HighIndicatorComboBox.SelectedIndex = iIndex;
 			}
 			else if(rTradingSystemItem_ == m_Clone.GetLowIndicator())
 			{
 				int iIndex = m_LowIndicatorComboBox.SelectedIndex;
 				m_LowIndicatorComboBox.Items.RemoveAt(iIndex);
-				m_LowIndicatorComboBox.Items.Insert(iIndex, rTradingSystemItem_);
+				iIndex = m_LowIndicatorComboBox.Items.Add(rTradingSystemItem_);
 				m_LowIndicatorComboBox.SelectedIndex = iIndex;
 			}
 			else if(rTradingSystemItem_ == m_Clone.GetCloseIndicator())
 			{
 				int iIndex = m_CloseIndicatorComboBox.SelectedIndex;
 				m_CloseIndicatorComboBox.Items.RemoveAt(iIndex);
-				m_CloseIndicatorComboBox.Items.Insert(iIndex, rTradingSystemItem_);
+				iIndex = m_CloseIndicatorComboBox.Items.Add(rTradingSystemItem_);
 				m_CloseIndicatorComboBox.SelectedIndex = iIndex;
 			}
 
