@@ -533,7 +533,7 @@ namespace Privibex
 		///! chart 'add' button clicked - add a new signal
 		private void AddSignalButton_Click(object sender, EventArgs e)
 		{
-			if (m_IndicatorComboBox.SelectedItem == null)
+			if (m_SignalComboBox.SelectedItem == null)
 			{
 				Interaction.Beep();
 				return;
@@ -721,12 +721,7 @@ namespace Privibex
 						{
 							C_TradingSystemItem rNew = rChartAdjustment.CloneMe();
 							
-							//! insert clone to the chart AdjustmentsList window
-							ListViewItem pListViewItem = new ListViewItem(rNew.Name);
-							pListViewItem.Tag = rNew;
-							m_ChartItemsListView.Items.Add(pListViewItem);
-							
-							//! insert clone to the chart AdjustmentsList
+							//! insert clone to the chart AdjustmentsList (the window row is added by ChildAdded)
 							m_Clone.GetChartAdjustmentsList().Append(rNew, C_TradingSystemItemList.E_FindMode.Add); 
 						}
 						
@@ -953,7 +948,7 @@ namespace Privibex
 			{
 				int iNow = Environment.TickCount;
 				int iDragEnterDelta = 0;
-				if (iNow > mi_DragEnterTickCount)
+				if (iNow >= mi_DragEnterTickCount)
 				{
 					iDragEnterDelta = iNow - mi_DragEnterTickCount;
 				}
