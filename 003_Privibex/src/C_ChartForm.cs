@@ -850,7 +850,7 @@ namespace Privibex
                         iEnd = rDateArray.Length - 1;
                     }
                 }
-                iBeg = iEnd - rChartProperties.GetDateRange() - 1;
+                iBeg = iEnd - rChartProperties.GetDateRange() + 1;
                 if (iBeg < 0)
                 {
                     iEnd += -iBeg;
@@ -1435,6 +1435,9 @@ namespace Privibex
             Font f2 = new Font("Arial", i_SpaceForTitel - 2);
             ev.Graphics.DrawString(sDate, f2, Brushes.Black,
                 ev.MarginBounds.Right, ev.MarginBounds.Top, stringFormat);
+            f.Dispose();
+            f2.Dispose();
+            stringFormat.Dispose();
                 
 
             Rectangle regionRect = ev.MarginBounds;
