@@ -164,6 +164,8 @@ namespace Privibex
             DisposeBufferedGraphics();
             if (disposing)
             {
+                if (components != null)
+                    components.Dispose();
                 m_Font.Dispose();
                 m_Font = null;
                 m_SmallFont.Dispose();
@@ -867,6 +869,9 @@ namespace Privibex
                     }
                 }
             }
+            enterPen.Dispose();
+            exitPenLose.Dispose();
+            exitPenWin.Dispose();
         }
 
         private void DrawIndicator(C_RuntimeChartAdjustmentsIndicator rChartAdjustments_, System.Drawing.Graphics pDC_)
@@ -925,6 +930,7 @@ namespace Privibex
                 pen.DashStyle = rHorLine.GetPenStyle();
                 int iY = ValueToYPos(rHorLine.GetValue(), dMinValue, dMaxValue, bLogScale);
                 pDC_.DrawLine(pen, ChartRect.Left, iY, ChartRect.Right, iY);
+                pen.Dispose();
             }
          
             switch (rChartAdjustments_.PenStyle)
@@ -941,7 +947,7 @@ namespace Privibex
                             double dValue = indicatorValues[iNotShiftedIndex];
                             if (C_Math.IsFinite(dValue) == false)
                             {
-                                if (double.IsNaN(indicatorValues[k]))
+                                if (double.IsNaN(dValue))
                                     continue;
                                 if (dValue > 0)
                                     dValue = ChartRect.Top;
@@ -953,6 +959,7 @@ namespace Privibex
                             int xPos = IndexToXPos(k);
                             pDC_.DrawLine(pen, xPos, (int)dValue, xPos, zeroY);
                         }
+                        pen.Dispose();
                         return;
                     }
                 case E_ChartPenStyle.Circle:
@@ -970,6 +977,7 @@ namespace Privibex
                                 pDC_.DrawEllipse(pen, iX, iY, iDiameter, iDiameter);
                             }
                         }
+                        pen.Dispose();
                         return;
                     }
                 default:
@@ -1046,6 +1054,7 @@ namespace Privibex
                             int iY = PointList[0].Y - iHalfDiameter;
                             pDC_.DrawEllipse(pen, iX, iY, iDiameter, iDiameter);
                         }
+                        pen.Dispose();
                         return;
                     }
             }
@@ -1066,7 +1075,7 @@ namespace Privibex
                     continue;
                 if (iIndex > EndIndex)
                     break;
-                double dValue = indicatorValues[iIndex];
+                double dValue = indicatorValues[signalValues[i]];
                 if (double.IsNaN(dValue))
                     continue;
                 int iX = IndexToXPos(iIndex);
@@ -1095,6 +1104,7 @@ namespace Privibex
                         break;
                 }
             }
+            pen.Dispose();
         }
 
         private void DrawQuotes(C_RuntimeChartAdjustmentsQuotes rChartAdjustments_, System.Drawing.Graphics pDC_)
@@ -1148,6 +1158,8 @@ namespace Privibex
                     pDC_.DrawLine(pen_Mark, xPos + 1, yClose, xPos + 3, yClose);
                 }
             }
+            pen_Wick.Dispose();
+            pen_Mark.Dispose();
         }
 
         private void DrawCandlesticks(C_RuntimeChartAdjustmentsQuotes rChartAdjustments_, System.Drawing.Graphics pDC_)
@@ -1224,6 +1236,9 @@ namespace Privibex
                         pDC_.FillRectangle(brush_Mark, xPos - halfCandleWith, yOpen, ChartRect.Right - (xPos - halfCandleWith), yClose - yOpen);
                 }
             }
+            pen_Wick.Dispose();
+            pen_Mark.Dispose();
+            brush_Mark.Dispose();
         }
 
         /// <summary>
@@ -1459,10 +1474,12 @@ namespace Privibex
                         mp_BufferedGraphics.Dispose();
 
                     System.Drawing.BufferedGraphicsContext gfxContext = System.Drawing.BufferedGraphicsManager.Current;
-                    mp_BufferedGraphics = gfxContext.Allocate(CreateGraphics(), DisplayRectangle);
+                    System.Drawing.Graphics targetGraphics = CreateGraphics();
+                    mp_BufferedGraphics = gfxContext.Allocate(targetGraphics, DisplayRectangle);
                     mp_BufferedGraphics.Graphics.FillRectangle(System.Drawing.Brushes.White, DisplayRectangle);
                     DrawContent(mp_BufferedGraphics.Graphics);
                     mp_BufferedGraphics.Render();
+                    targetGraphics.Dispose();
                 }
 
                 mp_BufferedGraphics.Render(e.Graphics);
@@ -1479,6 +1496,7 @@ namespace Privibex
                     {
                         e.Graphics.DrawLine(crosshairPen, CursorPos.X, ClientRectangle.Top, CursorPos.X, ClientRectangle.Bottom);
                     }
+                    crosshairPen.Dispose();
                 }
             }
         }
@@ -1743,7 +1761,7 @@ namespace Privibex
                     e.Effect = System.Windows.Forms.DragDropEffects.Copy;
                     return;
                 }
-                bQuoteObject = o is C_Interpreter_Signal;
+                bQuoteObject |= o is C_Interpreter_Signal;
             }
             if (bQuoteObject)
             {
