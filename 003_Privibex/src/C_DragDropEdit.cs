@@ -43,12 +43,12 @@ namespace Privibex
 		}
 
 		/// <summary>
-		/// Turns each "\n" into Environment.NewLine, so "a\nb" becomes "a\r\nb" on Windows; s_ must
+		/// Turns each "\n" or "\r\n" into Environment.NewLine, so "a\nb" becomes "a\r\nb" on Windows; s_ must
 		/// not be null.
 		/// </summary>
 		public void SetText(string s_)
 		{
-			m_TextBox.Text = s_.Replace("\n", System.Environment.NewLine);
+			m_TextBox.Text = s_.Replace("\r\n", "\n").Replace("\n", System.Environment.NewLine);
 		}
 
 		/// <summary>
