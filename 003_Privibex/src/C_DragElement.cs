@@ -142,7 +142,7 @@ namespace Privibex
 		{
 			get
 			{
-				return mi_ChangedID = 0;
+				return mi_ChangedID;
 			}
 		}
 
