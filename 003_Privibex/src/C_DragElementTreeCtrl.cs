@@ -111,6 +111,8 @@ namespace Privibex
 			C_DragElement pParent=hParent.Tag as C_DragElement;
 			C_DragElementList pList=pParent.GetDragElementList();
 			int i=pList.IndexOf(rChild_);
+			List<C_DragElementAbsorber> rChildren=pParent.GetChildList();
+			if(rChildren!=null) i+=rChildren.Count;
 			InsertItem(rChild_, hParent, i==0 ? null : hParent.Nodes[i-1]);
 			if (hParent.IsExpanded == false)
 				hParent.Expand();
@@ -520,6 +522,7 @@ namespace Privibex
 		{
 			TreeNode hSelected=SelectedNode;
 			C_DragElement rDragElement=GetDragElement(hSelected);
+			if(rDragElement==null || rDragElement.GetDragElementList()==null) return;
 			TreeNode hInsertAfter=null;
 			List<C_DragElementAbsorber> rChildren=rDragElement.GetChildList();
 			if(rChildren!=null)
@@ -759,7 +762,7 @@ namespace Privibex
 				int iCount=Environment.TickCount;
 
 				int iDiff=0;
-				if(iCount > mi_DragEnterTickCount)
+				if(iCount >= mi_DragEnterTickCount)
 				{
 					iDiff=iCount-mi_DragEnterTickCount;
 				}
@@ -772,7 +775,7 @@ namespace Privibex
 
 				if (pt.Y < rcClient.Top + 10)
 				{
-					TreeNode hFirstNode = this.TopNode.PrevVisibleNode;
+					TreeNode hFirstNode = this.TopNode == null ? null : this.TopNode.PrevVisibleNode;
 					if (hFirstNode != null)
 					{
 						if(iDiff>iScrollTimeDif)
