@@ -107,8 +107,13 @@ namespace Privibex
         /// </summary>
         public void Clear()
         {
+            // Kritischen Bereich betreten
+            m_CriticalSection.WaitOne();
 
             m_ErrorsAndWarnings.Clear();
+
+            // Kritischen Bereich verlassen
+            m_CriticalSection.ReleaseMutex();
         }
     }
 }
