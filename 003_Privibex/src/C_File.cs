@@ -42,11 +42,13 @@ namespace Privibex
 
     private static bool On_Save(string Filename_, object o_, C_VersionExtended rVersionExtended_)
     {
-      System.IO.FileStream fileStream = System.IO.File.Create(Filename_);
-      System.Runtime.Serialization.Formatters.Binary.BinaryFormatter binaryFormatter = new System.Runtime.Serialization.Formatters.Binary.BinaryFormatter();
-      binaryFormatter.Serialize(fileStream, rVersionExtended_);
-      binaryFormatter.Serialize(fileStream, o_);
-      fileStream.Close();
+      using (System.IO.FileStream fileStream = System.IO.File.Create(Filename_))
+      {
+        System.Runtime.Serialization.Formatters.Binary.BinaryFormatter binaryFormatter = new System.Runtime.Serialization.Formatters.Binary.BinaryFormatter();
+        binaryFormatter.Serialize(fileStream, rVersionExtended_);
+        binaryFormatter.Serialize(fileStream, o_);
+        fileStream.Close();
+      }
       return true;
     }
 
