@@ -39,7 +39,7 @@ namespace Privibex
             int iPeriods = Parameter[1].GetIntValue();
             bool bReset = Parameter[2].GetBoolValue();
             
-            if (iPeriods <= 1)
+            if (iPeriods < 1)
             {
                 throw new Exception(Resources.C_RM.GetString("IDS_PERIODS_LITTLER_THEN_1"));
             }
