@@ -38,7 +38,7 @@ namespace Privibex
             //
             String s = Parameter[0].GetStringValue();
             int length = Parameter[1].GetIntValue();
-            rProcedureCall_.GetResult().SetStringValue(s.Substring(0, length));
+            rProcedureCall_.GetResult().SetStringValue(s.Substring(0, Math.Min(length, s.Length)));
         }
 
         #endregion
