@@ -19,6 +19,7 @@ namespace Privibex
 			string rString = Parameter[0].GetStringValue();
 			int nStart = Parameter[1].GetIntValue();
 			int nLength = Parameter[2].GetIntValue();
+			nLength = Math.Min(nLength, rString.Length - nStart + 1);
 			rProcedureCall_.GetResult().SetStringValue(rString.Substring(nStart - 1, nLength));
 		}
 	}
