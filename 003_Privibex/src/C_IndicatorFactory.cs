@@ -214,8 +214,9 @@ namespace Privibex
                     pNewFilterItem.Name = cTradingSystemItem.Name;
                     pNewFilterItem.SetInterpreterText(cTradingSystemItem.GetSelectionText());
                 }
-                catch (Exception)
+                catch (Exception e)
                 {
+                    MessageBox.Show(e.Message, C_RM.GetString("IDS_EUSDONI"), MessageBoxButtons.OK, MessageBoxIcon.Stop);
                 }
 
                 return pNewFilterItem;
@@ -392,16 +393,29 @@ namespace Privibex
                 return bSwitched;
             }
 
+            bool bMoved = false;
             try
             {
                 // First move the file to .bak, if old eusdoni (temporary).
                 File.Move(sTo + "Eusdoni.gie", sTo + "Eusdoni.gie.bak54");
+                bMoved = true;
                 // Second copy the file form eusdoni to the other.
                 File.Copy(sFrom + "Eusdoni.gie", sTo + "Eusdoni.gie");
                 bSwitched = true;
             }
-            catch (Exception)
+            catch (Exception e)
             {
+                if (bMoved && !File.Exists(sTo + "Eusdoni.gie"))
+                {
+                    try
+                    {
+                        File.Move(sTo + "Eusdoni.gie.bak54", sTo + "Eusdoni.gie");
+                    }
+                    catch (Exception)
+                    {
+                    }
+                }
+                MessageBox.Show(e.Message, C_RM.GetString("IDS_EUSDONI"), MessageBoxButtons.OK, MessageBoxIcon.Stop);
             }
 
             return bSwitched;
