@@ -765,7 +765,8 @@ public sealed class C_IndicatorSource
 
 			for(int iIndex = 0; iIndex < mp_DateArray.Length; iIndex++)
 			{
-				if(iTradingActions < mp_TradingActions.Count)
+				while(iTradingActions < mp_TradingActions.Count
+					&& mp_TradingActions[iTradingActions].GetSignal().Date == mp_DateArray[iIndex])
 				{
 					C_TradingAction	pTradingAction = (C_TradingAction)mp_TradingActions[iTradingActions];
 					C_TradingSignal	pTradingSignal = pTradingAction.GetSignal();
