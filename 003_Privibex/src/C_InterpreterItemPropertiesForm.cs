@@ -498,9 +498,10 @@ namespace Privibex
 		}
 		private void On_FileSave()
 		{
-			if (m_FileSaveMenuHandler.IsEnabled() == true)
+			if (m_FileSaveMenuHandler.IsEnabled() == true &&
+				TransferDataToClone(C_Properties.GetProperties().GetDisplayMessageAgain("DisplaySyntaxWarning")) == true)
 			{
-				m_CommitButton_Click(null, null);
+				SetTitle();
 				m_FileSaveMenuHandler.Enable(false);
 			}
 		}
