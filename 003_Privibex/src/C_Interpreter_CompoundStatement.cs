@@ -32,7 +32,7 @@ namespace Privibex
       for (int i = 0; i < ast_.ChildCount; ++i)
       {
         ITree child = ast_.GetChild(i);
-        if (ast_.Type != 36)
+        if (child.Type != 36)
           m_TradingSystemItemList.Append(C_Interpreter_Statement.CreateStaticFromAST(child, rParser_), 1);
       }
     }
