@@ -612,8 +612,11 @@ namespace Privibex
         {
             if (m_FileSaveMenuHandler.IsEnabled())
             {
-                m_CommitButton_Click(null, null);
-                m_FileSaveMenuHandler.Enable(false);
+                if (TransferDataToClone(C_Properties.GetProperties().GetDisplayMessageAgain("DisplaySyntaxWarning")))
+                {
+                    SetTitle();
+                    m_FileSaveMenuHandler.Enable(false);
+                }
             }
         }
 
