@@ -318,9 +318,9 @@ namespace Privibex
 					s = "<" + t.Type + ">";
 				}
 			}
-			s = s.Replace("\n","\\\\n");
-			s = s.Replace("\r","\\\\r");
-			s = s.Replace("\t","\\\\t");
+			s = s.Replace("\n","\\n");
+			s = s.Replace("\r","\\r");
+			s = s.Replace("\t","\\t");
 			return "'" + s + "'";
 		}
 
