@@ -159,16 +159,14 @@ namespace Privibex
 			}
 			rFunctionDeklaration += ")";
 
-			Type T2 = Assem.GetType(ClassName);
-			
-			// With no extra arguments the method is looked up by name alone; otherwise the lookup
-			// needs an exact match of the parameter types collected above.
+			// With no extra arguments the lookup needs a method without parameters; otherwise the
+			// lookup needs an exact match of the parameter types collected above.
 			if (aTypes == null)
-				m_MethodInfo = T2.GetMethod(MethodName);
+				m_MethodInfo = T1.GetMethod(MethodName, Type.EmptyTypes);
 			else
-				m_MethodInfo = T2.GetMethod(MethodName, aTypes);
+				m_MethodInfo = T1.GetMethod(MethodName, aTypes);
 
-			if (m_MethodInfo == null)
+			if (m_MethodInfo == null || !m_MethodInfo.IsStatic)
 			{
 				rsError = C_RM.Format("IDS_FUNCTION_IN_CLASS_NOT_FOUND", rFunctionDeklaration, ClassName);
 				rFunctionAndVariableList_.AddLinkError(new C_Interpreter_Error(rProcedureCall_[1].GetLineCol(), rsError));
@@ -177,8 +175,8 @@ namespace Privibex
 
 			ParameterInfo [] Params = m_MethodInfo.GetParameters();
 
-			// In the name-only lookup, a method that takes parameters can still be found; this
-			// check rejects it, since no values would be passed.
+			// This check rejects a method whose parameter count differs from the number of script
+			// arguments, since the values passed would not match.
 			if (Params.Length != rProcedureCall_.Count-2)
 			{
 				rsError = C_RM.Format("IDS_PARAMETER_COUNT_WRONG", MethodName, Params.Length, rProcedureCall_.Count-2);
