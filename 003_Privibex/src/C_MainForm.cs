@@ -1328,7 +1328,7 @@ internal class C_MainForm : Form
 
     private void FileNewMenuItem_Click(object sender, System.EventArgs e)
     {
-        C_FileNewForm dlg = new C_FileNewForm();
+        using C_FileNewForm dlg = new C_FileNewForm();
 
         if (dlg.ShowDialog(this) == DialogResult.OK)
         {
