@@ -19,7 +19,7 @@ namespace Privibex
 				return 1;
 			else if (double.IsNaN(dValue2_))
 				return -1;
-			return System.Math.Sign(dValue2_ - dValue1_);
+			return dValue2_.CompareTo(dValue1_);
 		}
 
     public static string f2s(double dValue_)
