@@ -171,13 +171,17 @@ namespace Privibex
         if(pNET_AddIn == null)
 				{
           MessageBox.Show(linkErrors_.GetLinkErrorList()[0].ToString(),C_RM.GetString("IDS_EUSDONI"),MessageBoxButtons.OK,MessageBoxIcon.Information);
+					ofd.Dispose();
 					return false;
 				}
 				// The tree is only extended after the collection accepted the assembly, so the
 				// tree and the collection stay matched.
 				AddAddIn(pNET_AddIn);	
         UpdateMenu();
+				ofd.Dispose();
+				return true;
 			}
+			ofd.Dispose();
 			return false;
 		}
 		// update menu
@@ -278,6 +282,10 @@ namespace Privibex
 			// Copy must run before delete, because the delete removes the selected node that copy
 			// reads its path from.
 			On_CopyMenuItemClick(sender,e);
+			if(!mb_CopySucceeded)
+			{
+				return;
+			}
 			On_DeleteMenuItemClick(sender,e);
 			return;
 		}
@@ -287,6 +295,7 @@ namespace Privibex
 			//
 			// Get Selected node
 			//
+			mb_CopySucceeded = false;
 			TreeNode rSelectedNode = m_NET_AddInsTreeView.SelectedNode;
 			if(rSelectedNode == null)
 			{
@@ -312,6 +321,7 @@ namespace Privibex
 				// that path.
 				data.SetData(new C_NET_AddIn(pNET_AddIn.NameAndPath,null));
 				C_Clipboard.SetDataObject(data);				
+				mb_CopySucceeded = true;
 			}
 			catch(Exception)
 			{
@@ -502,6 +512,8 @@ namespace Privibex
 		private C_NET_AddIns m_NET_AddIns;
 		// Cut copy paste interface
 		private I_CutCopyPaste mp_CutCopyPasteInterface;
+		// Whether the last copy placed the add-in on the clipboard
+		private bool mb_CopySucceeded;
 		#endregion Attributes
   }
 }
