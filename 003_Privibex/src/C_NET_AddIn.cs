@@ -90,9 +90,25 @@ public class C_NET_AddIn:System.Runtime.Serialization.ISerializable
         if (Assembly != null)
         {
             //add all indicators
-            Type[] TypeArray = Assembly.GetTypes();
+            Type[] TypeArray;
+            try
+            {
+                TypeArray = Assembly.GetTypes();
+            }
+            catch (System.Reflection.ReflectionTypeLoadException e)
+            {
+                if (pLinkErrors_ != null)
+                {
+                    pLinkErrors_.Add(new C_Interpreter_Error(e.Message));
+                }
+                return;
+            }
             for (int i = 0; i < TypeArray.Length; i++)
             {
+                if (TypeArray[i].IsAbstract || TypeArray[i].GetConstructor(Type.EmptyTypes) == null)
+                {
+                    continue;
+                }
                 if (TypeArray[i].IsSubclassOf(typeof(C_RuntimeIndicator)))
                 {
                     C_RuntimeIndicator indi = Assembly.CreateInstance(TypeArray[i].FullName) as C_RuntimeIndicator;
