@@ -103,6 +103,10 @@ namespace Privibex
             }
             catch(Exception e)
             {
+                if(myConnection!=null && myConnection.State==System.Data.ConnectionState.Open)
+                {
+                    myConnection.Close();
+                }
                 System.Windows.Forms.MessageBox.Show(e.Message,
                     Resources.C_RM.GetString("IDS_EUSDONI"),
                     System.Windows.Forms.MessageBoxButtons.OK,
@@ -120,9 +124,10 @@ namespace Privibex
 
         private bool ReadBoersen()
         {
+            OleDbConnection myConnection = null;
             try
             {            
-                OleDbConnection myConnection = new OleDbConnection();
+                myConnection = new OleDbConnection();
                 myConnection.ConnectionString = "Provider=Microsoft.JET.OLEDB.4.0;data source=" + Resources.C_Properties.GetProperties().BiuTickerDataDirectory + "\\DBparam.mdb;Jet OLEDB:Database Password=PARAM_DB_PASSWORD";
                 myConnection.Open();
                 OleDbDataAdapter myCommand = new OleDbDataAdapter("SELECT Index, Name FROM [Key] WHERE Typ = 'Börse'", myConnection);
@@ -156,6 +161,10 @@ namespace Privibex
             }
             catch(Exception e)
             {
+                if(myConnection!=null && myConnection.State==System.Data.ConnectionState.Open)
+                {
+                    myConnection.Close();
+                }
                 System.Windows.Forms.MessageBox.Show(e.Message,
                     Resources.C_RM.GetString("IDS_EUSDONI"),
                     System.Windows.Forms.MessageBoxButtons.OK,
