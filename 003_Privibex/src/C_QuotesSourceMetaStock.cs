@@ -76,7 +76,7 @@ namespace Privibex
 			foreach(string lSubEntry in lSubEntrys)
 			{
 				if((lSubEntry != "..")&&(lSubEntry != ".")
-					&&(lSubEntry.ToUpper().CompareTo("MSSMART")) != 0)
+					&&(Path.GetFileName(lSubEntry).ToUpper().CompareTo("MSSMART")) != 0)
 				{
 					OpenDirectory(lSubEntry);
 				}
@@ -96,6 +96,8 @@ namespace Privibex
 				FileStream theFileStream;
 				theFileStream = new FileStream(theFile, FileMode.Open, FileAccess.Read);
 				BinaryReader theReader = new BinaryReader(theFileStream);
+				try
+				{
 				S_Emashdr header = new S_Emashdr(theReader);
 				S_Emasdat[] lArray = ReadEMasterSecurities(theReader, header.num_files);
 				for(int i = 0; i < lArray.Length; i++)
@@ -108,8 +110,12 @@ namespace Privibex
 						pMarket.AddSecurity(lSecurity);
 					}
 				}
-				theReader.Close();
-				theFileStream.Close();
+				}
+				finally
+				{
+					theReader.Close();
+					theFileStream.Close();
+				}
 			}
 			if(bXMasterExists)
 			{
@@ -117,14 +123,21 @@ namespace Privibex
 				FileStream theFileStream;
 				theFileStream = new FileStream(theFile, FileMode.Open, FileAccess.Read);
 				BinaryReader theReader = new BinaryReader(theFileStream);
+				S_Xmasdat[] lArray;
+				try
+				{
 				S_Xmashdr header = new S_Xmashdr(theReader);
-				S_Xmasdat[] lArray = new S_Xmasdat[header.GetNumFiles()];
+				lArray = new S_Xmasdat[header.GetNumFiles()];
 				for(int i = 0; i < lArray.Length; i++)
 				{
 					lArray[i] = new S_Xmasdat(theReader);
 				}
-				theReader.Close();
-				theFileStream.Close();
+				}
+				finally
+				{
+					theReader.Close();
+					theFileStream.Close();
+				}
 				for(int i = 0; i < lArray.Length; i++)
 				{
 					C_SecurityMetaStock lSecurity = new C_SecurityMetaStock(pMarket,
