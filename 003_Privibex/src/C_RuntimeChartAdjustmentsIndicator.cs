@@ -17,6 +17,7 @@ namespace Privibex
 		private List<C_ChartHorizontalLine> m_HorizontalLines = new List<C_ChartHorizontalLine>();
 		private bool mb_ScaleWithChart;
 		private bool mb_LogScale;
+		private bool mb_LogScaleSetting;
 		private int mi_CircleDiameter;
 		private int mi_PeriodsShift;
 		private bool mb_ShowName;
@@ -34,6 +35,7 @@ namespace Privibex
 			mb_DoNotBreakLine = rBuffer_.ReadBoolean();
 			mb_ScaleWithChart = rBuffer_.ReadBoolean();
 			mb_LogScale = rBuffer_.ReadBoolean();
+			mb_LogScaleSetting = mb_LogScale;
 			int iNumberOfHorizontalLines = rBuffer_.ReadInt();
 			for( int i = 0; i < iNumberOfHorizontalLines; ++i )
 			{
@@ -234,6 +236,7 @@ namespace Privibex
 					mp_IndicatorValues = GetIndicator().GetValues( rIndicatorSource_ );
 
 					// check whether log-scale is possible
+					mb_LogScale = mb_LogScaleSetting;
 					if( mb_LogScale )
 					{
 						// logarithmic scale only if all values above 0
