@@ -38,7 +38,7 @@ namespace Privibex
 
       mb_LinkOK= false;
       // Parameter auf Typ prÃ¼fen
-      if (!C_Interpreter_Expression.IsNumericTyp(GetValue().ReturnType))
+      if (b_Input && !C_Interpreter_Expression.IsNumericTyp(GetValue().ReturnType))
       {
         S_LineCol LineCol= GetValue().GetLineCol();
         string s= string.Format(C_RM.GetString("IDS_FIRST_OPERAND_NOT_NUMERIC"), 1);
