@@ -27,7 +27,7 @@ namespace Privibex
 
 			string strPrefix = rFunctionAndVariableList_.GetLinkErrorPrefix();
             if (strPrefix.Length > 0)
-                strErrorTmp = " " + strErrorTmp;
+                strErrorTmp = strPrefix + " " + strErrorTmp;
 
             rFunctionAndVariableList_.SetLinkErrorPrefix( strErrorTmp );
 			rFunctionAndVariableList_.SetEnvironment( 
@@ -83,6 +83,7 @@ namespace Privibex
 				}
 				catch( System.Exception e)
 				{
+					mp_ValuesAndParameter.Remove( memParameter );
 					rIndicatorSource_.DecIndicatorCalcLevel();
 					StringBuilder strError = new StringBuilder(
 						string.Format(C_RM.GetString("IDS_IN_INDICATOR"),FunctionName));
