@@ -30,7 +30,7 @@ namespace Privibex
 			string ErrorPrefix = string.Format(C_RM.GetString("IDS_IN_SIGNAL"),this.FunctionName);
 			string StringBackup = rFunctionAndVariableList_.GetLinkErrorPrefix();
 			if(StringBackup.Length > 0)
-				ErrorPrefix = " "+ErrorPrefix;
+				ErrorPrefix = StringBackup+" "+ErrorPrefix;
 			rFunctionAndVariableList_.SetLinkErrorPrefix(ErrorPrefix);
 			rFunctionAndVariableList_.SetEnvironment(E_InterpreterErrorEnvironment.InSignal,this.FunctionName);
 			bool LinkOK = LinkInternal(rFunctionAndVariableList_);
