@@ -97,18 +97,25 @@ namespace Privibex
 				m_GetDataCriticalSection.WaitOne();
 			}
 
-			// Example: cached from 100, a request from 50 reloads from 50, while a request from
-			// 200 reuses the cache.
-			if (m_Quotes == null || iGetQuotesFrom_ < mi_QuotesFrom)
+			C_Quotes oReturn;
+			try
 			{
-				mi_QuotesFrom = iGetQuotesFrom_;
-				m_Quotes = GetQuotes();			
-			}
+				// Example: cached from 100, a request from 50 reloads from 50, while a request from
+				// 200 reuses the cache.
+				if (m_Quotes == null || iGetQuotesFrom_ < mi_QuotesFrom)
+				{
+					mi_QuotesFrom = iGetQuotesFrom_;
+					m_Quotes = GetQuotes();			
+				}
 
-			// Taken before release so a later reload by another thread cannot change this call's
-			// result.
-			C_Quotes oReturn = m_Quotes;
-			m_GetDataCriticalSection.ReleaseMutex();
+				// Taken before release so a later reload by another thread cannot change this call's
+				// result.
+				oReturn = m_Quotes;
+			}
+			finally
+			{
+				m_GetDataCriticalSection.ReleaseMutex();
+			}
 
 			return oReturn;
 		}
