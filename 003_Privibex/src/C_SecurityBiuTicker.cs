@@ -77,6 +77,9 @@ namespace Privibex
 			{ C_LogForm.AddMessage(rE_.Message);
 				return new C_Quotes(0);
 			}
+			finally
+			{ if(oOleDbConnection != null) oOleDbConnection.Close();
+			}
 
 			return oQuotes;        
 		}
