@@ -91,17 +91,22 @@ namespace Privibex
       System.IO.FileStream pFs = new System.IO.FileStream(pFilename, System.IO.FileMode.Open,
         System.IO.FileAccess.Read);
       System.IO.BinaryReader pBr = new System.IO.BinaryReader(pFs);
-      rDataheader_.ReadFromFile(pBr);
+      try
+      {
+        rDataheader_.ReadFromFile(pBr);
 
-      int nRecords = rDataheader_.last_rec - 1;
-      S_Ctdata7[] rQuote = new S_Ctdata7[nRecords];
-      for (int i = 0; i < nRecords; ++i)
-        rQuote[i].ReadRawFromFile(pBr);
+        int nRecords = rDataheader_.last_rec - 1;
+        S_Ctdata7[] rQuote = new S_Ctdata7[nRecords];
+        for (int i = 0; i < nRecords; ++i)
+          rQuote[i].ReadRawFromFile(pBr);
 
-      pBr.Close();
-      pFs.Close();
-
-      return rQuote;
+        return rQuote;
+      }
+      finally
+      {
+        pBr.Close();
+        pFs.Close();
+      }
     }
 
     private static S_Ctdata7[] GetRawQuotes(string pDirectory_, int iFileNumber_, int iGetQuotesFrom_, S_Dathdr7 rDataheader_)
