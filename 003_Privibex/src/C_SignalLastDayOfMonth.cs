@@ -48,7 +48,7 @@ namespace Privibex
 				}
 			}
 
-			if(iLastDay>0)
+			if(iLastDay>=0)
 			{
 				pSignalList.Add(iLastDay);
 			}
