@@ -68,7 +68,7 @@ namespace Privibex
           }
         }
       }
-      if (olddayindex > 0)
+      if (olddayindex >= 0)
         indexe.Add(olddayindex);
 
       return new C_IndexArray(indexe);
