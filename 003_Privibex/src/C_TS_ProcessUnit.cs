@@ -188,7 +188,24 @@ namespace Privibex {
                         break;
                     }
                     if ((catchSecurity.TestDate == 0)) {
-                        this.m_Interpreter_Context.GetTradingSystemData().GetTradingSystemValues().GetSecurityTestStart().GetDoubleValue(catchSecurity.IndicatorSource, k);
+                        try {
+                            this.m_Interpreter_Context.GetTradingSystemData().GetTradingSystemValues().GetSecurityTestStart().GetDoubleValue(catchSecurity.IndicatorSource, k);
+                        }
+                        catch (Exception exp) {
+                            this.mb_TestAborted = true;
+                            string message = string.Format(C_RM.GetString("IDS_TEST_FROM_SECURITY"), catchSecurity.SecurityAndTradingActions.GetSecurity().Name);
+                            message = ((message + System.Environment.NewLine) 
+                                        + exp.Message);
+                            string[] lines = message.Split(Environment.NewLine.ToCharArray());
+                            string pre = "";
+                            foreach (string line in lines) {
+                                if ((line.Length != 0)) {
+                                    this.mr_GeneralAndTestPropertyPage.GetErrorAndWarningContainer().AddErrorOrWarning((pre + line));
+                                    pre = (pre + "  ");
+                                }
+                            }
+                            break;
+                        }
                     }
                     catchSecurity.TestDate = this.mi_Date;
                     this.TestSecurity(catchSecurity, k);
