@@ -1465,7 +1465,8 @@ namespace Privibex
 		/// </summary>
 		private void m_f2s3_Button_Click(object sender, System.EventArgs e)
 		{
-			f2s3_Test();
+			if (!f2s3_Test())
+				MessageBox.Show("f2s3 - Test error", "Eusdoni", MessageBoxButtons.OK, MessageBoxIcon.Stop);
 		}
 
 		private void m_HelpButton_Click(object sender, System.EventArgs e)
