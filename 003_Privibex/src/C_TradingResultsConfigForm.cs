@@ -292,11 +292,8 @@ namespace Privibex
 			}
 			if ( mp_PrevSelectedItem != null )
 			{
-				C_ColConfig rColConfig =
-					(C_ColConfig)mp_PrevSelectedItem.Tag;
-				// Loads the spinner from the column's stored config width, not from the row's
-				// width cell.
-				m_WidthNumericUpDown.Value = rColConfig.mi_ColWidth;
+				// Loads the spinner from the row's width cell, which holds any uncommitted edit.
+				m_WidthNumericUpDown.Value = int.Parse( mp_PrevSelectedItem.SubItems[1].Text );
 			}
 			else
 			{
