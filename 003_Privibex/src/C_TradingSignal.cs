@@ -156,8 +156,8 @@ namespace Privibex
 					if(iDot<iBackslash)
 						iDot=m_Comment.Length;
 
-					int iLength=iDot-iBackslash;
-					m_ShortComment=m_Comment.Substring(iBackslash,iLength);
+					int iLength=iDot-iBackslash-1;
+					m_ShortComment=m_Comment.Substring(iBackslash+1,iLength);
 				}
 				else
 					m_ShortComment=m_Comment;
