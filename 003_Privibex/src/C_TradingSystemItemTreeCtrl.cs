@@ -91,6 +91,11 @@ namespace Privibex
                 Item.Value.UnRegisterForUpdate(this);
             }
             m_TradingSystemItems.Clear();
+            if(disposing)
+            {
+                m_ContextMenu.Dispose();
+                if(ImageList != null) ImageList.Dispose();
+            }
             base.Dispose(disposing);
         }
 
@@ -118,6 +123,8 @@ namespace Privibex
             C_TradingSystemItem pItem = pNode.Tag as C_TradingSystemItem;
             C_TradingSystemItemList pList = pItem.GetTradingSystemItemList();
             int idx = pList.IndexOf(rChild_);
+            List<C_TradingSystemItemAbsorber> ChildList = pItem.GetChildList();
+            if(ChildList != null) idx += ChildList.Count;
 
             InsertItem(rChild_, pNode, idx==0?null:pNode.Nodes[idx-1]);
 
@@ -562,6 +569,7 @@ namespace Privibex
             TreeNode pNode = SelectedNode;
             C_TradingSystemItem pTradingSystemItem = GetTradingSystemItem(pNode);
             TreeNode hInsertAfter = null;
+            if(pTradingSystemItem.GetChildList() != null)
             foreach(C_TradingSystemItemAbsorber pChild in pTradingSystemItem.GetChildList())
             {
                 if(hInsertAfter == null)
@@ -745,7 +753,7 @@ namespace Privibex
             {
                 int iTickCount = System.Environment.TickCount;
                 int iElapsed   = 0;
-                if(iTickCount > mi_DragEnterTickCount)
+                if(iTickCount >= mi_DragEnterTickCount)
                 {
                     iElapsed = iTickCount - mi_DragEnterTickCount;
                 }
