@@ -1,6 +1,6 @@
 /*
- * Value expression node whose parsing constructor compares the AST node's position with its
- * parent's child count and records a too-many-parameters error on the parser, while GetFactory
+ * Value expression node whose parsing constructor records a too-many-parameters error on the
+ * parser when the AST node has children, while GetFactory
  * ties the node to the value factory.
  */
 using System;
@@ -24,14 +24,14 @@ namespace Privibex
 		{
 			string strText = ast_.Text;
 
-			if (ast_.Parent.ChildCount < ast_.ChildIndex)
+			if (ast_.ChildCount > 0)
 			{
-				ITree rNexChild = ast_.Parent.GetChild(ast_.ChildIndex + 1);
+				ITree rFirstParameter = ast_.GetChild(0);
 
-				// The message is formatted with this node's Name, and the error is placed at the
-				// following sibling node.
+				// A call's parameters are the children of its name node. The message is formatted
+				// with this node's Name, and the error is placed at the first parameter.
 				string normErrText = string.Format(C_RM.GetString("IDS_TOO_MUCH_PARAMETER"), Name);
-				rParser_.AddError(new S_LineCol(rNexChild), normErrText);
+				rParser_.AddError(new S_LineCol(rFirstParameter), normErrText);
 			}
 		}
 
