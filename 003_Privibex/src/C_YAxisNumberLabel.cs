@@ -265,7 +265,7 @@ namespace Privibex
 				{
 					m_Digits="1";
 					mi_TenExp++;
-					md_Label=Math.Pow(10,mi_TenExp);
+					md_Label=mb_Positiv ? Math.Pow(10,mi_TenExp) : -Math.Pow(10,mi_TenExp);
 					FormatOutput(false);
 				}
 				else
@@ -318,7 +318,11 @@ namespace Privibex
 				}
 
 				if (Double.IsNaN(md_Label))
-					md_Label=dMinLabel;
+				{
+					md_Label=mb_Positiv ? dMinLabel : -dMinLabel;
+					m_Digits = pSB.ToString();
+					FormatOutput(false);
+				}
 			}		
 
             //set YPos with true
