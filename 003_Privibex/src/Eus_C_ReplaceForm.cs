@@ -444,8 +444,9 @@ namespace Privibex
 			{
 				szText=C_SearchForm.MakeReverse(szText);
 				szSearch=C_SearchForm.MakeReverse(szSearch);
-				nStart=nTextEnd-nStart;
-				nEnd=nTextEnd-nEnd;
+				int nTmpStart=nStart;
+				nStart=nTextEnd-nEnd;
+				nEnd=nTextEnd-nTmpStart;
 			}
 			
 			
@@ -546,6 +547,7 @@ namespace Privibex
 					nEnd=nStart;
 				}
 			}
+			int nOrgStart=nStart;
 			string szSearch=this.m_SearchAfterTextBox.Text;
 			string szOrgText=szText;
 			if(!m_SearchCaseCheckBox.Checked)
@@ -605,10 +607,10 @@ namespace Privibex
 					mp_TextBox.SelectionLength=nEnd-nStart;
 				}else
 				{
-					int nNewCaretOffset=nStart;
+					int nNewCaretOffset=nOrgStart;
 					foreach(int nItem in oReplaceList)
 					{
-						if(nItem<nStart)
+						if(nItem<nOrgStart)
 						{
 							nNewCaretOffset+=m_ReplaceWithTextBox.Text.Length-this.m_SearchAfterTextBox.Text.Length;
 						}
