@@ -21,10 +21,10 @@ namespace Privibex
 		{
 			for (int i=0; i<amount; i++)
 			{
-				// Once the text is used up, each further request adds the value 1 instead of
+				// Once the text is used up, each further request adds the end-of-file character instead of
 				// failing, so fill can be asked for any amount.
 				if (mi_Pos >= m_Text.Length)
-					queue.Add(1);
+					queue.Add(CharScanner.EOF_CHAR);
 				else
 					queue.Add(m_Text[mi_Pos++]);
 			}
