@@ -52,6 +52,9 @@ namespace Privibex
 		#region method
 		public void StoreValue(string rSymbol_, double dValue_)
 		{
+			object oOld=m_Hashtable[rSymbol_];
+			if(oOld!=null)
+				m_SortedList.Remove(new C_ValueAndSymbol((double)oOld,rSymbol_));
 			m_Hashtable[rSymbol_]= dValue_;
 			m_SortedList.Add(new C_ValueAndSymbol(dValue_,rSymbol_), null);
 		}
