@@ -57,7 +57,7 @@ namespace RalvoZa.Mathematics
         {
             mb_Positiv = (dNumber_ >= 0.0);
             double dAbsoluteValue = mb_Positiv ? dNumber_ : -dNumber_;
-            StringBuilder rDoubleString = new StringBuilder(dAbsoluteValue.ToString("E"));
+            StringBuilder rDoubleString = new StringBuilder(dAbsoluteValue.ToString("E16"));
 
             bool bFoundExponent = false;       
             for (int iSeekIndex = rDoubleString.Length - 1; iSeekIndex >= 0; iSeekIndex--)
@@ -351,7 +351,7 @@ namespace RalvoZa.Mathematics
                     return false;
                 }
             }
-            return rSecondDigits_.Count > rFirstDigits_.Count;
+            return rSecondDigits_.Skip(rFirstDigits_.Count).All(btDigit => btDigit == 0);
         }
 
         /// <summary>
