@@ -480,11 +480,7 @@ namespace Privibex
 		{
 			get
 			{
-                // Setting  ChangedID eauals 0 in errordebugging
-                // the errors in the calculation have to be desabled
-                // otherwise the debugging process no resets the 
-                // change id.
-                return mi_ChangedID = 0; // DEBUG CHANGE
+                return mi_ChangedID;
 			}
 		}
 
