@@ -169,8 +169,8 @@ namespace Privibex.Controls
 				}
 				else
 				{
-					// Same word expansion against the editor document, without the clamp.
-					for (int i=mn_Start; i >= 0; i--)
+					// Same word expansion against the editor document, with the same clamp.
+					for (int i=Math.Min(mn_Start, mp_TextEditorControl.Document.TextLength - 1); i >= 0; i--)
 					{
 						char c = mp_TextEditorControl.Document.GetCharAt(i);
 						if (!C_SearchForm.IsWordChar(c))
@@ -537,13 +537,14 @@ namespace Privibex.Controls
 			}
 
 			// Upward search reverses the text and the pattern and mirrors the offsets, so a
-			// forward Find serves both directions. With length 10, offsets 3 and 5 become 7 and 5.
+			// forward Find serves both directions. With length 10, offsets 3 and 5 become 5 and 7.
 			if (m_SearchUpCheckBox.Checked)
 			{
 				szText = C_SearchForm.MakeReverse(szText);
 				SearchFor = C_SearchForm.MakeReverse(SearchFor);
-				nStart = nTextLength - nStart;
-				nEnd = nTextLength - nEnd;
+				int nOldStart = nStart;
+				nStart = nTextLength - nEnd;
+				nEnd = nTextLength - nOldStart;
 			}
 
 			int nFoundIndex = C_SearchForm.Find(szText, SearchFor, (bIsSameSearchStr ? nEnd : nStart), m_SearchWholeWordsCheckBox.Checked);
@@ -691,7 +692,7 @@ namespace Privibex.Controls
 				replstr = replstr.Insert((int)arrIndexes[i],m_ReplaceWithTextBox.Text);
 
 				// Start- und Endposition mitziehen, wenn im gesamten Text ersetzt werden soll
-				if (!m_SelectedRangeOnlyCheckBox.Checked)
+				if (!m_SelectedRangeOnlyCheckBox.Checked && mp_TextBox != null)
 				{
 					// Each match before a selection edge shifts that edge by the length
 					// difference. Replacing "ab" with "xyz" in selection 5..9 with matches at 0
