@@ -106,7 +106,7 @@ namespace Privibex.Controls
                 }
                 else
                 {
-                    for ( int nText = mn_Start; nText >= 0; )
+                    for ( int nText = mn_Start; nText >= 0 && nText < mp_TextEditorControl.Document.TextLength; )
                     {
                         if ( IsWordChar( mp_TextEditorControl.Document.GetCharAt( nText ) ) )
                             m_SearchAfterTextBox.Text = mp_TextEditorControl.Document.GetCharAt( nText ) + m_SearchAfterTextBox.Text;
@@ -133,12 +133,12 @@ namespace Privibex.Controls
 		{
 			if ( disposing )
 			{
+				C_Registry.SetProfileBool( SEARCH_CASE, m_SearchCaseCheckBox.Checked );
+				C_Registry.SetProfileBool( SEARCH_UP, m_SearchUpCheckBox.Checked );
+				C_Registry.SetProfileBool( SEARCH_WHOLE_WORDS, m_SearchWholeWordsCheckBox.Checked );
+				C_Registry.SetProfileString( SEARCH_STRING, m_SearchAfterTextBox.Text );
 				if ( components != null )
 				{
-                    C_Registry.SetProfileBool( SEARCH_CASE, m_SearchCaseCheckBox.Checked );
-                    C_Registry.SetProfileBool( SEARCH_UP, m_SearchUpCheckBox.Checked );
-                    C_Registry.SetProfileBool( SEARCH_WHOLE_WORDS, m_SearchWholeWordsCheckBox.Checked );
-                    C_Registry.SetProfileString( SEARCH_STRING, m_SearchAfterTextBox.Text );
 					components.Dispose();
 				}
 			}
