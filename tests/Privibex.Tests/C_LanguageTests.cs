@@ -33,6 +33,12 @@ namespace Privibex.Tests
             Privibex.Controls.C_Error rError = pParser.GetErrorArray()[0];
             Assert.Equal(3, rError.GetLine());
             Assert.Equal(11, rError.GetCol());
+
+            // a parameter given to a built-in that takes none; a string as a first argument is none such
+            pParser = C_IndicatorParser.CreateParser("Day (1) > 0 and Left ('abc', 2) = 'ab'");
+            new C_FilterInterpreterExpression(pParser.expression().Tree, pParser);
+            Assert.Equal(1, pParser.ErrorCount);
+            Assert.Equal(6, pParser.GetErrorArray()[0].GetCol());
         }
 
         [Fact]
@@ -126,6 +132,7 @@ namespace Privibex.Tests
             Assert.Equal(2.0, Value("LinearRegression_b (Close (), 4)", 3), 10);
             Assert.Equal(13.0, Value("Low () - 1", 2));
             Assert.True(Filter("Tolower ('AbC') = 'abc' and Toupper ('AbC') = 'ABC'", 0));
+            Assert.True(Filter("Left ('abc', 5) = 'abc' and Mid ('abcdef', 5, 4) = 'ef'", 0));
         }
 
         [Fact]

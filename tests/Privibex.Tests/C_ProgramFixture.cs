@@ -50,6 +50,7 @@ namespace Privibex.Tests
             WriteMetaStock(sMarket, Symbol, "Testaktie", m_Dates, m_Closes, m_Volumes);
             WriteMetaStock(Path.Combine(sMarket, "xmaster-markt"), XSymbol, "Aktie aus XMASTER", m_Dates, m_Closes, m_Volumes);
             WriteMetaStock(Path.Combine(sMarket, "zweiter-markt"), SecondSymbol, "Zweite Aktie", m_Dates, m_SecondCloses, m_Volumes);
+            WriteMetaStock(Path.Combine(sMarket, "MSSMART"), "SMART", "Aktie im Smart-Ordner", m_Dates, m_Closes, m_Volumes);
             C_Registry.SetProfileString(C_Properties.DATADIR_STRING, sMarket);
             C_Registry.SetProfileInt(C_Properties.QUOTES_IMPORT_FROM, (int)E_QuotesImportFrom.MetaStock);
 

@@ -46,9 +46,13 @@ namespace Privibex.Tests
         [Fact]
         public void SymbolMissingFromTheSourceGoesToTheDeletedSecurities()
         {
-            C_Security rSecurity = C_QuotesSource.GetQuotesSource().GetSecurity("FEHLT");
-            Assert.Equal("Gelöschte Wertpapiere", rSecurity.GetMarket().Name);
-            Assert.Equal(0, rSecurity.GetQuotes(0).DateArray.Length);
+            // the MetaStock folder MSSMART is not read
+            foreach (string rSymbol in new[] { "FEHLT", "SMART" })
+            {
+                C_Security rSecurity = C_QuotesSource.GetQuotesSource().GetSecurity(rSymbol);
+                Assert.Equal("Gelöschte Wertpapiere", rSecurity.GetMarket().Name);
+                Assert.Equal(0, rSecurity.GetQuotes(0).DateArray.Length);
+            }
         }
 
         [Fact]
@@ -209,6 +213,13 @@ namespace Privibex.Tests
             Assert.Equal(new[] { "Werte des Handelssystems", "Long eröffnen: Unbekannt () > 1" }, new[] { rValues.Text, rValues.Nodes[0].Text });
             Assert.Equal("", pData.GetTradingSummary());
             pForm.Dispose();
+
+            // an error of the start value of a security stops the test with a message
+            pData = C_LanguageTests.NewData();
+            C_LanguageTests.SetItem(pData.GetTradingSystemValues(), 13, "HighValue (Close (), 0)", true);
+            pForm = RunBackTest(pData);
+            Assert.Contains("Fehler beim Test des Wertpapiers Testaktie:", Errors(pForm));
+            pForm.Dispose();
         }
 
         [Fact]
@@ -250,6 +261,7 @@ namespace Privibex.Tests
             C_ChartAdjustmentsIndicator pElement = new C_ChartAdjustmentsIndicator();
             pElement.SetIndicator(new C_IndicatorAbsorber("UpperRaffRegressionChannel (Close (), " + m_Fixture.m_Dates[3] + ", 3, 0)", null).GetIndicator(), null);
             pData.ChartProperties[0].GetChartAdjustmentsList().Append(pElement, E_Source.Editor);
+            pData.ChartProperties.SetBeginAndEndDate(null, -1, 3);
             C_TradingSystemForm pForm = RunBackTest(pData);
 
             C_ChartForm pChart = new C_ChartForm(pForm, null);
@@ -257,6 +269,8 @@ namespace Privibex.Tests
             C_RuntimeChartAdjustmentsIndicator rRuntime = (C_RuntimeChartAdjustmentsIndicator)pForm.GetProcessUnitPointer()
                 .Interpreter_Context.GetTradingSystemData().ChartProperties[0][1];
             Assert.Equal(14.0, rRuntime.GetIndicatorValues()[2], 9);
+            // the chart shows the saved number of days
+            Assert.Equal(3, C_ProgramFixture.Field<System.Windows.Forms.HScrollBar>(pChart, "m_hScrollBar").LargeChange);
             // Mono disposes a closed MDI child twice
             pChart.Dispose();
             pChart.Dispose();
