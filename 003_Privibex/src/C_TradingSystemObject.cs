@@ -25,7 +25,7 @@ namespace Privibex
 			m_LineCol.Set(ast_);
 		}
 
-		//Деserializationный конструктор.
+		// deserialization constructor
 		public C_ValueNAN(SerializationInfo info_,StreamingContext context_) : base(info_,context_){}
 	}
 #endregion
@@ -42,7 +42,7 @@ namespace Privibex
 		/// </summary>
 		internal C_ValueLeaveQuote(ITree ast_,C_IndicatorParser rParser_):base(E_TradingSystemType.LeaveQuote_Value,ast_,rParser_){}
 
-		//Деserializationный конструктор.
+		// deserialization constructor
 		public C_ValueLeaveQuote(SerializationInfo info_,StreamingContext context_) : base(info_,context_){}
 	}
 #endregion
