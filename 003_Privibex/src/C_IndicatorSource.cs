@@ -653,7 +653,7 @@ public sealed class C_IndicatorSource
 		mp_RealIndex				= new int[rAvailableDates_.Length];
 		mp_Index2RealIndex			= new int[rAvailableDates_.Length];
 		int	iRealIndex				= 0;
-		int	iFirstDateIndex			= -1;
+		int	iLastDateIndex			= -1;
 		
 		if(rAvailableDates_.Length > 0)
 		{
@@ -684,7 +684,7 @@ public sealed class C_IndicatorSource
 					
 					if(iQuotesDateArrayIndex < m_Quotes.DateArray.Length)
 					{
-						iFirstDateIndex	= iAvailableDatesIndex;
+						iLastDateIndex	= iAvailableDatesIndex;
 						mp_AdjustedQuotes.OpenArray[iAvailableDatesIndex]	= m_Quotes.OpenArray[iQuotesDateArrayIndex];
 						mp_AdjustedQuotes.CloseArray[iAvailableDatesIndex]	= m_Quotes.CloseArray[iQuotesDateArrayIndex];
 						mp_AdjustedQuotes.HighArray[iAvailableDatesIndex]	= m_Quotes.HighArray[iQuotesDateArrayIndex];
@@ -722,7 +722,7 @@ public sealed class C_IndicatorSource
 		}
 
 		m_Quotes = mp_AdjustedQuotes;
-		return iFirstDateIndex;
+		return iLastDateIndex;
 	}
 
 	public	void	UpdateProfit(int iDayIndex_, C_Depot rDepot_)
