@@ -155,6 +155,26 @@ namespace Privibex.Tests
             rRuntime.CalcValues(new C_IndicatorSource(pContext, false, C_QuotesSource.GetQuotesSource().GetSecurity(C_ProgramFixture.Symbol), 0));
             Assert.Equal(100.0, rRuntime.GetIndicatorValues()[3], 9);
             rReopened.Close();
+
+            // the element's dialog stays open on a line value it cannot read and then takes a good one
+            C_ChartAdjustmentsList rList = pData.ChartProperties[0].GetChartAdjustmentsList();
+            C_ChartAdjustmentsIndicator pNew = new C_ChartAdjustmentsIndicator();
+            pNew.SetIndicator(new C_IndicatorAbsorber("CCI (3)", null).GetIndicator(), null);
+            System.Collections.Generic.Queue<string> aValues = new System.Collections.Generic.Queue<string>(new[] { "abc", "55" });
+            bool bClicking = false;
+            using (System.Windows.Forms.Timer pTimer = C_EditorTests.OnModalForms(f =>
+            {
+                if (bClicking || aValues.Count == 0)
+                    return;
+                bClicking = true;
+                if (aValues.Count == 2)
+                    C_ProgramFixture.Call(f, "HLineAddButton_Click", null, null);
+                C_ProgramFixture.Field<System.Windows.Forms.TextBox>(f, "m_HLineValueTextBox").Text = aValues.Dequeue();
+                f.BeginInvoke((System.Windows.Forms.MethodInvoker)delegate { C_ProgramFixture.Field<System.Windows.Forms.Button>(f, "m_OK_Button").PerformClick(); bClicking = false; });
+            }))
+                pNew.Properties(rList, E_TradingSystemItemEditorFunction.CreateNewItem);
+            Assert.Empty(aValues);
+            Assert.Equal(55.0, ((C_ChartAdjustmentsIndicator)rList[2]).GetHorizontalLines().Single().GetValue());
         }
 
         [Fact]
