@@ -192,18 +192,7 @@ namespace Privibex {
                             this.m_Interpreter_Context.GetTradingSystemData().GetTradingSystemValues().GetSecurityTestStart().GetDoubleValue(catchSecurity.IndicatorSource, k);
                         }
                         catch (Exception exp) {
-                            this.mb_TestAborted = true;
-                            string message = string.Format(C_RM.GetString("IDS_TEST_FROM_SECURITY"), catchSecurity.SecurityAndTradingActions.GetSecurity().Name);
-                            message = ((message + System.Environment.NewLine) 
-                                        + exp.Message);
-                            string[] lines = message.Split(Environment.NewLine.ToCharArray());
-                            string pre = "";
-                            foreach (string line in lines) {
-                                if ((line.Length != 0)) {
-                                    this.mr_GeneralAndTestPropertyPage.GetErrorAndWarningContainer().AddErrorOrWarning((pre + line));
-                                    pre = (pre + "  ");
-                                }
-                            }
+                            this.AbortTestWithError(catchSecurity, exp);
                             break;
                         }
                     }
@@ -229,18 +218,7 @@ namespace Privibex {
                             this.m_Interpreter_Context.GetTradingSystemData().GetTradingSystemValues().GetSecurityTestEnd().GetDoubleValue(catchSecurity.IndicatorSource, k);
                         }
                         catch (Exception exp) {
-                            this.mb_TestAborted = true;
-                            string message = string.Format(C_RM.GetString("IDS_TEST_FROM_SECURITY"), catchSecurity.SecurityAndTradingActions.GetSecurity().Name);
-                            message = ((message + System.Environment.NewLine) 
-                                        + exp.Message);
-                            string[] lines = message.Split(Environment.NewLine.ToCharArray());
-                            string pre = "";
-                            foreach (string line in lines) {
-                                if ((line.Length != 0)) {
-                                    this.mr_GeneralAndTestPropertyPage.GetErrorAndWarningContainer().AddErrorOrWarning((pre + line));
-                                    pre = (pre + "  ");
-                                }
-                            }
+                            this.AbortTestWithError(catchSecurity, exp);
                         }
                     }
                     lSecuritiesForLastTest.Clear();
@@ -251,18 +229,7 @@ namespace Privibex {
                         tValue.GetEndOfDayFilter().GetBoolValue(lSecurity.IndicatorSource, k);
                     }
                     catch (Exception exp) {
-                        this.mb_TestAborted = true;
-                        string message = string.Format(C_RM.GetString("IDS_TEST_FROM_SECURITY"), lSecurity.SecurityAndTradingActions.GetSecurity().Name);
-                        message = ((message + System.Environment.NewLine) 
-                                    + exp.Message);
-                        string[] lines = message.Split(Environment.NewLine.ToCharArray());
-                        string pre = "";
-                        foreach (string line in lines) {
-                            if ((line.Length != 0)) {
-                                this.mr_GeneralAndTestPropertyPage.GetErrorAndWarningContainer().AddErrorOrWarning((pre + line));
-                                pre = (pre + "  ");
-                            }
-                        }
+                        this.AbortTestWithError(lSecurity, exp);
                     }
                 }
                 // Now reset indicator result
@@ -326,17 +293,25 @@ namespace Privibex {
                 }
             }
             catch (Exception exp) {
-                this.mb_TestAborted = true;
-                string errorMessage = string.Format(C_RM.GetString("IDS_TEST_FROM_SECURITY"), rSecurity_.SecurityAndTradingActions.GetSecurity().Name);
-                errorMessage = ((errorMessage + System.Environment.NewLine) 
-                            + exp.Message);
-                string[] errorLines = errorMessage.Split(Environment.NewLine.ToCharArray());
-                string prefixString = "";
-                foreach (string errorLine in errorLines) {
-                    if ((errorLine.Length != 0)) {
-                        this.mr_GeneralAndTestPropertyPage.GetErrorAndWarningContainer().AddErrorOrWarning((prefixString + errorLine));
-                        prefixString = (prefixString + "  ");
-                    }
+                this.AbortTestWithError(rSecurity_, exp);
+            }
+        }
+
+        /// <summary>
+        /// Ends the test and lists the error under the security it happened in, each further
+        /// line of the message indented two more spaces.
+        /// </summary>
+        private void AbortTestWithError(C_TestSecurity rSecurity_, Exception exp_) {
+            this.mb_TestAborted = true;
+            string message = string.Format(C_RM.GetString("IDS_TEST_FROM_SECURITY"), rSecurity_.SecurityAndTradingActions.GetSecurity().Name);
+            message = ((message + System.Environment.NewLine) 
+                        + exp_.Message);
+            string[] lines = message.Split(Environment.NewLine.ToCharArray());
+            string pre = "";
+            foreach (string line in lines) {
+                if ((line.Length != 0)) {
+                    this.mr_GeneralAndTestPropertyPage.GetErrorAndWarningContainer().AddErrorOrWarning((pre + line));
+                    pre = (pre + "  ");
                 }
             }
         }
