@@ -47,7 +47,6 @@ namespace Privibex
         System.Runtime.Serialization.Formatters.Binary.BinaryFormatter binaryFormatter = new System.Runtime.Serialization.Formatters.Binary.BinaryFormatter();
         binaryFormatter.Serialize(fileStream, rVersionExtended_);
         binaryFormatter.Serialize(fileStream, o_);
-        fileStream.Close();
       }
       return true;
     }

@@ -157,7 +157,7 @@ namespace Privibex
 		[PermissionSet(SecurityAction.Demand,Name="FullTrust")]
 		public bool On_AddNET_CodeItem()
 		{
-			OpenFileDialog ofd = new OpenFileDialog();
+			using OpenFileDialog ofd = new OpenFileDialog();
 			ofd.Filter = C_RM.GetString("IDS_LOAD_ASSEMBLY_FILTER");
 			ofd.FilterIndex = 1;
 			ofd.RestoreDirectory = true;
@@ -171,17 +171,14 @@ namespace Privibex
         if(pNET_AddIn == null)
 				{
           MessageBox.Show(linkErrors_.GetLinkErrorList()[0].ToString(),C_RM.GetString("IDS_EUSDONI"),MessageBoxButtons.OK,MessageBoxIcon.Information);
-					ofd.Dispose();
 					return false;
 				}
 				// The tree is only extended after the collection accepted the assembly, so the
 				// tree and the collection stay matched.
 				AddAddIn(pNET_AddIn);	
         UpdateMenu();
-				ofd.Dispose();
 				return true;
 			}
-			ofd.Dispose();
 			return false;
 		}
 		// update menu

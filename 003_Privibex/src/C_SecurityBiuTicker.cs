@@ -35,7 +35,6 @@ namespace Privibex
 
 				if(oDataSet.Tables.Count != 1) 
 				{	C_LogForm.AddMessage(C_RM.GetString("IDS_WRONG_BIU_TICKER_VERSION_OR_CONFIGURATION")) ;
-					oOleDbConnection.Close();
 					return new C_Quotes(0) ;
 				}
 
