@@ -1,15 +1,35 @@
 using System;
+using System.Collections.Generic;
 using System.Runtime.Serialization;
+using Privibex.Resources;
 
 namespace Privibex
 {
     /// <summary>
     /// Der namespace hat sich von EusdoniNET in Eusdoni verändert,
     /// um ältere Eusdoni-Dateien laden zu können, werden die alten Typnamen auf die aktuellen Typen abgebildet.
+    /// Eine Datei mit anderen Typen als denen des Programms und den Werten und Listen, die seine Dateien halten,
+    /// wird als Datei unbekannten Formats abgelehnt, bevor ein solcher Typ erzeugt wird.
     /// </summary>
     internal sealed class C_EusdoniNET_Eusdoni_SerializationBinder : SerializationBinder
     {
         private const String EusdoniNET = "EusdoniNET.";
+
+        private static readonly Type[] s_FrameworkTypes = { typeof(object), typeof(string), typeof(DateTime), typeof(decimal),
+            typeof(System.Collections.ArrayList), typeof(System.Collections.Hashtable), typeof(System.Collections.SortedList),
+            typeof(System.Collections.Comparer), typeof(System.Globalization.CompareInfo),
+            typeof(List<>), typeof(Dictionary<,>), typeof(KeyValuePair<,>), typeof(System.Drawing.Color), typeof(System.Drawing.Rectangle) };
+
+        // the comparers that Dictionary<,> writes for its default comparer
+        private static readonly String[] s_DefaultComparers = { "System.Collections.Generic.GenericEqualityComparer`1",
+            "System.Collections.Generic.ObjectEqualityComparer`1", "System.Collections.Generic.EnumEqualityComparer`1" };
+
+        private readonly String m_Filename;
+
+        public C_EusdoniNET_Eusdoni_SerializationBinder(String rFilename_)
+        {
+            m_Filename = rFilename_;
+        }
 
         public override Type BindToType(String assemblyName, String typeName)
         {
@@ -108,7 +128,32 @@ namespace Privibex
                 tt = Type.GetType(string.Format("{0}, {1}", typeName, assemblyName));
             }
 
+            if (tt == null || !IsKnownType(tt))
+            {
+                throw new SerializationException(C_RM.Format("IDS_UNKNOWN_FORMAT", m_Filename));
+            }
             return tt;
+        }
+
+        private static bool IsKnownType(Type rType_)
+        {
+            if (rType_.HasElementType)
+            {
+                return IsKnownType(rType_.GetElementType());
+            }
+            if (rType_.IsGenericType)
+            {
+                foreach (Type rArgument in rType_.GetGenericArguments())
+                {
+                    if (!IsKnownType(rArgument))
+                        return false;
+                }
+                rType_ = rType_.GetGenericTypeDefinition();
+            }
+            return rType_.IsPrimitive || rType_.IsEnum
+                || rType_.Assembly == typeof(C_File).Assembly || rType_.Assembly == typeof(C_Properties).Assembly
+                || Array.IndexOf(s_FrameworkTypes, rType_) >= 0
+                || (rType_.Assembly == typeof(object).Assembly && Array.IndexOf(s_DefaultComparers, rType_.FullName) >= 0);
         }
     }
 }

@@ -99,6 +99,7 @@ namespace Privibex
       {
         fileStream = new System.IO.FileStream(rFilename_, System.IO.FileMode.Open, System.IO.FileAccess.Read);
         System.Runtime.Serialization.Formatters.Binary.BinaryFormatter binaryFormatter = new System.Runtime.Serialization.Formatters.Binary.BinaryFormatter();
+        binaryFormatter.Binder = new C_EusdoniNET_Eusdoni_SerializationBinder(rFilename_);
         o = binaryFormatter.Deserialize(fileStream);
         if (o is C_VersionExtended)
         {

@@ -526,7 +526,7 @@ namespace Privibex
                 BinaryFormatter bf = new BinaryFormatter();
                 if (stream != null)
                 {
-                    bf.Binder = new C_EusdoniNET_Eusdoni_SerializationBinder();
+                    bf.Binder = new C_EusdoniNET_Eusdoni_SerializationBinder(m_GlobalCustomItemsFileName);
                     C_VersionExtended ext = null;
                     object userItemsOb = bf.Deserialize(stream);
                     if (userItemsOb is C_VersionExtended)

@@ -138,7 +138,7 @@ internal class C_RecentFileList
 		{
 			fsIn = new FileStream (rFilename_, FileMode.Open, FileAccess.Read);
 			BinaryFormatter bf = new BinaryFormatter();
-			bf.Binder = new C_EusdoniNET_Eusdoni_SerializationBinder();
+			bf.Binder = new C_EusdoniNET_Eusdoni_SerializationBinder(rFilename_);
 
 			o = bf.Deserialize (fsIn);
 			if (o is C_VersionExtended)

@@ -88,6 +88,12 @@ namespace Privibex.Tests
                 // a new high of two days from the third day on
                 Assert.False(Filter("LoadSignal ('" + sFile + ".sig')", 1));
                 Assert.True(Filter("LoadSignal ('" + sFile + ".sig')", 2));
+
+                // a file that holds a type of another program is refused before that type is made
+                Assert.Null(C_File.SaveReturnEx(sFile + ".ind", new System.Text.StringBuilder("14"), new C_VersionExtended(new C_Version(2, 0), "IndicatorValues", DateTime.Now), null));
+                C_File pFile = new C_File();
+                Assert.Null(pFile.Load(sFile + ".ind", "IndicatorValues", 2));
+                Assert.Equal("Die Datei " + sFile + ".ind hat ein unbekanntes Format.", pFile.LastException.Message);
             }
             finally
             {
