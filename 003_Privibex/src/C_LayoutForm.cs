@@ -2053,7 +2053,10 @@ namespace Privibex
                 int i = m_LayoutTradingSystemsListBox.SelectedIndices[0];
                 C_TradingSystemForm pTradingSystemForm = (C_TradingSystemForm)m_LayoutTradingSystemsListBox.Items[i];
                 m_LayoutTradingSystemsListBox.Items.RemoveAt(i);
-                m_TestingTradingSystems.Remove(pTradingSystemForm);
+                if (!m_AbortTestMenuHandler.IsEnabled())
+                {	// a running group test still counts its end, and frees it then
+                    m_TestingTradingSystems.Remove(pTradingSystemForm);
+                }
                 m_LayoutData.Remove(pTradingSystemForm);
                 pTradingSystemForm.LayoutForm = null;
             }
@@ -2462,6 +2465,7 @@ namespace Privibex
                         GetMainForm().DoNotSave = true;
                         break;
                     case DialogResult.Cancel:
+                        e.Cancel = true;
                         mb_Closeing = false;
                         return;
                 }

@@ -46,9 +46,10 @@ namespace Privibex.Tests
         [Fact]
         public void GroupShowsTheTestedSignalsThatItsFilterAndDaysLetThrough()
         {
-            C_LayoutForm pGroupForm = new C_LayoutForm(null);
             C_TradingSystemForm rMember = Open(SaveSystem("Mitglied.tsy", C_ProgramTests.BuyAndSellSystem()));
-            pGroupForm.LayoutData.Add(rMember);
+            C_LayoutData pGroup = new C_LayoutData();
+            pGroup.Add(rMember);
+            C_LayoutForm pGroupForm = new C_LayoutForm(pGroup);
             pGroupForm.On_StartTest();
             C_ProgramFixture.WaitFor(rMember.IsTestFinished);
 
@@ -62,13 +63,23 @@ namespace Privibex.Tests
             pGroupForm.LayoutData.Days = 18;
             Assert.Equal(new[] { E_TradingSignal.CloseLong }, Signals(pGroupForm));
 
-            // closing the changed group asks once for it and its tested member, in one list
-            System.Collections.Generic.List<string> aShown = new System.Collections.Generic.List<string>();
-            System.ComponentModel.CancelEventArgs pClosing = new System.ComponentModel.CancelEventArgs();
-            using (System.Windows.Forms.Timer pTimer = C_EditorTests.OnModalForms(f => { aShown.Add(f.Text); f.DialogResult = System.Windows.Forms.DialogResult.No; }))
-                C_ProgramFixture.Call(pGroupForm, "On_Closing", null, pClosing);
-            Assert.Single(aShown);
-            Assert.False(pClosing.Cancel);
+            // closing the changed group asks once for it and its tested member, in one list; Cancel keeps it open
+            foreach (System.Windows.Forms.DialogResult eAnswer in new[] { System.Windows.Forms.DialogResult.Cancel, System.Windows.Forms.DialogResult.No })
+            {
+                System.Collections.Generic.List<string> aShown = new System.Collections.Generic.List<string>();
+                System.ComponentModel.CancelEventArgs pClosing = new System.ComponentModel.CancelEventArgs();
+                using (System.Windows.Forms.Timer pTimer = C_EditorTests.OnModalForms(f => { aShown.Add(f.Text); f.DialogResult = eAnswer; }))
+                    C_ProgramFixture.Call(pGroupForm, "On_Closing", null, pClosing);
+                Assert.Single(aShown);
+                Assert.Equal(eAnswer == System.Windows.Forms.DialogResult.Cancel, pClosing.Cancel);
+            }
+
+            // a member taken out of the group while its test runs is freed when that test ends
+            pGroupForm.On_StartTest();
+            C_ProgramFixture.Field<System.Windows.Forms.ListBox>(pGroupForm, "m_LayoutTradingSystemsListBox").SetSelected(0, true);
+            C_ProgramFixture.Call(pGroupForm, "m_RemoveTradingSystemButton_Click", null, System.EventArgs.Empty);
+            C_ProgramFixture.WaitFor(rMember.IsTestFinished);
+            Assert.True(C_ProgramFixture.Field<System.Windows.Forms.TabControl>(rMember, "m_TabControl").Enabled);
             pGroupForm.Dispose();
             rMember.Close();
         }
