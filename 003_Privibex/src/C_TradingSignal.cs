@@ -249,6 +249,7 @@ namespace Privibex
 			rBuffer_.Write(m_Comment);
            	rBuffer_.Write(MarketName);
             rBuffer_.Write(md_MinLimit);
+            rBuffer_.Write(md_SecuritiesCount);
         }
 
 		internal void DataFromBuffer(I_SerializeRead rBuffer_)
@@ -261,6 +262,7 @@ namespace Privibex
 			m_Comment=rBuffer_.ReadString();
 			m_MarketName=rBuffer_.ReadString();
             md_MinLimit = rBuffer_.ReadDouble();
+            md_SecuritiesCount = rBuffer_.ReadDouble();
         }
 	}
 }

@@ -85,6 +85,9 @@ namespace Privibex.Tests
             Assert.Empty(Errors(pForm));
             Assert.StartsWith("Gewinn: 3.720,00 ", pData.GetTradingSummary());
             Assert.EndsWith(" Trans.: 2 Gewinn/Trans.: 1.860,00", pData.GetTradingSummary());
+            C_SecurityAndTradingActions rActions = pData.GetSecurities().GetSecurity(C_ProgramFixture.Symbol);
+            for (int i = 0; i < rActions.Count; i++)
+                Assert.Equal(rActions[i].SecurityCount, rActions[i].GetSignal().SecuritiesCount);
             pForm.Dispose();
         }
 
