@@ -92,8 +92,8 @@ namespace Privibex
 		{
 			if (me_ShowTrade != eShowTrade_)
 			{
-				SendTradingSystemItemChanged(pEditor_);
 				me_ShowTrade = eShowTrade_;
+				SendTradingSystemItemChanged(pEditor_);
 			}
 		}
 		public C_ChartAdjustmentsSplitterList GetSplitterProperties()

@@ -133,7 +133,7 @@ namespace Privibex.Resources
 		{
 			// Checked only in debug builds; in release the value is stored and persisted as given.
 			Debug.Assert(E_QuotesImportFrom.MetaStock <= eQuotesImportFrom_ 
-				&& eQuotesImportFrom_ <= E_QuotesImportFrom.TaiPan);
+				&& eQuotesImportFrom_ <= E_QuotesImportFrom.BiuTicker);
 			me_QuotesImportFrom = eQuotesImportFrom_;
 			C_Registry.SetProfileInt(QUOTES_IMPORT_FROM, (int) me_QuotesImportFrom);	
 		}
